@@ -1,0 +1,11 @@
+using System;
+namespace Ultima.Scripting
+{
+    public interface ITaskExecutor
+    {
+        /// <summary>
+        /// Runs a user task by id at the given execution time.
+        /// </summary>
+        void ExecuteUserTask(long taskId, DateTime time);
+    }
+}
