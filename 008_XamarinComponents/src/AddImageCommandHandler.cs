@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Xamarin.Components.ToolKit.Windows;
 using Mono.Options;
 using Newtonsoft.Json.Linq;
-using Xamarin.Components.ToolKit;
 
 namespace Xamarin.Components
 {
@@ -60,6 +58,7 @@ namespace Xamarin.Components
 				server = "https://development-server.example";
 			else if (staging)
 				server = "https://staging-server.example";
+			server = Utility.GetServer (server);
 
 			Log.Info ("Using server {0}.", server);
 
@@ -123,7 +122,6 @@ namespace Xamarin.Components
 
 					if (bool.Parse (response_obj ["success"].ToString ())) {
 						Log.Info ("Successfully attached image {0} to component {1}.", Path.GetFileName (imageFilePath), alias);
-						Environment.Exit (0);
 					} else {
 						Log.Error ("Failed to attach image {0} to component {1}.", Path.GetFileName (imageFilePath), alias);
 						Log.Error ("Errors follow:");

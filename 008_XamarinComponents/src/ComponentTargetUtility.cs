@@ -28,6 +28,11 @@ namespace Xamarin.Components
 			return null;
 		}
 
+		public static bool TryFromDirectoryName (string directoryName, out ComponentTarget target)
+		{
+			return targets.TryGetValue (directoryName, out target);
+		}
+
 		/// <summary>
 		/// Returns null for a target with no entry in the map.
 		/// </summary>

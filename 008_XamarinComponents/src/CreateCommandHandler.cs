@@ -27,8 +27,8 @@ namespace Xamarin.Components
 			{ "Details.md", CreateDetailsFile },
 			{ "GettingStarted.md", CreateGettingStartedFile },
 			{ "License.md", CreateLicenseFile },
-			{ "icon-128.png", (targetFile, componentName) => CreateIcon (GetEmbeddedResource (Icon128), targetFile) },
-			{ "icon-512.png", (targetFile, componentName) => CreateIcon (GetEmbeddedResource (Icon512), targetFile) },
+			{ "icon_128x128.png", (targetFile, componentName) => CreateIcon (GetEmbeddedResource (Icon128), targetFile) },
+			{ "icon_512x512.png", (targetFile, componentName) => CreateIcon (GetEmbeddedResource (Icon512), targetFile) },
 			{ "component.yaml", CreateYamlBase }
 		};
 
@@ -121,10 +121,9 @@ namespace Xamarin.Components
 				{ "iOS Sample", "../samples/AwesomeSample/AwesomeSample.sln" }, 
 			});
 			yamlData.Add ("screenshots", new object [] { "screenshots/screenshot1.png" });
-			// Icon paths are built from the chosen id, so "my-lib" gives
-			// "icons/my-lib_128x128.png" and "icons/my-lib_512x512.png". The id must be added
-			// before this line.
-			yamlData.Add ("icons", new object [] { "icons/" + yamlData ["id"] + "_128x128.png", "icons/" + yamlData ["id"] + "_512x512.png" });
+			// The icons written beside this file; packaging renames them after the id, e.g.
+			// "my-lib_128x128.png".
+			yamlData.Add ("icons", new object [] { "icon_128x128.png", "icon_512x512.png" });
 
 			var yaml = new YamlSerializer ();
 			yaml.SerializeToFile (targetFile, yamlData);

@@ -65,20 +65,20 @@ namespace Xamarin.Components
 				"Any properties that are not specified on the command line will be prompted for by the tool.",
 				String.Empty,
 				"Options:",
-				"name=", "human readable {name}", name => spec.Name = name,
-				"publisher=", "name of the {publisher}", publisher => spec.Publisher = publisher,
-				"website=", "the publisher's {website}", website => spec.PublisherUrl = website,
-				"publisher-url=", "the publisher's {website}", website => spec.PublisherUrl = website,
-				"docs=", "a {URL} for any online documentation or support resources associated with the component", docs => spec.DocsUrl = docs,
-				"monodoc=", "a {directory} that contains monodoc .tree, .zip, and .source files documenting the API", dir => spec.MonodocsPath = dir,
-				"srcurl=", "a {URL} for an online source code repository (GitHub, etc.)", src => spec.SrcUrl = src,
-				"summary=", "a {description} of the component (max 160 characters)", summary => spec.Summary = summary,
-				"screenshot=", "an optional screenshot {1:path} and {0:title} to include (recommended size is 700x400)", (title, path)  => spec.ScreenshotSpecs.Add (new ScreenshotSpec (path, title)),
-				"popover=", "an optional popover {image} (size is 320x200)", popover => spec.PopoverPath = popover,
-				"details=", "{path} to Details.md file", details => spec.DetailsPath = details,
-				"license=", "{path} to License.md file", license => spec.LicensePath = license,
-				"getting-started=", "{path} to GettingStarted.md file", gettingStarted => spec.GettingStartedPath = gettingStarted,
-				"icon=", "{path} to an icon file (e.g. Component_512x512.png)", icon =>
+				{ "name=", "human readable {name}", name => spec.Name = name },
+				{ "publisher=", "name of the {publisher}", publisher => spec.Publisher = publisher },
+				{ "website=", "the publisher's {website}", website => spec.PublisherUrl = website },
+				{ "publisher-url=", "the publisher's {website}", website => spec.PublisherUrl = website },
+				{ "docs=", "a {URL} for any online documentation or support resources associated with the component", docs => spec.DocsUrl = docs },
+				{ "monodoc=", "a {directory} that contains monodoc .tree, .zip, and .source files documenting the API", dir => spec.MonodocsPath = dir },
+				{ "srcurl=", "a {URL} for an online source code repository (GitHub, etc.)", src => spec.SrcUrl = src },
+				{ "summary=", "a {description} of the component (max 160 characters)", summary => spec.Summary = summary },
+				{ "screenshot=", "an optional screenshot {1:path} and {0:title} to include (recommended size is 700x400)", (title, path)  => spec.ScreenshotSpecs.Add (new ScreenshotSpec (path, title)) },
+				{ "popover=", "an optional popover {image} (size is 320x200)", popover => spec.PopoverPath = popover },
+				{ "details=", "{path} to Details.md file", details => spec.DetailsPath = details },
+				{ "license=", "{path} to License.md file", license => spec.LicensePath = license },
+				{ "getting-started=", "{path} to GettingStarted.md file", gettingStarted => spec.GettingStartedPath = gettingStarted },
+				{ "icon=", "{path} to an icon file (e.g. Component_512x512.png)", icon =>
 				{
 					// The Id is inserted unescaped, and \1 forces both sizes to be equal:
 					// "Foo_512x512.png" matches, "Foo_512x256.png" does not. The match is not
@@ -91,14 +91,14 @@ namespace Xamarin.Components
 							+ iconFormat + ", with a square size, but got " + icon);
 					}
 					spec.IconPaths.Add (icon);
-				},
-				"library=", "path to a {1:library} (DLL) and its {0:framework} ID (e.g. 'ios')", (fx, path) => spec.LibrarySpecs.Add (new LibrarySpec (path, fx)),
-				"sample=", "{1:path} to a sample solution and its {0:description}. The first sentence of the description is used as the sample's name and the remaining sentences are it summary.", (description, path) => ProcessSample (spec, description, path, true),
-				"sample-no-manifest=", "{1:path} to a sample solution and its {0:description}. This sample will not be written into the manifest file. The first sentence of the description is used as the sample's name and the remaining sentences are it summary.", (description, path) => ProcessSample (spec, description, path, false),
-				"source=", "{path} to the solution file of the component's source code", path => spec.SourcePath = path,
-				"in=", "use existing {package} as a template to pre-fill information", @in => inPackage = @in,
-				"interactive", "build the package interactively by answering questions", v => interactive = v != null,
-				"help", "show this help", v => showHelp = v != null,
+				} },
+				{ "library=", "path to a {1:library} (DLL) and its {0:framework} ID (e.g. 'ios')", (fx, path) => spec.LibrarySpecs.Add (new LibrarySpec (path, fx)) },
+				{ "sample=", "{1:path} to a sample solution and its {0:description}. The first sentence of the description is used as the sample's name and the remaining sentences are it summary.", (description, path) => ProcessSample (spec, description, path, true) },
+				{ "sample-no-manifest=", "{1:path} to a sample solution and its {0:description}. This sample will not be written into the manifest file. The first sentence of the description is used as the sample's name and the remaining sentences are it summary.", (description, path) => ProcessSample (spec, description, path, false) },
+				{ "source=", "{path} to the solution file of the component's source code", path => spec.SourcePath = path },
+				{ "in=", "use existing {package} as a template to pre-fill information", @in => inPackage = @in },
+				{ "interactive", "build the package interactively by answering questions", v => interactive = v != null },
+				{ "help", "show this help", v => showHelp = v != null },
 			};
 
 			return os;

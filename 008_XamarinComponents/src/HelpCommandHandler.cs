@@ -63,6 +63,10 @@ namespace Xamarin.Components {
 
 				// Return the help of the command.
 				var handler = CommandHandler.GetCommandHandler (extras [0]);
+				if (handler == null) {
+					Log.Error ("Could not find handler for {0}.", extras [0]);
+					Environment.Exit (1);
+				}
 				handler.ShowHelp ();
 			}
 		}

@@ -4,7 +4,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Xamarin.Components.Packaging;
 using System.Security.Cryptography;
-using Xamarin.Components.ToolKit;
 
 namespace Xamarin.Components
 {

@@ -100,7 +100,7 @@ namespace Xamarin.Components
                     // An existing cookie for this server is only replaced if the user confirms; an
                     // unanswered prompt falls back to yes.
                     if (Utility.HasCookieForServerInCookieJar(server)) {
-                        saveCookies = Utility.PromptForYesNoResponse(overwritePrompt, fallbackValue: true);
+                        saveCookies = Utility.PromptForYesNoResponse(overwritePrompt, @default: true);
                     }
                     if (saveCookies) {
                         // If the server did not set XAM_AUTH, authCookie is null and reading its
@@ -154,6 +154,7 @@ namespace Xamarin.Components
 				server = "https://components.development.example";
 			else if (staging)
 				server = "https://components.staging.example";
+			server = Utility.GetServer (server);
 
 			// Retrieve password.
 			string p1 = (!String.IsNullOrWhiteSpace (password) ? password : Utility.GetPasswordFromConsole ());

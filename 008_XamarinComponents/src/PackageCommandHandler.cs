@@ -23,6 +23,8 @@ namespace Xamarin.Components
         {
             if (Platform.IsWindows)
                 return Path.Combine (Environment.GetEnvironmentVariable ("WINDIR"), "Microsoft.NET", "Framework", "v4.0.30319", "msbuild.exe");
+            if (!Platform.IsMac)
+                return "xbuild";
             return Path.Combine ("/Applications", "Xamarin Studio.app", "Contents", "MacOS", "mdtool");
         }
 
@@ -31,13 +33,13 @@ namespace Xamarin.Components
         {
             string bt = GetPathToBuildTool ();
             var args = new List<string> ();
-            // The non-Windows tool takes a "build" verb first, e.g. "build -c:Release Foo.sln"; on
-            // Windows it becomes "/p:Configuration=Release Foo.sln".
-            if(!Platform.IsWindows)
+            // The Mac tool takes a "build" verb first, e.g. "build -c:Release Foo.sln"; msbuild and
+            // xbuild take "/p:Configuration=Release Foo.sln".
+            if(Platform.IsMac)
                 args.Add ("build");
             // With no configuration, the tool's own default configuration applies.
             if (configuration != null) {
-                if(Platform.IsWindows)
+                if(!Platform.IsMac)
                     args.Add ("/p:Configuration=" + configuration);
                 else
                     args.Add ("-c:" + configuration);
@@ -116,9 +118,9 @@ namespace Xamarin.Components
                 Xamarin.Components.Packaging.Utility.Exe ("make", new string[] { "-C", directory });
             }
 
-            // The YAML value is read as a string; Convert.ToBoolean accepts only "true" or "false"
-            // in any case and throws otherwise.
-            bool no_build = Convert.ToBoolean(Xamarin.Components.Utility.GetValueOrDefaultOrError(yamlData, "no_build", () => "false"));
+            // The YAML value is a boolean or a string; Convert.ToBoolean accepts a bool or "true" or
+            // "false" in any case and throws otherwise.
+            bool no_build = Convert.ToBoolean(Xamarin.Components.Utility.GetValueOrDefaultOrError<object>(yamlData, "no_build", () => "false"));
 
             // An explicit build list takes precedence, and no_build is then ignored.
             if (Utility.GetValueOrDefaultOrError<object[]> (yamlData, "build", ()=>new object[0]).Length > 0) {
@@ -223,7 +225,7 @@ namespace Xamarin.Components
 
             packageSpec.DocsUrl = Utility.GetValueOrDefaultOrError<string>(yamlData, "docs-url", ()=>null);
             packageSpec.MonodocsPath = Utility.GetValueOrDefaultOrError<string>(yamlData, "monodocs", ()=>null);
-            packageSpec.SkipDocs = Convert.ToBoolean(Utility.GetValueOrDefaultOrError<string>(yamlData, "skip_docs", ()=>"false"));
+            packageSpec.SkipDocs = Convert.ToBoolean(Utility.GetValueOrDefaultOrError<object>(yamlData, "skip_docs", ()=>"false"));
 
             // Required fields are validated only after every build has run.
             packageSpec.Name = Utility.GetValueOrDefaultOrError<string>(yamlData, "name", null, "You must provide a component name.");

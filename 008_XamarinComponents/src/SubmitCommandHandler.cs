@@ -80,6 +80,7 @@ namespace Xamarin.Components {
 						} else {
 							Console.WriteLine ("\t{0}", jsonObj["error"]);
 						}
+						Environment.Exit (1);
 
 					}
 				}
@@ -114,6 +115,7 @@ namespace Xamarin.Components {
 				server = "https://components.development.example";
 			else if (staging)
 				server = "https://components.staging.example";
+			server = Utility.GetServer (server);
 
 			Log.Info ("Using server {0}.", server);
 

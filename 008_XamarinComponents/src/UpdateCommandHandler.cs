@@ -6,7 +6,6 @@ using System.IO;
 using Newtonsoft.Json;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Web;
-using Xamarin.Components.ToolKit;
 
 namespace Xamarin.Components
 {
@@ -32,7 +31,7 @@ namespace Xamarin.Components
 			Log.Info ("You are currently using xamarin-component v{0}. Checking for updates...", currentToolVersion);
 
 			WebClient wc = new WebClient ();
-			UriBuilder requestUri = new UriBuilder ("https://production-server.example/api/check_tool_updates");
+			UriBuilder requestUri = new UriBuilder (Utility.GetServer ("https://production-server.example") + "/api/check_tool_updates");
 			var queryParams = HttpUtility.ParseQueryString (string.Empty);
 
 			queryParams.Add ("xamarin-component", currentToolVersion);

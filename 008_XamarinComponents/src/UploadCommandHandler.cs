@@ -57,6 +57,7 @@ namespace Xamarin.Components {
 				server = "https://components.development.example";
 			else if (staging)
 				server = "https://components.staging.example";
+			server = Utility.GetServer (server);
 
 			Log.Info ("Using server {0}.", server);
 
@@ -149,6 +150,7 @@ namespace Xamarin.Components {
 							// printed instead.
 							Console.WriteLine ("\t{0}", jsonObj["error"]);
 						}
+						Environment.Exit (1);
 					}
 				}
 			}
@@ -192,6 +194,7 @@ namespace Xamarin.Components {
 						} else {
 							Console.WriteLine ("\t{0}", jsonObj["error"]);
 						}
+						Environment.Exit (1);
 
 					}
 				}

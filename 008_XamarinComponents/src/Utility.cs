@@ -15,6 +15,16 @@ namespace Xamarin.Components
 			return CheckCommandHandler.GetAvailableVersions (server, id).Max ().ToString ();
 		}
 		
+		/// <summary>
+		/// The server address every command talks to: the COMPONENT_STORE_URL environment variable
+		/// when it is set (for example a local store at http://127.0.0.1:8765), else the given one.
+		/// </summary>
+		internal static string GetServer (string server)
+		{
+			var setting = Environment.GetEnvironmentVariable ("COMPONENT_STORE_URL");
+			return string.IsNullOrEmpty (setting) ? server : setting.TrimEnd ('/');
+		}
+
 		internal static string GetXamarinCacheDir ()
 		{
 			string homedir;

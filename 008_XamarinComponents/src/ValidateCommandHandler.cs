@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Components.Packaging;
 using Xamarin.Components.Packaging.Creation;
-using Xamarin.Components.ToolKit;
 
 namespace Xamarin.Components
 {

@@ -125,6 +125,11 @@ namespace Xamarin.Components.Packaging
 		}
 		public IList<ComponentScreenshot> Screenshots { get; set; }
 		public IList<ComponentSample> Samples { get; set; }
+		/// <summary>
+		/// Names of the lib folders the component ships for; the manifest XML does not list them, so it
+		/// starts empty.
+		/// </summary>
+		public IEnumerable<string> SupportedFrameworks { get; set; } = new string [0];
 
 		public static ComponentManifest FromFile (string file)
 		{

@@ -17,7 +17,7 @@ namespace Xamarin.Components.Packaging
 
 		public string Src {
 			get { return src; }
-			set { src = ComponentManifest.CheckPath (value, "screenshot", "src", ".png", ".jpg"); }
+			set { src = ComponentManifest.CheckPath (value, "screenshot", "src", new[] { ".png", ".jpg" }); }
 		}
 
 		public string Title {
