@@ -507,7 +507,7 @@ namespace Ultima.ClassDescriptors
 					// The default order is ID, then Name, then the rest alphabetically, with
 					// binary properties excluded. For example, Code, ID, Name and Photo(binary)
 					// give "{ID}, {Name}, {Code}".
-					var dps = (this.Properties.Where(p => p.Type != PropertyTypes.Binary));
+					var dps = (((IClassDescriptor)this).Properties.Where(p => p.Type != PropertyTypes.Binary));
 					dps = dps.Where(p => p.Name == "ID")
 						.Concat(dps.Where(p => p.Name == "Name"))
 						.Concat(dps.Where(p => p.Name != "ID" && p.Name != "Name").OrderBy(p => p.Name));
@@ -644,7 +644,9 @@ namespace Ultima.ClassDescriptors
 				return false;
 			}
 			else if (!cd.ImplementedInterfaces.SequenceEqual(this.ImplementedInterfaces)
-					 || !cd.Properties.SequenceEqual(this.Properties) || !cd.References.SequenceEqual(this.References) || !cd.Lists.SequenceEqual(this.Lists))
+					 || !((IClassDescriptor)cd).Properties.SequenceEqual(((IClassDescriptor)this).Properties)
+					 || !((IClassDescriptor)cd).References.SequenceEqual(((IClassDescriptor)this).References)
+					 || !((IClassDescriptor)cd).Lists.SequenceEqual(((IClassDescriptor)this).Lists))
 			{
 				return false;
 			}

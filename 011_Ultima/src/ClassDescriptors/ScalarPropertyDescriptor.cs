@@ -61,7 +61,7 @@ namespace Ultima.ClassDescriptors
 				return false;
 			}
 
-			if (that.ColumnName != this.ColumnName || that.DefaultValue != this.DefaultValue
+			if (that.Type != this.Type || that.ColumnName != this.ColumnName || that.DefaultValue != this.DefaultValue
 				|| that.IsRequired != this.IsRequired || that.IsPrimaryKey != this.IsPrimaryKey)
 			{
 				return false;

@@ -227,7 +227,7 @@ namespace Ultima.ClassDescriptors
 	#endregion
 	
 	#region Documents
-	public class DocumentDescriptor : ClassDescriptor
+	public class DocumentDescriptor : ClassDescriptor, IClassDescriptor
 	{
 		private readonly List<DocumentPropertyDescriptor> properties = new List<DocumentPropertyDescriptor>();
 		private readonly List<DocumentReferenceDescriptor> references = new List<DocumentReferenceDescriptor>();

@@ -1,0 +1,56 @@
+using System;
+
+namespace Ultima.ClassDescriptors
+{
+	/// <summary>
+	/// Maps a property type to the CLR type that holds its values; value types become nullable
+	/// when the property may be empty.
+	/// </summary>
+	public static class PropertyTypesExtensions
+	{
+		public static Type GetType(this PropertyTypes type, bool nullable)
+		{
+			Type result;
+			switch (type)
+			{
+				case PropertyTypes.Long:
+				case PropertyTypes.Integer:
+					result = typeof(long);
+					break;
+				case PropertyTypes.Text:
+				case PropertyTypes.String:
+				case PropertyTypes.LargeText:
+					return typeof(string);
+				case PropertyTypes.DateTime:
+				case PropertyTypes.Date:
+					result = typeof(DateTime);
+					break;
+				case PropertyTypes.Binary:
+					return typeof(byte[]);
+				case PropertyTypes.Decimal:
+					result = typeof(decimal);
+					break;
+				case PropertyTypes.Boolean:
+					result = typeof(bool);
+					break;
+				default:
+					throw new ArgumentOutOfRangeException("type", type, "Unknown property type.");
+			}
+			return nullable ? typeof(Nullable<>).MakeGenericType(result) : result;
+		}
+
+		public static string GetTypeName(this PropertyTypes type, bool nullable)
+		{
+			var clrType = type.GetType(nullable);
+			var valueType = Nullable.GetUnderlyingType(clrType) ?? clrType;
+			string name;
+			if (valueType == typeof(long)) name = "long";
+			else if (valueType == typeof(string)) name = "string";
+			else if (valueType == typeof(byte[])) name = "byte[]";
+			else if (valueType == typeof(decimal)) name = "decimal";
+			else if (valueType == typeof(bool)) name = "bool";
+			else name = valueType.Name;
+			return valueType == clrType ? name : name + "?";
+		}
+	}
+}

@@ -1,0 +1,3 @@
+// Namespaces that files of this assembly only import.
+namespace Ultima.Resources { }
+namespace Ultima.Entities { }

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Ultima.EditableObjects;
+using Xunit;
+
+namespace Ultima.Tests
+{
+	public class EditableObjectsTests
+	{
+		[Fact]
+		public void EditableValueEditsCancelsAcceptsAndRejects()
+		{
+			var value = EditableValue.Create("a");
+			value.BeginEdit();
+			value.Value = "b";
+			value.CancelEdit();
+			Assert.Equal("a", value.Value);
+
+			value.Value = "c";
+			Assert.True(value.IsChanged);
+			value.RejectChanges();
+			Assert.Equal("a", value.Value);
+
+			value.Value = "d";
+			value.AcceptChanges();
+			Assert.False(value.IsChanged);
+			Assert.Equal("d", value.Value);
+		}
+
+		[Fact]
+		public void EditableListTracksRejectsAcceptsAndCopies()
+		{
+			var list = new EditableList<string>(new[] { "a", "b" });
+			Assert.False(list.IsChanged);
+
+			list.Add("c");
+			list.Remove("a");
+			Assert.Equal(new[] { "c" }, list.AddedItems);
+			Assert.Equal(new[] { "a" }, list.DeletedItems);
+
+			var copy = new EditableList<string>();
+			copy.CopyFrom(list, s => s + "'");
+			Assert.Equal(new[] { "b'", "c'" }, copy);
+			Assert.Equal(new[] { "a'" }, copy.DeletedItems);
+
+			list.RejectChanges();
+			Assert.Equal(new[] { "a", "b" }, list.OrderBy(s => s));
+			Assert.False(list.IsChanged);
+
+			list.Add("e");
+			list.AcceptChanges();
+			Assert.False(list.IsChanged);
+			Assert.Equal(3, list.Count);
+		}
+
+		[Fact]
+		public void KeyValueStoreGoesThroughItsDelegatesAndNeedsBoth()
+		{
+			var data = new Dictionary<string, int>();
+			var store = new KeyValueStore<string, int>(k => data[k], (k, v) => data[k] = v);
+			store["x"] = 5;
+			Assert.Equal(5, data["x"]);
+			Assert.Equal(5, store["x"]);
+
+			var error = Assert.Throws<ArgumentNullException>(() => new KeyValueStore<string, int>(null, (k, v) => { }));
+			Assert.Equal("getter", error.ParamName);
+		}
+	}
+}
