@@ -262,24 +262,27 @@ namespace Ultima.Dictionaries
             /// <summary>
             /// Wraps a handler so it only fires when the event's dictionary type passes the
             /// assignability test against T. Events for other dictionaries on the shared manager
-            /// are dropped.
+            /// are dropped. Equal handlers always get the same wrapper (kept for the life of the
+            /// process), so remove finds what add subscribed, whichever wrapper instance is used.
             /// </summary>
             EventHandler<DictionaryEventArgs> Filter(EventHandler<DictionaryEventArgs> handler)
             {
-                return (sender, args) =>
+                return filters.GetOrAdd(handler, h => (sender, args) =>
                 {
                     if (args.DictionaryType.IsAssignableTo(typeof(T)))
                     {
-                        handler(sender, args);
+                        h(sender, args);
                     }
-                };
+                });
             }
+
+            static readonly System.Collections.Concurrent.ConcurrentDictionary<EventHandler<DictionaryEventArgs>, EventHandler<DictionaryEventArgs>> filters =
+                new System.Collections.Concurrent.ConcurrentDictionary<EventHandler<DictionaryEventArgs>, EventHandler<DictionaryEventArgs>>();
 
             public event EventHandler<DictionaryEventArgs> RecordSaved
             {
-                // Each add subscribes a new wrapping delegate on the underlying manager.
+                // Each add subscribes the handler's wrapping delegate on the underlying manager.
                 add { realManager.RecordSaved += Filter(value); }
-                // Filter builds a new delegate here as well, not the one created in add.
                 remove { realManager.RecordSaved -= Filter(value); }
             }
 

@@ -14,7 +14,6 @@ using Ultima.EditableObjects;
 using Ultima.Localization;
 using Ultima.Metadata.Serialization;
 using System.ComponentModel.Composition;
-using Ultima.Metadata.ClassDescriptors;
 using System.Drawing;
 
 namespace Ultima.Metadata

@@ -1210,7 +1210,7 @@ namespace Ultima.Metadata
         /// <summary>
         /// Display string format.
         /// </summary>
-        public const string ValueDisplayFormat = @"{Name}";
+        public const string ValueDisplayFormat = @"{FileName}";
 
         #endregion
 

@@ -298,7 +298,7 @@ namespace Ultima.Metadata
 		/// Metadata tags.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.AssociationAttribute(ThisKey="ID", OtherKey="RefObjectID", IsForeignKey=true)]
-		public global::Ultima.Metadata.DictionaryTable<MetadataTag> Tags
+		public global::Ultima.DictionaryTable<MetadataTag> Tags
 		{
 			get
 			{
@@ -315,7 +315,7 @@ namespace Ultima.Metadata
 		/// Document subtypes.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.AssociationAttribute(ThisKey="ID", OtherKey="DocumentCommandID", IsForeignKey=true)]
-		public global::Ultima.Metadata.DictionaryTable<DocumentCommandToSubtype> DocumentSubtypes
+		public global::Ultima.DictionaryTable<DocumentCommandToSubtype> DocumentSubtypes
 		{
 			get
 			{
@@ -332,7 +332,7 @@ namespace Ultima.Metadata
 		/// Caption translations.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.AssociationAttribute(ThisKey="ID", OtherKey="RefObjectID", IsForeignKey=true)]
-		public global::Ultima.Metadata.DictionaryTable<MetadataTranslation> CaptionTranslations
+		public global::Ultima.DictionaryTable<MetadataTranslation> CaptionTranslations
 		{
 			get
 			{

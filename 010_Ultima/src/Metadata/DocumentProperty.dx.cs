@@ -21,7 +21,7 @@ namespace Ultima.Metadata
     [Serializable]
     [LocalizedDisplayName(typeof(global::Ultima.Metadata.DocumentProperty), "Ultima.Metadata.Classes.Resources", "DocumentProperty")]
     [Table(Name = "KERNEL.VDOC_PROPERTIES")]
-    public class DocumentProperty : global::Ultima.Metadata.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, ISerializable, ICloneable, IRevertibleChangeTracking, IEditableObject, INotifyPropertyChanging, INotifyPropertyChanged, IEquatable<DocumentProperty>
+    public class DocumentProperty : global::Ultima.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, ISerializable, ICloneable, IRevertibleChangeTracking, IEditableObject, INotifyPropertyChanging, INotifyPropertyChanged, IEquatable<DocumentProperty>
     { 	
         [Column(Name = "ID", CanBeNull = false, IsPrimaryKey = true)]
         [Browsable(true)]

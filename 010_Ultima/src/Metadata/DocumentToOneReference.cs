@@ -10,9 +10,7 @@ namespace Ultima.Metadata {
     using Ultima.ClassDescriptors;
     using Ultima.EditableObjects;
     using Ultima.Localization;
-    using Column = System.Data.Linq.Mapping.ColumnAttribute;
     using ComponentModel = System.ComponentModel;
-    using Table = System.Data.Linq.Mapping.TableAttribute;
     using Ultima.Toolbox;
     
     

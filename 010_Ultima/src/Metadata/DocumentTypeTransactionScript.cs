@@ -22,7 +22,7 @@ namespace Ultima.Metadata
 	[Serializable]
 	[Ultima.Localization.LocalizedDisplayName(typeof(DocumentTypeTransactionScript), "Ultima.Metadata.Classes.Resources", "DocumentTypeTransactionScript")]
 	[global::System.Data.Linq.Mapping.Table(Name = "KERNEL.VDOC_TYPE_TSCRIPTS")]
-	public class DocumentTypeTransactionScript : Ultima.EditableObjects.IDictionaryRecord
+	public class DocumentTypeTransactionScript : Ultima.IDictionaryRecord
 	{
 		#region Static members
 

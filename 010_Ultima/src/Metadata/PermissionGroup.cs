@@ -21,7 +21,7 @@ namespace Ultima.Metadata
 	[Serializable]
 	[Table(Name = "KERNEL.PERMISSION_GROUPS")]
 	[LocalizedDisplayName(typeof(PermissionGroup), "Ultima.Metadata.Classes.Resources", "PermissionGroup")]
-	public class PermissionGroup : Ultima.Metadata.IDictionaryRecord, Ultima.EditableObjects.IBusinessObject, Ultima.EditableObjects.IEntity, System.Runtime.Serialization.ISerializable, System.ICloneable, System.ComponentModel.IRevertibleChangeTracking, System.ComponentModel.IChangeTracking, System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, System.IEquatable<PermissionGroup>
+	public class PermissionGroup : Ultima.IDictionaryRecord, Ultima.EditableObjects.IBusinessObject, Ultima.EditableObjects.IEntity, System.Runtime.Serialization.ISerializable, System.ICloneable, System.ComponentModel.IRevertibleChangeTracking, System.ComponentModel.IChangeTracking, System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, System.IEquatable<PermissionGroup>
 	{
 
 		#region Constructors

@@ -40,7 +40,7 @@ namespace Ultima.Metadata {
 	[global::System.Data.Linq.Mapping.TableAttribute(Name = "KERNEL.VPF_TO_DOC_SUBTYPES")]
 	[LocalizedDisplayName(typeof(global::Ultima.Metadata.PrintFormToDocumentSubtype), "Ultima.Metadata.Classes.Resources", "PrintFormToDocumentSubtype")]
 	[Serializable]
-	public class PrintFormToDocumentSubtype : global::Ultima.Metadata.IDictionaryRecord, IBusinessObject, IEntity, ISerializable, ICloneable, IRevertibleChangeTracking, IChangeTracking, IEditableObject, INotifyPropertyChanging, INotifyPropertyChanged, IEquatable<PrintFormToDocumentSubtype> {
+	public class PrintFormToDocumentSubtype : global::Ultima.IDictionaryRecord, IBusinessObject, IEntity, ISerializable, ICloneable, IRevertibleChangeTracking, IChangeTracking, IEditableObject, INotifyPropertyChanging, INotifyPropertyChanged, IEquatable<PrintFormToDocumentSubtype> {
 		/// <summary>
 		/// Each column value is held in an EditableValue, which IsChanged, RejectChanges,
 		/// AcceptChanges and the edit methods below query and reset. LINQ to SQL maps this class to
@@ -645,42 +645,42 @@ namespace Ultima.Metadata {
 			}
 		}
 		
-		IKeyValueStore<string, global::Ultima.Metadata.ILinkTable> IDictionaryRecord.LinkTables {
+		IKeyValueStore<string, global::Ultima.ILinkTable> IDictionaryRecord.LinkTables {
 			// The store is created on first access and then reused.
-			get { return linkTableStore ?? (linkTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, global::Ultima.Metadata.ILinkTable>(GetLinkTable, SetLinkTable)); }
+			get { return linkTableStore ?? (linkTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, global::Ultima.ILinkTable>(GetLinkTable, SetLinkTable)); }
 		}
 		
-		private KeyValueStore<string, global::Ultima.Metadata.ILinkTable> linkTableStore;
+		private KeyValueStore<string, global::Ultima.ILinkTable> linkTableStore;
 		
 		/// <summary>
 		/// This class declares no link tables, so every name throws ArgumentOutOfRangeException on
 		/// both get and set.
 		/// </summary>
-		private void SetLinkTable(string linkTableName, global::Ultima.Metadata.ILinkTable linkTableRecords) {
+		private void SetLinkTable(string linkTableName, global::Ultima.ILinkTable linkTableRecords) {
 			switch (linkTableName) {
 			default:
 				throw new ArgumentOutOfRangeException("linkTableName");
 			}
 		}
 		
-		private global::Ultima.Metadata.ILinkTable GetLinkTable(string linkTableName) {
+		private global::Ultima.ILinkTable GetLinkTable(string linkTableName) {
 			switch (linkTableName) {
 			default:
 				throw new ArgumentOutOfRangeException("linkTableName");
 			}
 		}
 		
-		IKeyValueStore<string, global::Ultima.Metadata.IDictionaryTable> IDictionaryRecord.DictionaryLists {
-			get { return dictionaryTableStore ?? (dictionaryTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, global::Ultima.Metadata.IDictionaryTable>(GetDictionaryTable, SetDictionaryTable)); }
+		IKeyValueStore<string, global::Ultima.IDictionaryTable> IDictionaryRecord.DictionaryLists {
+			get { return dictionaryTableStore ?? (dictionaryTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, global::Ultima.IDictionaryTable>(GetDictionaryTable, SetDictionaryTable)); }
 		}
 		
-		private KeyValueStore<string, global::Ultima.Metadata.IDictionaryTable> dictionaryTableStore;
+		private KeyValueStore<string, global::Ultima.IDictionaryTable> dictionaryTableStore;
 		
 		/// <summary>
 		/// This class declares no dictionary tables, so every name throws
 		/// ArgumentOutOfRangeException on both get and set.
 		/// </summary>
-		private void SetDictionaryTable(string dictionaryTableName, global::Ultima.Metadata.IDictionaryTable dictionaryTableRecords) {
+		private void SetDictionaryTable(string dictionaryTableName, global::Ultima.IDictionaryTable dictionaryTableRecords) {
 			switch (dictionaryTableName) {
 			default:
 				throw new ArgumentOutOfRangeException("dictionaryTableName");

@@ -42,8 +42,8 @@ namespace Ultima.Metadata
 		static PropertyChangingEventArgs allPropertiesChangingArgs = new PropertyChangingEventArgs(null);
 		static PropertyChangedEventArgs allPropertiesChangedArgs = new PropertyChangedEventArgs(null);
 
-		readonly EditableValue<long> parentIDValue;
-		readonly EditableValue<long> childIDValue;
+		EditableValue<long> parentIDValue;
+		EditableValue<long> childIDValue;
 
 		/// <summary>
 		/// Serialized with the record but not copied by the copy constructor or Clone.

@@ -5,7 +5,7 @@ namespace Ultima.Metadata
 	[global::System.Serializable]
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="KERNEL.VSCRIPT_USER_PARAMS")]
 	[global::Ultima.Localization.LocalizedDisplayNameAttribute(typeof(global::Ultima.Metadata.ScriptUserParameter), "Ultima.Metadata.Classes.Resources", "ScriptUserParameter")]
-	public class ScriptUserParameter : global::Ultima.Metadata.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, global::System.Runtime.Serialization.ISerializable, global::System.ICloneable, global::System.ComponentModel.IRevertibleChangeTracking, global::System.ComponentModel.IChangeTracking, global::System.ComponentModel.IEditableObject, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, global::System.IEquatable<global::Ultima.Metadata.ScriptUserParameter>
+	public class ScriptUserParameter : global::Ultima.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, global::System.Runtime.Serialization.ISerializable, global::System.ICloneable, global::System.ComponentModel.IRevertibleChangeTracking, global::System.ComponentModel.IChangeTracking, global::System.ComponentModel.IEditableObject, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, global::System.IEquatable<global::Ultima.Metadata.ScriptUserParameter>
 	{
 		/// <summary>
 		/// These names route the indexer, IsPropertyChanged and the descriptors by string. Each
@@ -55,7 +55,7 @@ namespace Ultima.Metadata
 		private global::Ultima.Metadata.Script scriptReference;
 		private global::Ultima.Metadata.PropertyType typeReference;
 		private global::Ultima.Metadata.Dictionary referencedDictionaryReference;
-		private global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation> captionTranslations;
+		private global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation> captionTranslations;
 
 		/// <summary>This class was automatically generated.</summary>
 		public ScriptUserParameter()
@@ -76,7 +76,7 @@ namespace Ultima.Metadata
 			referencedDictionaryIDValue = new global::Ultima.EditableObjects.EditableValue<long?>();
 			// Every ListChanged on the table raises PropertyChanged("CaptionTranslations"). No
 			// PropertyChanging is raised for table edits.
-			CaptionTranslations = new global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>();
+			CaptionTranslations = new global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>();
 			CaptionTranslations.ListChanged += new global::System.ComponentModel.ListChangedEventHandler((s, e) => OnPropertyChanged(new global::System.ComponentModel.PropertyChangedEventArgs("CaptionTranslations")));
 		}
 
@@ -102,7 +102,7 @@ namespace Ultima.Metadata
 				sortIndexValue = new global::Ultima.EditableObjects.EditableValue<int?>(other.sortIndexValue);
 				defaultValueValue = new global::Ultima.EditableObjects.EditableValue<string>(other.defaultValueValue);
 				referencedDictionaryIDValue = new global::Ultima.EditableObjects.EditableValue<long?>(other.referencedDictionaryIDValue);
-				CaptionTranslations = new global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>();
+				CaptionTranslations = new global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>();
 				// Each translation is rebuilt through the MetadataTranslation copy constructor.
 				// The copy runs before ListChanged is subscribed, so filling the new table raises
 				// no PropertyChanged on this object.
@@ -138,7 +138,7 @@ namespace Ultima.Metadata
 			referencedDictionaryIDValue = new global::Ultima.EditableObjects.EditableValue<long?>(info, new global::System.Runtime.Serialization.StreamingContext(context.State, 10));
 			// The translations table is restored as one serialized value. The ListChanged handler
 			// is then attached here because the default constructor did not run.
-			CaptionTranslations = (global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>)info.GetValue("CaptionTranslations", typeof(global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>));
+			CaptionTranslations = (global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>)info.GetValue("CaptionTranslations", typeof(global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation>));
 			CaptionTranslations.ListChanged += new global::System.ComponentModel.ListChangedEventHandler((s, e) => OnPropertyChanged(new global::System.ComponentModel.PropertyChangedEventArgs("CaptionTranslations")));
 			// The references are restored as written, so any that were null when serialized come
 			// back null.
@@ -1094,7 +1094,7 @@ namespace Ultima.Metadata
 		/// The store is created on first access. This class has no link tables, so every get or set
 		/// by name throws ArgumentOutOfRangeException.
 		/// </summary>
-		global::Ultima.EditableObjects.IKeyValueStore<string, Ultima.Metadata.ILinkTable> IDictionaryRecord.LinkTables => linkTableStore ?? (linkTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, Ultima.Metadata.ILinkTable>(GetLinkTable, SetLinkTable)); private global::Ultima.EditableObjects.KeyValueStore<string, Ultima.Metadata.ILinkTable> linkTableStore;
+		global::Ultima.EditableObjects.IKeyValueStore<string, Ultima.ILinkTable> IDictionaryRecord.LinkTables => linkTableStore ?? (linkTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, Ultima.ILinkTable>(GetLinkTable, SetLinkTable)); private global::Ultima.EditableObjects.KeyValueStore<string, Ultima.ILinkTable> linkTableStore;
 		private void SetLinkTable(string linkTableName, ILinkTable linkTableRecords)
 		{
 			switch (linkTableName)
@@ -1111,7 +1111,7 @@ namespace Ultima.Metadata
 			}
 		}
 
-		global::Ultima.EditableObjects.IKeyValueStore<string, Ultima.Metadata.IDictionaryTable> IDictionaryRecord.DictionaryLists => dictionaryTableStore ?? (dictionaryTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, Ultima.Metadata.IDictionaryTable>(GetDictionaryTable, SetDictionaryTable)); private global::Ultima.EditableObjects.KeyValueStore<string, Ultima.Metadata.IDictionaryTable> dictionaryTableStore;
+		global::Ultima.EditableObjects.IKeyValueStore<string, Ultima.IDictionaryTable> IDictionaryRecord.DictionaryLists => dictionaryTableStore ?? (dictionaryTableStore = new global::Ultima.EditableObjects.KeyValueStore<string, Ultima.IDictionaryTable>(GetDictionaryTable, SetDictionaryTable)); private global::Ultima.EditableObjects.KeyValueStore<string, Ultima.IDictionaryTable> dictionaryTableStore;
 		/// <summary>
 		/// CaptionTranslations is the only dictionary list. Any other name throws
 		/// ArgumentOutOfRangeException.
@@ -1128,7 +1128,7 @@ namespace Ultima.Metadata
 			}
 		}
 
-		private global::Ultima.Metadata.IDictionaryTable GetDictionaryTable(string dictionaryTableName)
+		private global::Ultima.IDictionaryTable GetDictionaryTable(string dictionaryTableName)
 		{
 			switch (dictionaryTableName)
 			{
@@ -1419,7 +1419,7 @@ namespace Ultima.Metadata
 		public global::Ultima.Metadata.Dictionary ReferencedDictionary { get => referencedDictionaryReference; set => referencedDictionaryReference = value; }
 		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(IsForeignKey = true, ThisKey = "ID", OtherKey = "RefObjectID")]
-		public global::Ultima.EditableObjects.DictionaryTable<global::Ultima.Metadata.MetadataTranslation> CaptionTranslations { get => captionTranslations; private set => captionTranslations = value; }
+		public global::Ultima.DictionaryTable<global::Ultima.Metadata.MetadataTranslation> CaptionTranslations { get => captionTranslations; private set => captionTranslations = value; }
 		}
 }
 #pragma warning restore 1591

@@ -9,7 +9,7 @@ namespace Ultima.Metadata
 	[System.SerializableAttribute]
 	[Ultima.Localization.LocalizedDisplayNameAttribute(typeof(global::Ultima.Metadata.Service), "Ultima.Metadata.Classes.Resources", "Service")]
 	[System.Data.Linq.Mapping.TableAttribute(Name="KERNEL.VSERVICES")]
-	public class Service : global::Ultima.Metadata.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, global::System.Runtime.Serialization.ISerializable, global::System.ICloneable, global::System.ComponentModel.IRevertibleChangeTracking, global::System.ComponentModel.IChangeTracking, global::System.ComponentModel.IEditableObject, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, global::System.IEquatable<global::Ultima.Metadata.Service>
+	public class Service : global::Ultima.IDictionaryRecord, global::Ultima.EditableObjects.IBusinessObject, global::Ultima.EditableObjects.IEntity, global::System.Runtime.Serialization.ISerializable, global::System.ICloneable, global::System.ComponentModel.IRevertibleChangeTracking, global::System.ComponentModel.IChangeTracking, global::System.ComponentModel.IEditableObject, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, global::System.IEquatable<global::Ultima.Metadata.Service>
 	{
 	        public Service()
 	        {
@@ -1057,7 +1057,7 @@ namespace Ultima.Metadata
 		/// Set only by the constructors, so the ListChanged handler stays on the table in use.
 		/// </summary>
 		[System.Data.Linq.Mapping.AssociationAttribute(IsForeignKey = true, ThisKey = "ID", OtherKey = "RefObjectID")]
-        public Ultima.Metadata.DictionaryTable<MetadataTag> Tags { get; private set; }
+        public Ultima.DictionaryTable<MetadataTag> Tags { get; private set; }
 
 		#endregion
 	}

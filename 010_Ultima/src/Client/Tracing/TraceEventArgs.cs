@@ -89,12 +89,9 @@ namespace Ultima.Client.Tracing
 
         protected override bool AllowInvocation(object sender, T args)
         {
-            // When WithStackTrace is false, StackTrace is cleared on the args object itself, so
-            // other code holding the same instance also loses it.
-            if (!WithStackTrace)
-            {
-                args.StackTrace = null;
-            }
+            // The args object is shared by all subscribers, so each filter sets the trace its own
+            // subscriber gets; one that leaves it out does not take it from the next one.
+            args.StackTrace = WithStackTrace ? args.CapturedStackTrace : null;
 
             // Always allows the invocation: this filter only trims events and never drops them.
             return true;

@@ -38,11 +38,12 @@ namespace Ultima.Reporting.SqlGenerating
 
             string[] colLines = SqlQuery.SplitIntoLines(Column);
 
-            foreach (string line in colLines)
+            for (int i = 0; i < colLines.Length; i++)
             {
+                string line = colLines[i];
                 // A multi-line column keeps its line breaks, but none follows the last line, so a
                 // closing parenthesis or alias stays on that line.
-                if (line == colLines.Last())
+                if (i == colLines.Length - 1)
                 {
                     stringBuilder.Append(line);
                 }

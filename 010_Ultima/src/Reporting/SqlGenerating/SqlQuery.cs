@@ -154,7 +154,7 @@ namespace Ultima.Reporting.SqlGenerating
                 whereExpr = leftAlias + "." + whereExpr;
             }
 
-            string conditionExpr = this.GetValueConditionExpression(condition);
+            string conditionExpr = condition == ValueCondition.IsNull || condition == ValueCondition.IsNotNull ? null : this.GetValueConditionExpression(condition);
 
             // IS NULL and IS NOT NULL take no right side, so no parameter is created.
             if (condition == ValueCondition.IsNull || condition == ValueCondition.IsNotNull)
@@ -273,13 +273,12 @@ namespace Ultima.Reporting.SqlGenerating
         /// </summary>
         public void AddUnitedQuery(SqlQuery query)
         {
-            this.unitedQueries.Add(query);
-
             if (query.ParentQuery != null)
             {
                 throw new InvalidOperationException();
             }
 
+            this.unitedQueries.Add(query);
             query.ParentQuery = this;
         }
 
