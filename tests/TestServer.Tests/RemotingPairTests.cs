@@ -51,11 +51,12 @@ namespace TestServer.Tests
                         ReadUntil(client, "42", clientLog);
                         ReadUntil(client, "Finished... Press Enter to close.", clientLog);
                         ReadUntil(client, "TestEvent Fired!", clientLog);
+                        ReadUntil(server, "Waiting to trigger event in 00:00:00.5000000", serverLog);
+                        // The client must stay until the event call has returned to the server.
+                        ReadUntil(server, "Triggered...", serverLog);
                         client.StandardInput.WriteLine();
                         Assert.True(client.WaitForExit(10000));
                     }
-                    ReadUntil(server, "Waiting to trigger event in 00:00:00.5000000", serverLog);
-                    ReadUntil(server, "Triggered...", serverLog);
                 }
                 finally
                 {
