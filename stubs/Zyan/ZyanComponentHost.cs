@@ -155,7 +155,8 @@ namespace Zyan.Communication
     internal class Subscription
     {
         private readonly ZyanDispatcher owner;
-        private readonly string eventName;
+        private readonly EventInfo eventInfo;
+        private readonly Delegate handler;
         private readonly RemoteEventSink sink;
         private readonly IEventFilter filter;
 
@@ -165,7 +166,8 @@ namespace Zyan.Communication
             SessionId = sessionId;
             Id = id;
             InterfaceType = interfaceType;
-            this.eventName = eventName;
+            eventInfo = interfaceType.GetEvent(eventName);
+            handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, typeof(Subscription).GetMethod(nameof(Fire)));
             this.sink = sink;
             this.filter = filter;
         }
@@ -179,8 +181,7 @@ namespace Zyan.Communication
         /// </summary>
         public void Attach(object instance)
         {
-            var eventInfo = InterfaceType.GetEvent(eventName);
-            eventInfo.AddEventHandler(instance, Delegate.CreateDelegate(eventInfo.EventHandlerType, this, typeof(Subscription).GetMethod(nameof(Fire))));
+            eventInfo.AddEventHandler(instance, handler);
         }
 
         /// <summary>
@@ -196,7 +197,7 @@ namespace Zyan.Communication
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine("Dropping subscription to {0}: {1}", eventName, ex.Message);
+                Console.Error.WriteLine("Dropping subscription to {0}: {1}", eventInfo.Name, ex.Message);
                 owner.Unsubscribe(Id);
             }
         }
