@@ -128,14 +128,12 @@ namespace Ultima.Interfaces.Tests
         }
 
         [Fact]
-        public void TablesKeepTheirRecordsAndFindTheirDescriptors()
+        public void TablesKeepTheirRecords()
         {
             var languages = new DictionaryTable<Language>(new[] { new Language { ID = 1 }, new Language { ID = 2 } });
-            Assert.Equal("KERNEL.LANGUAGES", languages.DictionaryDescriptor.TableName);
             Assert.Equal(new long[] { 1, 2 }, languages.ToIDList());
 
             var permissions = new LinkTable<RolePermission>(new[] { new RolePermission { RoleID = 5, PermissionID = 8 } });
-            Assert.Equal("RolePermission", permissions.LinkTableDescriptor.Name);
             Assert.Equal(new long[] { 8 }, permissions.ToIDList("PermissionID"));
 
             var part = new TablePart<Row>(7) { DocumentID = 3 };

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Ultima.Dictionaries;
-using Ultima.Exceptions;
 using Ultima.Metadata;
 using Xunit;
 
@@ -70,24 +69,6 @@ namespace Ultima.Interfaces.Tests
             Assert.DoesNotContain("c", picks);
             Assert.Equal("tcp://h:1/UltimaServer", new ServerAddressCollection { new ServerAddress { Host = "h", Port = 1 } }.GetServer().Url);
             Assert.Throws<InvalidOperationException>(() => new ServerAddressCollection().GetServer());
-        }
-
-        [Fact]
-        public void TranslationRuleMatchesTypeAndMessageAndGivesTheLanguageText()
-        {
-            var translation = new ExceptionTranslation { TypePattern = "InvalidOperationException", MessagePattern = "deadlock", SortIndex = 1 };
-            translation.Texts.Add(new ExceptionTranslationTexts { LanguageID = Language.Constants.Russian, Text = "Повторите попытку" });
-            var rule = translation.CreateRule();
-
-            Assert.True(rule.IsMatch(new InvalidOperationException("a deadlock was detected")));
-            Assert.False(rule.IsMatch(new ArgumentException("a deadlock was detected")));
-            Assert.False(rule.IsMatch(new InvalidOperationException("timeout")));
-            Assert.Equal("Повторите попытку", rule.GetText(Language.Constants.Russian));
-            Assert.Null(rule.GetText(Language.Constants.English));
-
-            var regex = new ExceptionTranslationRule(@"^Ultima\..*FgaException$", @"^ORA-\d+", null, true, 2);
-            Assert.True(regex.IsMatch(new TranslatedWarningException("Ultima.Exceptions.DictionaryFgaException", "ORA-20001: denied")));
-            Assert.False(regex.IsMatch(new TranslatedWarningException("Ultima.Exceptions.DictionaryFgaException", "denied")));
         }
     }
 }

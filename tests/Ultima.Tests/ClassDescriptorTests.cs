@@ -135,9 +135,31 @@ namespace Ultima.Tests
 				TableName = "NOTES",
 				Guid = new Guid("00000000-0000-0000-0000-000000000001"),
 				Comments = "Say \"hi\"",
-				Properties = new List<ScalarPropertyDescriptor> { new ScalarPropertyDescriptor { Name = "Text", Caption = "Text", Type = PropertyTypes.Text } },
+				DisplayFormat = "{Text}",
+				Properties = new List<ScalarPropertyDescriptor>
+				{
+					new ScalarPropertyDescriptor { Name = "Text", Caption = "Text", Type = PropertyTypes.Text },
+					new ScalarPropertyDescriptor { Name = "Count", Caption = "Count", Type = PropertyTypes.Long },
+					new ScalarPropertyDescriptor { Name = "Done", Caption = "Done", Type = PropertyTypes.Boolean },
+				},
 			};
-			var expected = string.Join(Environment.NewLine,
+			// Long and Boolean share their values with aliases; the original member's name is written.
+			Func<string, string, string[]> property = (name, type) => new[]
+			{
+				"\t\tnew ScalarPropertyDescriptor",
+				"\t\t{",
+				"\t\t\tName = \"" + name + "\",",
+				"\t\t\tCaption = ResourceHelper.GetString(typeof(Note).Assembly, \"My.Resources\", \"Note_" + name + "\"),",
+				"\t\t\tType = PropertyTypes." + type + ",",
+				"\t\t\tColumnName = null,",
+				"\t\t\tDefaultValue = null,",
+				"\t\t\tComments = null,",
+				"\t\t\tStringSize = 0,",
+				"\t\t\tIsRequired = false,",
+				"\t\t\tIsPrimaryKey = false,",
+				"\t\t},",
+			};
+			var expected = string.Join(Environment.NewLine, new[] {
 				"new ClassDescriptor",
 				"{",
 				"\tName = \"Note\",",
@@ -149,26 +171,16 @@ namespace Ultima.Tests
 				"\tComments = \"Say \\\"hi\\\"\",",
 				"\tGuid = new Guid(\"00000000-0000-0000-0000-000000000001\"),",
 				"\tDisplayFormat = \"{Text}\",",
-				"\tFilterProperties = new List<string> { \"Text\" },",
+				"\tFilterProperties = new List<string> { \"Text\", \"Count\", \"Done\" },",
 				"\tIsKernel = false,",
 				"\tIconName = null,",
 				"\tLargeIconName = null,",
 				"\tIcon = null,",
 				"\tLargeIcon = null,",
 				"\tProperties = new List<ScalarPropertyDescriptor>",
-				"\t{",
-				"\t\tnew ScalarPropertyDescriptor",
-				"\t\t{",
-				"\t\t\tName = \"Text\",",
-				"\t\t\tCaption = ResourceHelper.GetString(typeof(Note).Assembly, \"My.Resources\", \"Note_Text\"),",
-				"\t\t\tType = PropertyTypes.Text,",
-				"\t\t\tColumnName = null,",
-				"\t\t\tDefaultValue = null,",
-				"\t\t\tComments = null,",
-				"\t\t\tStringSize = 0,",
-				"\t\t\tIsRequired = false,",
-				"\t\t\tIsPrimaryKey = false,",
-				"\t\t},",
+				"\t{" }
+				.Concat(property("Text", "Text")).Concat(property("Count", "Long")).Concat(property("Done", "Boolean"))
+				.Concat(new[] {
 				"\t},",
 				"\tLookupProperties = new List<LookupPropertyDescriptor>",
 				"\t{",
@@ -181,7 +193,7 @@ namespace Ultima.Tests
 				"\t\t},",
 				"\t},",
 				"}",
-				"");
+				"" }));
 			Assert.Equal(expected, CodeGenerationHelper.GenerateText(descriptor, 0, "My.Resources"));
 		}
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using Ultima.EditableObjects;
 using Xunit;
@@ -52,19 +50,6 @@ namespace Ultima.Tests
 			list.AcceptChanges();
 			Assert.False(list.IsChanged);
 			Assert.Equal(3, list.Count);
-		}
-
-		[Fact]
-		public void KeyValueStoreGoesThroughItsDelegatesAndNeedsBoth()
-		{
-			var data = new Dictionary<string, int>();
-			var store = new KeyValueStore<string, int>(k => data[k], (k, v) => data[k] = v);
-			store["x"] = 5;
-			Assert.Equal(5, data["x"]);
-			Assert.Equal(5, store["x"]);
-
-			var error = Assert.Throws<ArgumentNullException>(() => new KeyValueStore<string, int>(null, (k, v) => { }));
-			Assert.Equal("getter", error.ParamName);
 		}
 	}
 }

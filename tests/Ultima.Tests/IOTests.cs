@@ -44,7 +44,6 @@ namespace Ultima.Tests
 			Assert.Equal(new object[] { "Hallo", 42 }, parser.OrderByDescending(p => p.Key).Select(p => p.Value));
 
 			var builder = parser.Build("Strings", CultureInfo.GetCultureInfo("de-DE"));
-			Assert.Equal("Strings.de-DE.resources", builder.ResourceName);
 			var stream = new MemoryStream();
 			builder.Save(stream);
 			using (var set = new ResourceSet(new MemoryStream(stream.ToArray())))

@@ -27,6 +27,8 @@ namespace Ultima.Tests
 			Assert.Equal("Hi. This is a test.", "Hi. This is a test. More.".ExtractFirstSentence());
 			Assert.Equal("A long first sentence.", "A long first sentence. Second.".ExtractFirstSentence());
 			Assert.Equal("No stop", "No stop".ExtractFirstSentence());
+			Assert.Equal("Hi. Ok sure", "Hi. Ok sure".ExtractFirstSentence());
+			Assert.Equal("Hi. Yo. This is long enough.", "Hi. Yo. This is long enough.".ExtractFirstSentence());
 		}
 
 		[Fact]

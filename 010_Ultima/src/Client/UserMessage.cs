@@ -8,6 +8,5 @@ namespace Ultima.Client
 	[Serializable]
 	public class UserMessage
 	{
-		public string Text { get; set; }
 	}
 }

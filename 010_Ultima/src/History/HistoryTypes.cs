@@ -8,10 +8,6 @@ namespace Ultima.History
     [Serializable]
     public class LogChange
     {
-        public long UserID { get; set; }
-        public DateTime ChangeDate { get; set; }
-        public object OldValue { get; set; }
-        public object NewValue { get; set; }
     }
 
     /// <summary>
@@ -20,7 +16,5 @@ namespace Ultima.History
     [Serializable]
     public class DbTableInfo
     {
-        public string SchemaName { get; set; }
-        public string TableName { get; set; }
     }
 }

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
-using Ultima.Exceptions;
 
 namespace Ultima.Metadata
 {
     /// <summary>
-    /// A rule built from an <see cref="ExceptionTranslation"/>: it recognises an exception by its
-    /// type name and message and gives the text to show instead, per language. An empty pattern
-    /// matches anything. Plain patterns compare the type name whole (full or short name) and look
-    /// for the message pattern inside the message; with useRegexp both are regular expressions.
+    /// A rule built from an <see cref="ExceptionTranslation"/>: the patterns of an exception's type
+    /// name and message, and the text to show instead, per language.
     /// </summary>
     [Serializable]
     public class ExceptionTranslationRule
@@ -18,7 +14,7 @@ namespace Ultima.Metadata
         {
             TypePattern = typePattern;
             MessagePattern = messagePattern;
-            Texts = texts ?? new Dictionary<long, string>();
+            Texts = texts;
             UseRegexp = useRegexp;
             SortIndex = sortIndex;
         }
@@ -35,36 +31,8 @@ namespace Ultima.Metadata
         public bool UseRegexp { get; private set; }
 
         /// <summary>
-        /// Rules are tried in ascending SortIndex order.
+        /// The rule's place among the rules: lower comes first.
         /// </summary>
         public long SortIndex { get; private set; }
-
-        /// <summary>
-        /// A translated (remote) exception is matched by the type name it came from.
-        /// </summary>
-        public bool IsMatch(Exception exception)
-        {
-            var translated = exception as ITranslatedException;
-            var typeName = translated != null && !string.IsNullOrEmpty(translated.SourceTypeName) ? translated.SourceTypeName : exception.GetType().FullName;
-            var message = exception.Message ?? string.Empty;
-
-            var typeMatches = string.IsNullOrEmpty(TypePattern) || (UseRegexp
-                ? Regex.IsMatch(typeName, TypePattern)
-                : typeName == TypePattern || typeName.EndsWith("." + TypePattern, StringComparison.Ordinal));
-            var messageMatches = string.IsNullOrEmpty(MessagePattern) || (UseRegexp
-                ? Regex.IsMatch(message, MessagePattern)
-                : message.IndexOf(MessagePattern, StringComparison.Ordinal) >= 0);
-
-            return typeMatches && messageMatches;
-        }
-
-        /// <summary>
-        /// The text for the language, or null when the rule has none for it.
-        /// </summary>
-        public string GetText(long languageId)
-        {
-            string text;
-            return Texts.TryGetValue(languageId, out text) ? text : null;
-        }
     }
 }

@@ -174,9 +174,8 @@ namespace Ultima.Metadata
 		{
 			if(other != null)
 			{
-				// These replace the -1 values that this() just set, which a readonly field allows
-				// inside a constructor. If other is null, both keys stay -1. Saved, Initialized,
-				// the two Role references and event handlers are never copied.
+				// These replace the -1 values that this() just set. If other is null, both keys stay -1.
+				// Saved, Initialized, the two Role references and event handlers are never copied.
 				parentIDValue = new EditableValue<long>(other.parentIDValue);
 				childIDValue = new EditableValue<long>(other.childIDValue);
 			}

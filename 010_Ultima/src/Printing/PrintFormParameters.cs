@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Ultima.Printing
 {
@@ -9,12 +8,6 @@ namespace Ultima.Printing
     [Serializable]
     public class PrintFormParameters
     {
-        public PrintFormParameters()
-        {
-            Parameters = new Dictionary<string, object>();
-        }
-
-        public IDictionary<string, object> Parameters { get; private set; }
     }
 }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Ultima.Reporting
 {
@@ -25,22 +24,13 @@ namespace Ultima.Reporting
     [Serializable]
     public class TotalColumn
     {
-        public string Name { get; set; }
     }
 
     /// <summary>
-    /// What a totals report shows: its columns and the filters on them.
+    /// What a totals report shows.
     /// </summary>
     [Serializable]
     public class ReportSetup
     {
-        public ReportSetup()
-        {
-            Columns = new List<TotalColumn>();
-            Filters = new List<TotalFilterCondition>();
-        }
-
-        public List<TotalColumn> Columns { get; private set; }
-        public List<TotalFilterCondition> Filters { get; private set; }
     }
 }

@@ -3,12 +3,10 @@ using System;
 namespace Ultima.SessionMgmt
 {
     /// <summary>
-    /// Narrows the sessions ISessionService.GetSessions returns; unset members do not filter.
+    /// Narrows the sessions ISessionService.GetSessions returns.
     /// </summary>
     [Serializable]
     public class SessionsFilter
     {
-        public long? UserID { get; set; }
-        public bool ActiveOnly { get; set; }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-
-using Ultima.Metadata;
 
 namespace Ultima.Versioning
 {
@@ -11,12 +8,6 @@ namespace Ultima.Versioning
     [Serializable]
     public class Changeset
     {
-        public Changeset()
-        {
-            Operations = new List<VersionOperation>();
-        }
-
-        public List<VersionOperation> Operations { get; private set; }
     }
 
     /// <summary>
@@ -25,30 +16,16 @@ namespace Ultima.Versioning
     [Serializable]
     public class VersionSummary
     {
-        public long VersionID { get; set; }
-        public string Comments { get; set; }
-        public DateTime Date { get; set; }
     }
 }
 
 namespace Ultima.Metadata.Validation
 {
     /// <summary>
-    /// Errors found while applying a changeset; valid when there are none.
+    /// What applying a changeset found.
     /// </summary>
     [Serializable]
     public class ValidationResults
     {
-        public ValidationResults()
-        {
-            Errors = new List<string>();
-        }
-
-        public List<string> Errors { get; private set; }
-
-        public bool IsValid
-        {
-            get { return Errors.Count == 0; }
-        }
     }
 }

@@ -52,5 +52,26 @@ namespace Ultima.ClassDescriptors
 			else name = valueType.Name;
 			return valueType == clrType ? name : name + "?";
 		}
+
+		/// <summary>
+		/// The original member's name for the value; ToString() may give any alias that shares it.
+		/// </summary>
+		public static string GetMemberName(this PropertyTypes type)
+		{
+			switch (type)
+			{
+				case PropertyTypes.Long: return nameof(PropertyTypes.Long);
+				case PropertyTypes.Integer: return nameof(PropertyTypes.Integer);
+				case PropertyTypes.Text: return nameof(PropertyTypes.Text);
+				case PropertyTypes.LargeText: return nameof(PropertyTypes.LargeText);
+				case PropertyTypes.String: return nameof(PropertyTypes.String);
+				case PropertyTypes.DateTime: return nameof(PropertyTypes.DateTime);
+				case PropertyTypes.Date: return nameof(PropertyTypes.Date);
+				case PropertyTypes.Binary: return nameof(PropertyTypes.Binary);
+				case PropertyTypes.Decimal: return nameof(PropertyTypes.Decimal);
+				case PropertyTypes.Boolean: return nameof(PropertyTypes.Boolean);
+				default: return type.ToString();
+			}
+		}
 	}
 }

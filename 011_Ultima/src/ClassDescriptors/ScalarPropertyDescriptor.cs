@@ -78,7 +78,7 @@ namespace Ultima.ClassDescriptors
 			.Indent()
 				.AppendLine("Name = {0},", gen.WrapString(this.Name))
 				.AppendLine("Caption = {0},", gen.WrapLocalizedString(this.Caption, this.Name))
-				.AppendLine("Type = PropertyTypes.{0},", this.Type)
+				.AppendLine("Type = PropertyTypes.{0},", this.Type.GetMemberName())
 				.AppendLine("ColumnName = {0},", gen.WrapString(this.ColumnName))
 				.AppendLine("DefaultValue = {0},", gen.WrapString(this.DefaultValue))
 				.AppendLine("Comments = {0},", gen.WrapString(this.Comments))

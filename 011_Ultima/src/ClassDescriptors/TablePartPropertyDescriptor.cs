@@ -63,7 +63,7 @@ namespace Ultima.ClassDescriptors
                 .AppendLine("ID = {0},", ID)
                 .AppendLine("Name = {0},", gen.WrapString(Name))
                 .AppendLine("Caption = {0},", gen.WrapLocalizedString(Caption, Name))
-                .AppendLine("Type = PropertyTypes.{0},", Type)
+                .AppendLine("Type = PropertyTypes.{0},", Type.GetMemberName())
                 .AppendLine("ColumnName = {0},", gen.WrapString(ColumnName))
                 .AppendLine("DefaultValue = {0},", gen.WrapString(DefaultValue))
                 .AppendLine("Comments = {0},", gen.WrapString(Comments))

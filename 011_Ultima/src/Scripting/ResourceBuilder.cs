@@ -24,15 +24,6 @@ namespace Ultima.Scripting
 
 		public CultureInfo Culture { get; private set; }
 
-		/// <summary>
-		/// The manifest resource name a ResourceManager looks for: "Strings.resources" for the
-		/// neutral culture, "Strings.de-DE.resources" for German (Germany).
-		/// </summary>
-		public string ResourceName
-		{
-			get { return Name + (string.IsNullOrEmpty(Culture.Name) ? string.Empty : "." + Culture.Name) + ".resources"; }
-		}
-
 		public void Save(Stream stream)
 		{
 			var writer = new ResourceWriter(stream);

@@ -146,7 +146,7 @@ namespace Ultima.Toolbox
 
 			var result = text.Substring(0, n + 2).Trim();
 			if (result.Length < minLength &&  text.Length > minLength)
-				result = (result + " " + ExtractFirstSentence(text.Substring(n + 1), minLength - result.Length)).TrimEnd();
+				result = (result + " " + ExtractFirstSentence(text.Substring(n + 1), minLength - result.Length).TrimStart()).TrimEnd();
 
 			return result;
 		}
