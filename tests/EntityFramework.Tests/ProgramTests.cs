@@ -63,17 +63,18 @@ namespace EntityFramework.Tests
         }
 
         [Fact]
-        public void Eftest2ServerAddsUsersAndListsThemByName()
+        public void Eftest2FirstMainServesASecondMainThatAddsTwentyUsersAndListsThemByName()
         {
             using (var context = NewUserContext(eftest2))
             {
                 context.Database.Delete();
             }
+            var main = eftest2.GetMethod("Main", Private);
             var output = new StringWriter();
-            var input = new HeldInput();
+            var serverInput = new HeldInput();
             Console.SetOut(output);
-            Console.SetIn(input);
-            var server = new Thread(() => eftest2.GetMethod("RunServer", Private).Invoke(null, null));
+            Console.SetIn(serverInput);
+            var server = new Thread(() => main.Invoke(null, new object[] { new string[0] }));
             server.Start();
             try
             {
@@ -81,21 +82,28 @@ namespace EntityFramework.Tests
                 {
                     Thread.Sleep(100);
                 }
-                using (var connection = new ZyanConnection("tcp://localhost:8195/EntityFrameworkServer"))
+                // The server waits in a ReadLine of its own input; port 8195 is now taken, so this Main is the client.
+                var clientInput = new HeldInput();
+                Console.SetIn(clientInput);
+                var client = new Thread(() => main.Invoke(null, new object[] { new string[0] }));
+                client.Start();
+                using (var context = NewUserContext(eftest2))
                 {
-                    var service = eftest2.GetNestedType("IUserService", BindingFlags.NonPublic);
-                    var proxy = typeof(ZyanConnection).GetMethod("CreateProxy").MakeGenericMethod(service).Invoke(connection, null);
-                    foreach (var name in new[] { "Charles", "Alice", "Bob" })
+                    // Its twenty calls are not awaited: ENTER is pressed once they are in.
+                    while (Names(context).Count < 20 && client.IsAlive)
                     {
-                        service.GetMethod("AddUser").Invoke(proxy, new object[] { name });
+                        Thread.Sleep(100);
                     }
-                    Assert.Equal(new[] { "Alice", "Bob", "Charles" }, (IEnumerable<string>)service.GetMethod("GetUsers").Invoke(proxy, null));
                 }
+                clientInput.Released.Set();
+                client.Join();
                 Assert.Contains("Adding user: Charles", output.ToString());
+                Assert.Contains("20 users in the database: Alice, Alice, Alice, Bob, Bob, Bob, Charles, Charles, Charles, "
+                    + "Dave, Dave, Dave, Erwin, Erwin, Erwin, Roger, Roger, Roger, Steve, Steve", output.ToString());
             }
             finally
             {
-                input.Released.Set();
+                serverInput.Released.Set();
                 server.Join();
             }
         }

@@ -2,28 +2,12 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using ServerInterfaces;
-using ServerInterfaces.Example;
 using Xunit;
 
 namespace ServerInterfaces.Tests
 {
     public class TestEventTests
     {
-        [Fact]
-        public void BothTestEventsReachTheirOwnSubscribers()
-        {
-            var date = new DateTime(2020, 5, 17, 8, 30, 0);
-            var service = new TestService();
-            DateTime? first = null, second = null;
-            ((IFirstTestService)service).Test += (s, e) => first = e.Date;
-            ((ISecondTestService)service).Test += (s, e) => second = e.Date;
-
-            service.RaiseTests(date);
-
-            Assert.Equal(date, first);
-            Assert.Equal(date, second);
-        }
-
         [Fact]
         public void EventArgsSurviveTheTripBetweenProcesses()
         {

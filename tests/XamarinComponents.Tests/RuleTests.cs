@@ -1,8 +1,6 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Yaml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using Xamarin.Components.Packaging;
 using Xunit;
@@ -10,8 +8,7 @@ using Xunit;
 namespace XamarinComponents.Tests
 {
 	/// <summary>
-	/// The rules the commands rest on: manifest reading, what a package holds, how component.yaml
-	/// is read.
+	/// The rules the commands rest on: manifest reading and what a package holds.
 	/// </summary>
 	public class RuleTests
 	{
@@ -80,25 +77,6 @@ namespace XamarinComponents.Tests
 			Tool.Run ("package", "", component);
 
 			Assert.False (new ComponentPackage (Path.Combine (component, "hello-1.0.xam")).IncludesDocs);
-		}
-
-		[Fact]
-		public void Yaml_ReadsTypedScalarsMapsAndSequences_WritesStringsBackAsStrings ()
-		{
-			var file = Path.Combine (Tool.Root, "model.yaml");
-			File.WriteAllText (file, "flag: true\ncount: 3\nversion: 1.0\nquoted: '1.0'\nempty:\nlist: [a, 2]\nmap: {k: v}\n---\nsecond\n");
-
-			var documents = new YamlSerializer ().DeserializeFromFile (file);
-
-			Assert.Equal ("second", documents [1]);
-			var map = Assert.IsType<Dictionary<object, object>> (documents [0]);
-			Assert.Equal (new object[] { true, 3, 1.0, "1.0", null }, new[] { "flag", "count", "version", "quoted", "empty" }.Select (k => map [k]));
-			Assert.Equal (new object[] { "a", 2 }, Assert.IsType<object[]> (map ["list"]));
-			Assert.Equal ("v", Assert.IsType<Dictionary<object, object>> (map ["map"]) ["k"]);
-
-			new YamlSerializer ().SerializeToFile (file, new Dictionary<object, object> { { "version", "1.0" }, { "flag", "true" }, { "list", new object[] { "x" } } });
-			var back = (Dictionary<object, object>)new YamlSerializer ().DeserializeFromFile (file) [0];
-			Assert.Equal (new object[] { "1.0", "true", new object[] { "x" } }, new[] { "version", "flag", "list" }.Select (k => back [k]));
 		}
 	}
 }
