@@ -10,6 +10,22 @@ namespace Ultima.Metadata
 	// record defines.
 
 	/// <summary>
+	/// The class descriptor of a referenced class: its name, and its caption from the metadata resources.
+	/// </summary>
+	internal static class ReferencedClass
+	{
+		public static T Describe<T>(Type type) where T : ClassDescriptor, new()
+		{
+			return new T
+			{
+				Name = type.Name,
+				Caption = ResourceHelper.GetString(type.Assembly, "Ultima.Metadata.Classes.Resources", type.Name),
+				Type = type,
+			};
+		}
+	}
+
+	/// <summary>
 	/// Dictionary: a user-defined reference table.
 	/// </summary>
 	[Serializable]
@@ -21,15 +37,7 @@ namespace Ultima.Metadata
 
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "Dictionary",
-					Caption = ResourceHelper.GetString(typeof(Dictionary).Assembly, "Ultima.Metadata.Classes.Resources", "Dictionary"),
-					Type = typeof(Dictionary),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(Dictionary)); }
 		}
 
 		/// <summary>
@@ -49,15 +57,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "DocumentType",
-					Caption = ResourceHelper.GetString(typeof(DocumentType).Assembly, "Ultima.Metadata.Classes.Resources", "DocumentType"),
-					Type = typeof(DocumentType),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(DocumentType)); }
 		}
 	}
 
@@ -73,15 +73,7 @@ namespace Ultima.Metadata
 
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "TablePartType",
-					Caption = ResourceHelper.GetString(typeof(TablePartType).Assembly, "Ultima.Metadata.Classes.Resources", "TablePartType"),
-					Type = typeof(TablePartType),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(TablePartType)); }
 		}
 
 		/// <summary>
@@ -101,15 +93,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "Total",
-					Caption = ResourceHelper.GetString(typeof(Total).Assembly, "Ultima.Metadata.Classes.Resources", "Total"),
-					Type = typeof(Total),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(Total)); }
 		}
 	}
 
@@ -121,15 +105,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "Interface",
-					Caption = ResourceHelper.GetString(typeof(Interface).Assembly, "Ultima.Metadata.Classes.Resources", "Interface"),
-					Type = typeof(Interface),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(Interface)); }
 		}
 	}
 
@@ -141,15 +117,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "Message",
-					Caption = ResourceHelper.GetString(typeof(Message).Assembly, "Ultima.Metadata.Classes.Resources", "Message"),
-					Type = typeof(Message),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(Message)); }
 		}
 	}
 
@@ -161,15 +129,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "MessageTopic",
-					Caption = ResourceHelper.GetString(typeof(MessageTopic).Assembly, "Ultima.Metadata.Classes.Resources", "MessageTopic"),
-					Type = typeof(MessageTopic),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(MessageTopic)); }
 		}
 	}
 
@@ -181,15 +141,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DocumentDescriptor
-				{
-					Name = "Document",
-					Caption = ResourceHelper.GetString(typeof(Document).Assembly, "Ultima.Metadata.Classes.Resources", "Document"),
-					Type = typeof(Document),
-				};
-			}
+			get { return ReferencedClass.Describe<DocumentDescriptor>(typeof(Document)); }
 		}
 	}
 
@@ -205,15 +157,7 @@ namespace Ultima.Metadata
 
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "LinkTable",
-					Caption = ResourceHelper.GetString(typeof(LinkTable).Assembly, "Ultima.Metadata.Classes.Resources", "LinkTable"),
-					Type = typeof(LinkTable),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(LinkTable)); }
 		}
 
 		/// <summary>
@@ -233,15 +177,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "AppServer",
-					Caption = ResourceHelper.GetString(typeof(AppServer).Assembly, "Ultima.Metadata.Classes.Resources", "AppServer"),
-					Type = typeof(AppServer),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(AppServer)); }
 		}
 	}
 
@@ -253,15 +189,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "UltimaTask",
-					Caption = ResourceHelper.GetString(typeof(UltimaTask).Assembly, "Ultima.Metadata.Classes.Resources", "UltimaTask"),
-					Type = typeof(UltimaTask),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(UltimaTask)); }
 		}
 	}
 
@@ -273,15 +201,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "ClientModule",
-					Caption = ResourceHelper.GetString(typeof(ClientModule).Assembly, "Ultima.Metadata.Classes.Resources", "ClientModule"),
-					Type = typeof(ClientModule),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(ClientModule)); }
 		}
 	}
 
@@ -293,15 +213,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "MobileInterface",
-					Caption = ResourceHelper.GetString(typeof(MobileInterface).Assembly, "Ultima.Metadata.Classes.Resources", "MobileInterface"),
-					Type = typeof(MobileInterface),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(MobileInterface)); }
 		}
 	}
 
@@ -313,15 +225,7 @@ namespace Ultima.Metadata
 	{
 		public static IClassDescriptor StaticClassDescriptor
 		{
-			get
-			{
-				return new DictionaryDescriptor
-				{
-					Name = "ReportView",
-					Caption = ResourceHelper.GetString(typeof(ReportView).Assembly, "Ultima.Metadata.Classes.Resources", "ReportView"),
-					Type = typeof(ReportView),
-				};
-			}
+			get { return ReferencedClass.Describe<DictionaryDescriptor>(typeof(ReportView)); }
 		}
 	}
 }
