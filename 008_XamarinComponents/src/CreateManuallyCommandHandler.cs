@@ -197,7 +197,7 @@ namespace Xamarin.Components
 				Directory.CreateDirectory (parentPath);
 				
 				using (var sourceStream = zf.GetInputStream (entry))
-				using (var targetStream = File.OpenWrite (fullPath)) {
+				using (var targetStream = File.Create (fullPath)) {
 					var buffer = new byte[bufferSize];
 					var read = 0;
 					while ((read = sourceStream.Read (buffer, 0, buffer.Length)) > 0) {
@@ -230,9 +230,8 @@ namespace Xamarin.Components
 
 			const int bufferSize = 1024*8;
 			using (var sourceStream = zf.GetInputStream (entry)) {
-				// Same as above: an existing longer file at destinationPath keeps its trailing
-				// bytes.
-				using (var targetStream = File.OpenWrite (destinationPath)) {
+				// An existing file at destinationPath is truncated before writing.
+				using (var targetStream = File.Create (destinationPath)) {
 					byte[] data = new byte[bufferSize];
 					int read;
 					while ((read = sourceStream.Read (data, 0, data.Length)) > 0) {
