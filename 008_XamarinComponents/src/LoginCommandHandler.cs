@@ -68,9 +68,16 @@ namespace Xamarin.Components
 				return false;
 			}
 
-			// GetResponse sits outside the try blocks, so a network error or non-success HTTP
-			// status here throws instead of following the Retry rule.
-			WebResponse response = request.GetResponse ();
+			// A network error or non-success HTTP status here follows the Retry rule.
+			WebResponse response;
+			try {
+				response = request.GetResponse ();
+			} catch (WebException ex) {
+				Log.Error ("Failed to log into server: {0}", ex.Message);
+				if (!Retry)
+					Environment.Exit (1);
+				return false;
+			}
 			Stream responseStream = response.GetResponseStream ();
 			using (var reader = new StreamReader (responseStream)) {
 				string json;
