@@ -57,7 +57,7 @@ namespace Xamarin.Components
             if (string.IsNullOrWhiteSpace (loc)) {
                 // When several files match, the first in enumeration order is taken, which can
                 // differ between file systems.
-                loc = Directory.GetFiles (directory, fileName, SearchOption.AllDirectories).FirstOrDefault ();
+                loc = Directory.GetFiles (Path.GetFullPath (directory), fileName, SearchOption.AllDirectories).FirstOrDefault ();
             }
             if (string.IsNullOrWhiteSpace (loc))
                 Log.Fatal (error);
@@ -156,10 +156,10 @@ namespace Xamarin.Components
             packageSpec.LicensePath = Path.Combine (directory, FindFile (yamlData, "license", directory, "License.md", "Could not find path to License.md file in YAML skeleton."));
             packageSpec.GettingStartedPath = Path.Combine (directory, FindFile (yamlData, "getting-started", directory, "GettingStarted.md", "Could not find path to GettingStarted.md file in YAML skeleton."));
             var icons = Utility.GetValueOrDefaultOrError<object[]>(yamlData, "icons", () => new object[0]).Cast<string>().ToArray();
-            // The fallback search starts at the current working directory, not at the target
-            // directory, and keeps only .png files inside an "icons" folder.
+            // The fallback search starts at the target directory and keeps only .png files
+            // inside an "icons" folder.
             if(icons.Length == 0)
-                icons = Directory.GetFiles(".", "*.*", SearchOption.AllDirectories).Where(x => Regex.IsMatch(x, "icons" + Regex.Escape(Path.DirectorySeparatorChar.ToString(CultureInfo.InvariantCulture)) + @".*\.png")).ToArray();
+                icons = Directory.GetFiles(Path.GetFullPath(directory), "*.*", SearchOption.AllDirectories).Where(x => Regex.IsMatch(x, "icons" + Regex.Escape(Path.DirectorySeparatorChar.ToString(CultureInfo.InvariantCulture)) + @".*\.png")).ToArray();
 
             if(icons.Length == 0)
                 Log.Fatal("No icons specified for the component. At least one icon, sized 128x128 or 512x512 is required.", 1);
