@@ -177,7 +177,7 @@ namespace Xamarin.Components.Packaging
 				// with the same name from different frameworks overwrite each other.
 				var filename = Path.Combine (Path.GetTempPath (), Path.GetFileName (lib));
 				using (var stm = zipFile.GetInputStream (zipFile.GetEntry (lib)))
-				using (var output = File.OpenWrite (filename))
+				using (var output = File.Create (filename))
 					stm.CopyTo (output);
 
 				yield return filename;
