@@ -117,7 +117,7 @@ namespace Xamarin.Components.Packaging
 
 		private static bool HasAssemblies (string dir)
 		{
-			return Directory.EnumerateFiles (dir, "*.dll").Any ();
+			return Directory.Exists (dir) && Directory.EnumerateFiles (dir, "*.dll").Any ();
 		}
 
 		public IEnumerable<ComponentTarget> GetSupportedTargets ()
