@@ -39,7 +39,8 @@ namespace Xamarin.Components.Packaging
 				path = path.Replace ('/', '\\');
 			}
 			if (retina) {
-				path = path.Substring (0, path.Length - ".png".Length) + "@2x.png";
+				var ext = Path.GetExtension (path);
+				path = path.Substring (0, path.Length - ext.Length) + "@2x" + ext;
 			}
 
 			return path;
