@@ -70,7 +70,7 @@ namespace Xamarin.Components.Packaging.Creation
 				// ignore file locked error
 			}
 			
-			using (var fsOut = File.OpenWrite(spec.PackagePath))
+			using (var fsOut = File.Create(spec.PackagePath))
 			using (var zipStream = new ZipOutputStream(fsOut)) {
 				WriteManifest(zipStream, spec);
 				WriteFile(zipStream, spec.PackageFileName.RootDirectoryName + "/component/Details.md", spec.DetailsPath);
@@ -477,6 +477,8 @@ namespace Xamarin.Components.Packaging.Creation
 		{
 			foreach (var libSpec in spec.LibrarySpecs) {
 				var libDir = Path.GetDirectoryName (libSpec.FilePath);
+				if (string.IsNullOrWhiteSpace (libDir))
+					libDir = Environment.CurrentDirectory;
 				
 				var libRef = new LibAssemblyRef {
 					Reference = libSpec.FilePath,
@@ -484,7 +486,7 @@ namespace Xamarin.Components.Packaging.Creation
 				};
 				yield return libRef;
 
-				foreach (var file in Directory.GetFiles(Path.GetDirectoryName(libSpec.FilePath))) {
+				foreach (var file in Directory.GetFiles(libDir)) {
 					if (Path.GetExtension(file) == ".dll") {
 						var refPath = file;
 						const string samplesPath = "/samples.xam/";
