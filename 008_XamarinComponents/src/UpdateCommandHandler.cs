@@ -100,7 +100,10 @@ namespace Xamarin.Components
 				var currentExePath = Assembly.GetExecutingAssembly ().Location;
 
 				try {
-					File.Move (currentExePath, Path.ChangeExtension (currentExePath, ".old"));
+					var oldExePath = Path.ChangeExtension (currentExePath, ".old");
+					if (File.Exists (oldExePath))
+						File.Delete (oldExePath);
+					File.Move (currentExePath, oldExePath);
 				} catch (Exception e) {
 					Log.Fatal ("Could not move old version to self-update: {0}", 1, e.Message);
 				}
@@ -109,6 +112,21 @@ namespace Xamarin.Components
 					File.Move (currentExePath + ".new", currentExePath);
 				} catch (Exception e) {
 					Log.Fatal ("Could not move new version into place to self-update: {0}", 1, e.Message);
+				}
+
+				foreach (var newFile in Directory.GetFiles (executableDir, "*.new")) {
+					var targetPath = newFile.Substring (0, newFile.Length - ".new".Length);
+					try {
+						if (File.Exists (targetPath)) {
+							var oldPath = targetPath + ".old";
+							if (File.Exists (oldPath))
+								File.Delete (oldPath);
+							File.Move (targetPath, oldPath);
+						}
+						File.Move (newFile, targetPath);
+					} catch (Exception e) {
+						Log.Fatal ("Could not move updated file into place to self-update: {0}", 1, e.Message);
+					}
 				}
 
 				Log.Info ("Done!");
