@@ -112,7 +112,7 @@ namespace Xamarin.Components
 					Log.Warn ("You don't appear to have credentials for {0} saved in your cookie jar!", new Uri(server).Host);
 
 					// It's OK to prompt here if we're only prompting for user/pass
-					var prompt = PromptForYesNoResponse ("Do you want me to run `xamarin-component login' for you now (Y/n)? ");
+					var prompt = PromptForYesNoResponse ("Do you want me to run `xamarin-component login' for you now (Y/n)? ", true);
 
 					if (prompt) {
 						// Keeps prompting and logging in until a line for this server's domain
@@ -266,13 +266,19 @@ namespace Xamarin.Components
 			while (true) {
 				var keyInfo = Console.ReadKey (true);
 				
-				// Only Enter ends input. Keys are not echoed, and every other key, backspace
-				// included, is appended as its character.
+				// Only Enter ends input. Keys are not echoed; backspace removes the last
+				// character, and every other key is appended as its character.
 				if (keyInfo.Key == ConsoleKey.Enter) {
 					Console.WriteLine ();
 					break;
 				} 
 				
+				if (keyInfo.Key == ConsoleKey.Backspace) {
+					if (obj.Length > 0)
+						obj.Length--;
+					continue;
+				}
+
 				obj.Append (keyInfo.KeyChar);
 			}
 			
