@@ -1333,10 +1333,10 @@ namespace Ultima.Metadata
 					// The time of day is dropped here, so a stored value with a time part comes
 					// back at midnight of the same day.
 					case ConstantTypes.Date: return this.DateValue.HasValue ? this.DateValue.Value.Date : (DateTime?)null;
-					// Unlike the other numeric cases, this one does not check HasValue, so a null
-					// NumberValue throws InvalidOperationException. Any nonzero number gives true:
+					// Like the other numeric cases, a null NumberValue gives null.
+					// Any nonzero number gives true:
 					// 0 gives false, while 1 and -3 give true.
-					case ConstantTypes.Flag: return Convert.ToBoolean(this.NumberValue.Value);
+					case ConstantTypes.Flag: return this.NumberValue.HasValue ? Convert.ToBoolean(this.NumberValue.Value) : (bool?)null;
 					case ConstantTypes.RecordsIDList: return this.StringValue;
 					// This uses the same rounding as the Integer case but checks against the Int64
 					// range.
