@@ -137,6 +137,11 @@ namespace Ultima.Collections
                     ? (T)result 
                     : (T)(object)IDList.Parse(result.ToString(), true);
             }
+            // An enum is produced from its stored integral value.
+            if (typeof(T).IsEnum)
+            {
+                return (T)Enum.ToObject(typeof(T), result);
+            }
             // Converts between simple types, e.g. a stored Int32 5 read as Int64 gives 5L. An
             // unconvertible value throws.
             return (T)Convert.ChangeType(result, typeof(T));
