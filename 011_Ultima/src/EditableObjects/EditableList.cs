@@ -463,6 +463,9 @@ namespace Ultima.EditableObjects
                 }
             }
 
+            // the list becomes empty, so the hash returns to its initial value
+            HashCode = InitialHashCode;
+
             // now we can safely clear all items in list
             base.ClearItems();
         }
