@@ -268,7 +268,7 @@ namespace Ultima.EditableObjects
 
             var leftArray = (Array)left;
             var rightArray = (Array)right;
-            if (leftArray.Length != rightArray.Length)
+            if (rightArray == null || leftArray.Length != rightArray.Length)
             {
                 return false;
             }
@@ -314,7 +314,7 @@ namespace Ultima.EditableObjects
         /// </returns>
         public override string ToString()
         {
-            return this.Value.ToString();
+            return this.Value?.ToString() ?? string.Empty;
         }
 
         /// <summary>
