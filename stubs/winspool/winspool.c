@@ -4,9 +4,10 @@
  * to a file in the folder named by the environment variable ULTIMA_SPOOL_DIR, named
  * <printer>-<document>-<process id>-<job number>.prn, so the printed bytes can be read back.
  * Without that variable no printer can be opened (OpenPrinter returns 0). Handles are small
- * numbers; EndDocPrinter releases the handle, since the callers never close the printer.
+ * numbers in a pointer-sized HANDLE; ClosePrinter releases one.
  */
 #include <stdio.h>
+#include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
@@ -26,9 +27,9 @@ static void copy_safe(char *dest, size_t size, const char *src)
 	dest[i] = 0;
 }
 
-int OpenPrinter(const char *pPrinterName, int *phPrinter, void *pDefault)
+int OpenPrinter(const char *pPrinterName, intptr_t *phPrinter, void *pDefault)
 {
-	int h;
+	intptr_t h;
 	(void)pDefault;
 	if (!getenv("ULTIMA_SPOOL_DIR"))
 		return 0;
@@ -43,7 +44,7 @@ int OpenPrinter(const char *pPrinterName, int *phPrinter, void *pDefault)
 	return 0;
 }
 
-int StartDocPrinter(int hPrinter, int Level, DOC_INFO_1 *pDocInfo)
+int StartDocPrinter(intptr_t hPrinter, int Level, DOC_INFO_1 *pDocInfo)
 {
 	char doc[128], path[1024];
 	const char *dir = getenv("ULTIMA_SPOOL_DIR");
@@ -55,7 +56,7 @@ int StartDocPrinter(int hPrinter, int Level, DOC_INFO_1 *pDocInfo)
 	return jobs[hPrinter].file ? job_number : 0;
 }
 
-int WritePrinter(int hPrinter, const void *pBuf, int cbBuf, int *pcWritten)
+int WritePrinter(intptr_t hPrinter, const void *pBuf, int cbBuf, int *pcWritten)
 {
 	size_t written;
 	if (hPrinter <= 0 || hPrinter >= MAX_JOBS || !jobs[hPrinter].file || cbBuf < 0)
@@ -66,13 +67,23 @@ int WritePrinter(int hPrinter, const void *pBuf, int cbBuf, int *pcWritten)
 	return written == (size_t)cbBuf;
 }
 
-int EndDocPrinter(int hPrinter)
+int EndDocPrinter(intptr_t hPrinter)
 {
 	int ok;
 	if (hPrinter <= 0 || hPrinter >= MAX_JOBS || !jobs[hPrinter].file)
 		return 0;
 	ok = fclose(jobs[hPrinter].file) == 0;
 	jobs[hPrinter].file = NULL;
-	jobs[hPrinter].used = 0;
 	return ok;
+}
+
+int ClosePrinter(intptr_t hPrinter)
+{
+	if (hPrinter <= 0 || hPrinter >= MAX_JOBS || !jobs[hPrinter].used)
+		return 0;
+	if (jobs[hPrinter].file)
+		fclose(jobs[hPrinter].file);
+	jobs[hPrinter].file = NULL;
+	jobs[hPrinter].used = 0;
+	return 1;
 }

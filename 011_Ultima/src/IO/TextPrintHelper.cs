@@ -58,16 +58,19 @@ namespace Ultima.IO
         }
 
         [DllImportAttribute("winspool.drv", EntryPoint = "OpenPrinter")]
-        private static extern int OpenPrinter(string pPrinterName, ref int phPrinter, [MarshalAs(UnmanagedType.Struct)] ref PRINTER_DEFAULTS pDefault);
+        private static extern int OpenPrinter(string pPrinterName, ref IntPtr phPrinter, [MarshalAs(UnmanagedType.Struct)] ref PRINTER_DEFAULTS pDefault);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "StartDocPrinter")]
-        private static extern int StartDocPrinter(int hPrinter, int Level, ref DOC_INFO_1 pDocInfo);
+        private static extern int StartDocPrinter(IntPtr hPrinter, int Level, ref DOC_INFO_1 pDocInfo);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "EndDocPrinter")]
-        private static extern int EndDocPrinter(int hPrinter);
+        private static extern int EndDocPrinter(IntPtr hPrinter);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "WritePrinter")]
-        private static extern int WritePrinter(int hPrinter, IntPtr pBuf, int cdBuf, ref int pcWritten);
+        private static extern int WritePrinter(IntPtr hPrinter, IntPtr pBuf, int cdBuf, ref int pcWritten);
+
+        [DllImportAttribute("winspool.drv", EntryPoint = "ClosePrinter")]
+        private static extern int ClosePrinter(IntPtr hPrinter);
 
         public static void PrintText(string docName, string printerName, int codePage, string textToPrint)
         {
@@ -78,7 +81,8 @@ namespace Ultima.IO
         {
             // The return codes of the spooler calls are stored but never checked, so an open or
             // write failure gives no error here.
-            int lbRes, hPrinter = 0, dwWritten = 0;
+            int lbRes, dwWritten = 0;
+            IntPtr hPrinter = IntPtr.Zero;
             PRINTER_DEFAULTS printerPars = new PRINTER_DEFAULTS();
             DOC_INFO_1 documentInfo = new DOC_INFO_1();
 
@@ -103,12 +107,14 @@ namespace Ultima.IO
                 // Write your text.
                 lbRes = WritePrinter(hPrinter, pTextData, textData.Length, ref dwWritten);
 
-                // EndDocPrinter is skipped if any earlier call throws, and the printer handle is
-                // never closed in this method.
+                // EndDocPrinter is skipped if any earlier call throws; the printer handle is
+                // closed in the finally block.
                 EndDocPrinter(hPrinter);
             }
             finally
             {
+                if (hPrinter != IntPtr.Zero)
+                    ClosePrinter(hPrinter);
                 Marshal.FreeCoTaskMem(pTextData);
             }
         }
