@@ -50,7 +50,7 @@ namespace Xamarin.Components
 		static void CreateIcon (Stream input, string targetFile)
 		{
 			using (var icon = input) {
-				using (Stream file = File.OpenWrite (targetFile)) {
+				using (Stream file = File.Create (targetFile)) {
 					icon.CopyTo (file);
 				}
 			}
