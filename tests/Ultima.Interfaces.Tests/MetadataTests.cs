@@ -148,6 +148,15 @@ namespace Ultima.Interfaces.Tests
             Assert.Equal(2, ((Language)set.DictionaryRecords.Single()).ID);
         }
 
+        [Fact]
+        public void FlagConstantIsTrueForNonzeroAndNullWithoutNumber()
+        {
+            var flag = new Constant { ConstantTypeID = (long)ConstantTypes.Flag, NumberValue = -3 };
+            Assert.Equal(true, flag.Value);
+            flag.NumberValue = null;
+            Assert.Null(flag.Value);
+        }
+
         /// <summary>
         /// A table part row as a document type's generated code would declare it.
         /// </summary>

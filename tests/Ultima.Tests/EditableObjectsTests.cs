@@ -24,6 +24,9 @@ namespace Ultima.Tests
 			value.AcceptChanges();
 			Assert.False(value.IsChanged);
 			Assert.Equal("d", value.Value);
+
+			Assert.False(EditableValue.Create(new[] { 1 }).Equals(EditableValue.Create<int[]>(null)));
+			Assert.Equal(string.Empty, EditableValue.Create<string>(null).ToString());
 		}
 
 		[Fact]
@@ -50,6 +53,10 @@ namespace Ultima.Tests
 			list.AcceptChanges();
 			Assert.False(list.IsChanged);
 			Assert.Equal(3, list.Count);
+
+			list.Clear();
+			list.RejectChanges();
+			Assert.True(list.Equals(new EditableList<string>(list.ToArray())));
 		}
 	}
 }

@@ -185,7 +185,10 @@ namespace XamarinComponents.Tests
 			using (var zip = new ZipOutputStream (File.Create (Path.Combine (Tool.ToolsDirectory, "xamarin-component-99.0.zip")))) {
 				zip.PutNextEntry (new ZipEntry ("xamarin-component.exe"));
 				zip.Write (newBuild, 0, newBuild.Length);
+				zip.PutNextEntry (new ZipEntry ("Extra.dll"));
+				zip.Write (newBuild, 0, newBuild.Length);
 			}
+			File.WriteAllText (Path.Combine (app, "xamarin-component.old"), "left by an earlier update");
 
 			var run = Tool.RunExe ("update", exe: Path.Combine (app, "xamarin-component.exe"));
 
@@ -193,6 +196,7 @@ namespace XamarinComponents.Tests
 			Assert.Contains ("xamarin-component v99.0 is available", run.Output);
 			Assert.Equal (newBuild, File.ReadAllBytes (Path.Combine (app, "xamarin-component.exe")));
 			Assert.True (File.Exists (Path.Combine (app, "xamarin-component.old")));
+			Assert.Equal (newBuild, File.ReadAllBytes (Path.Combine (app, "Extra.dll")));
 		}
 	}
 }
