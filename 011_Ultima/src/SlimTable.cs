@@ -419,8 +419,8 @@ namespace Ultima
                 this.Columns.Add(UltimaSerializer.Read<SlimColumn>(reader, context));
             }
 
-            var rows = UltimaSerializer.Read7BitEncodedInt(reader);
-            foreach (var x in Enumerable.Range(0, rows))
+            var rowCount = UltimaSerializer.Read7BitEncodedInt(reader);
+            foreach (var x in Enumerable.Range(0, rowCount))
             {
                 // This passes the ownership check in Add because NewRow binds the row to this
                 // table.

@@ -121,29 +121,27 @@ namespace Ultima.ClassDescriptors
 				// below.
 				var refPropertyExpr = Expression.Property(varExpr, refProperty);
 				// Adding the dot keeps "Owner" from matching "OwnerGroup.X".
-				var refPropertiesYourez =
+				var nestedPropertyNames =
 					from p in properties
 					where p.StartsWith(refProperty + ".")
 					select p.Substring(refProperty.Length + 1);
 				var refPropertyMemberInit = GetMemberInitExpression(
 					refPropertyExpr,
 					refPropertyExpr.Type,
-					refPropertiesYourez.ToArray());
+					nestedPropertyNames.ToArray());
 				var binding = Expression.Bind(type.GetMember(refProperty)[0], refPropertyMemberInit);
 				bindings.Add(binding);
 			}
 
 			// process simple properties
-			var bindings2 = (from propName in properties
+			var simplePropertyBindings = (from propName in properties
 							 where !propName.Contains(".") && !refProps.Contains(propName)
 							 let property = type.GetMember(propName).FirstOrDefault()
 							 where property != null
 							 select Expression.Bind(property, Expression.Property(varExpr, propName)));
-			bindings.AddRange(bindings2);
+			bindings.AddRange(simplePropertyBindings);
 
-			var m = Expression.MemberInit(Expression.New(type), bindings);
-
-			return m;
+			return Expression.MemberInit(Expression.New(type), bindings);
 		}
 
 		/// <summary>
@@ -367,8 +365,7 @@ namespace Ultima.ClassDescriptors
 			get
 			{
 				var matches = propertyNameRegex.Matches(this.DisplayFormat).OfType<Match>();
-				var properties = matches.Select(m => m.Groups["PropertyName"].Value).ToArray();
-				return properties;
+				return matches.Select(m => m.Groups["PropertyName"].Value).ToArray();
 			}
 		}
 
@@ -448,9 +445,9 @@ namespace Ultima.ClassDescriptors
 			// References setters, so either assignment order works.
 			Func<Type, bool> isNullableType = t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Nullable<>);
 			IClassDescriptor cd = this;
-			var refProperties = cd.References.Select(r => r.ThisKey).ToList();
-			var refProps = cd.Properties.Where(p => !isNullableType(p.DataType) && refProperties.Contains(p.Name) && string.IsNullOrEmpty(p.DefaultValue));
-			foreach (ScalarPropertyDescriptor prop in refProps)
+			var thisKeyNames = cd.References.Select(r => r.ThisKey).ToList();
+			var foreignKeyProperties = cd.Properties.Where(p => !isNullableType(p.DataType) && thisKeyNames.Contains(p.Name) && string.IsNullOrEmpty(p.DefaultValue));
+			foreach (ScalarPropertyDescriptor prop in foreignKeyProperties)
 			{
 				prop.DefaultValue = "-1";
 			}
@@ -535,23 +532,23 @@ namespace Ultima.ClassDescriptors
 		{
 			// The factory checks once that StaticClassDescriptor exists and returns non-null.
 			// Every later call for the type reuses the outcome, whether it succeeded or failed.
-			var result = classDescriptorFactories.GetOrAdd(type, dictionaryType =>
+			return classDescriptorFactories.GetOrAdd(type, entityType =>
 			{
 				try
 				{
-					var propertyInfo = dictionaryType.GetProperty("StaticClassDescriptor", BindingFlags.Static | BindingFlags.Public);
+					var propertyInfo = entityType.GetProperty("StaticClassDescriptor", BindingFlags.Static | BindingFlags.Public);
 					var method = propertyInfo != null ? propertyInfo.GetGetMethod() : null;
 					if (propertyInfo == null || method == null)
 					{
-						throw new InvalidOperationException("StaticClassDescriptor property not found in the type: " + dictionaryType.FullName);
+						throw new InvalidOperationException("StaticClassDescriptor property not found in the type: " + entityType.FullName);
 					}
 
-					var getter = (Func<IClassDescriptor>)ReflectionHelper.CreateDelegate<Func<IClassDescriptor>>(method);
+					var getter = ReflectionHelper.CreateDelegate<Func<IClassDescriptor>>(method);
 					// This calls the property getter one extra time, while the factory is being
 					// built.
 					if (getter() == null)
 					{
-						throw new InvalidOperationException("StaticClassDescriptor property of the type " + dictionaryType.FullName + " returns null");
+						throw new InvalidOperationException("StaticClassDescriptor property of the type " + entityType.FullName + " returns null");
 					}
 					return getter;
 				}
@@ -559,15 +556,13 @@ namespace Ultima.ClassDescriptors
 				{
 					// The original exception is captured, so each later call throws a new
 					// InvalidOperationException with the same inner exception.
-					return (() => { throw new InvalidOperationException("Invalid class descriptor for the type: " + dictionaryType.FullName, ex); });
+					return (() => { throw new InvalidOperationException("Invalid class descriptor for the type: " + entityType.FullName, ex); });
 				}
 			});
-
-			return result;
 		}
 
 		/// <summary>
-		/// Gets the class descriptor from the type. First try is dictionaryType.StaticClassDescriptor.
+		/// Gets the class descriptor from the type. First try is entityType.StaticClassDescriptor.
 		/// </summary>
 		/// <param name="type">The type of which to provide class descriptor.</param>
 		/// <param name="throwOnError">if set to <c>true</c> [throw on error].</param>
@@ -596,7 +591,7 @@ namespace Ultima.ClassDescriptors
 		}
 
 		/// <summary>
-		/// Gets the class descriptor from the T. First try is dictionaryType.StaticClassDescriptor.
+		/// Gets the class descriptor from the T. First try is entityType.StaticClassDescriptor.
 		/// </summary>
 		/// <typeparam name="T"></typeparam>
 		/// <param name="throwOnError">if set to <c>true</c> [throw on error].</param>

@@ -78,7 +78,7 @@ namespace Ultima.ClassDescriptors
 			// Reading ClassDescriptor here invokes the delegate. The emitted lambda reads the
 			// other class's StaticClassDescriptor only when it is called, not while the
 			// initializer runs.
-			string classDescriptor = (this.ClassDescriptor == null) ? "null" 
+			string getClassDescriptorExpression = (this.ClassDescriptor == null) ? "null" 
 					: this.ClassDescriptor.Name + ".StaticClassDescriptor";
 
 			gen
@@ -91,7 +91,7 @@ namespace Ultima.ClassDescriptors
 				.AppendLine("OtherKey = {0},", gen.WrapString(this.OtherKey))
 				.AppendLine("Comments = {0},", gen.WrapString(this.Comments))
 				.AppendLine("ListPropertyParameters = {0},", gen.WrapString(this.ListPropertyParameters))
-				.AppendLine("GetClassDescriptor = () => {0},", classDescriptor)
+				.AppendLine("GetClassDescriptor = () => {0},", getClassDescriptorExpression)
 			.Dedent()
 			.AppendLine("}},");
 		}

@@ -53,13 +53,13 @@ public class MetadataDescriptorLocator
     
     public IBaseDescriptor GetDescriptorByID(long id)
     {
-        IEnumerable<Lazy<Func<long, IBaseDescriptor>>> localMefCatalog;
+        IEnumerable<Lazy<Func<long, IBaseDescriptor>>> locatorsSnapshot;
         try
         {
             // A snapshot is taken under the lock so iteration is unaffected by later
             // recomposition; any failure is traced and yields null.
             lock (lockObject)
-                localMefCatalog = Locators.ToArray();
+                locatorsSnapshot = Locators.ToArray();
         }
         catch (Exception ex)
         {
@@ -69,7 +69,7 @@ public class MetadataDescriptorLocator
 
         // Locators are tried in import order and the first non-null result wins; a locator that
         // throws is traced and skipped.
-        foreach (var descriptorLocator in localMefCatalog)
+        foreach (var descriptorLocator in locatorsSnapshot)
         {
             try
             {

@@ -71,7 +71,7 @@ namespace Ultima.ClassDescriptors
         {
             // A target named "Order" is emitted as "Order.StaticClassDescriptor" inside the lambda
             // below. A missing target is emitted as "null".
-            var rd = this.ClassDescriptor == null ? "null" : this.ClassDescriptor.Name + ".StaticClassDescriptor";
+            var getClassDescriptorExpression = this.ClassDescriptor == null ? "null" : this.ClassDescriptor.Name + ".StaticClassDescriptor";
 
             gen.AppendLine("new ReferencePropertyDescriptor")
                 .AppendLine("{{")
@@ -81,7 +81,7 @@ namespace Ultima.ClassDescriptors
                 .AppendLine("Type = {0},", gen.WrapString(this.Type))
                 .AppendLine("ThisKey = {0},", gen.WrapString(this.ThisKey))
                 .AppendLine("Comments = {0},", gen.WrapString(this.Comments))
-                .AppendLine("GetClassDescriptor = () => {0},", rd)
+                .AppendLine("GetClassDescriptor = () => {0},", getClassDescriptorExpression)
                 .Dedent()
                 .AppendLine("}},");
         }

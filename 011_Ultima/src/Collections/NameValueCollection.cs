@@ -38,23 +38,23 @@ namespace Ultima.Collections {
         }
 
         public T GetValue<T>(string name, T defaultValue = default(T)) {
-            object obj;
-            if (!TryGetValue(name, out obj)) {
+            object storedValue;
+            if (!TryGetValue(name, out storedValue)) {
                 return defaultValue;
             }
             // A stored value that already fits T is returned as it is.
-            if (obj == null || typeof(T).IsAssignableFrom(obj.GetType())) {
-                return (T)obj;
+            if (storedValue == null || typeof(T).IsAssignableFrom(storedValue.GetType())) {
+                return (T)storedValue;
             }
             if(typeof(T) == typeof(IDList)) {
-                if(obj == null || obj is IDList) {
-                    return (T)obj;
+                if(storedValue == null || storedValue is IDList) {
+                    return (T)storedValue;
                 }
-                return (T)(object)IDList.Parse(obj.ToString(), true);
+                return (T)(object)IDList.Parse(storedValue.ToString(), true);
             }
             // Anything else goes through Convert.ChangeType, which throws if the value cannot be
             // converted to T.
-            return (T)Convert.ChangeType(obj, typeof(T));
+            return (T)Convert.ChangeType(storedValue, typeof(T));
         }
 
         #region 重写

@@ -253,13 +253,13 @@ namespace Ultima.Collections
         private SettingCollection ParseAnonymousType(object value)
         {
             var result = new SettingCollection();
-            var propInfo = value.GetType().GetProperties();
-            foreach (var pop in propInfo)
+            var properties = value.GetType().GetProperties();
+            foreach (var property in properties)
             {
-                var v = pop.GetValue(value, null);
+                var propertyValue = property.GetValue(value, null);
                 // Goes through the indexer, so every property value is validated, and a nested
                 // anonymous object becomes a nested collection too.
-                result[pop.Name] = v;
+                result[property.Name] = propertyValue;
             }
             return result;
         }

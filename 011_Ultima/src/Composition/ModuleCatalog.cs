@@ -289,8 +289,8 @@ namespace Ultima.Composition
 
 			// Check then add is not atomic, so two threads may both load the same bytes; the last
 			// one stored wins.
-			var existingAssembly = LoadedAssemblies.ContainsKey(checksum);
-			if (existingAssembly)
+			var isAlreadyLoaded = LoadedAssemblies.ContainsKey(checksum);
+			if (isAlreadyLoaded)
 			{
 				return LoadedAssemblies[checksum];
 			}

@@ -349,16 +349,15 @@ namespace Ultima.EditableObjects
             // This uses T.Equals directly, not the array comparers. For arrays, IsChanged is
             // therefore reference-based: an equal but distinct array counts as changed.
             var current = this.currentValue;
-            var other = newValue;
             var result = false;
             // For a non-nullable value type T, this test is always false.
             if (current == null)
             {
-                result = other != null;
+                result = newValue != null;
             }
             else
             {
-                result = !current.Equals(other);
+                result = !current.Equals(newValue);
             }
 
             return result;

@@ -22,9 +22,7 @@ namespace Ultima.IO
         {
              // File names are read immediately, but descriptors are built lazily. Each enumeration
              // reads size and time again and creates new hash holders.
-             var files = GetFileNames().Select(f => GetFileDescriptor(f));
-
-            return files;
+            return GetFileNames().Select(f => GetFileDescriptor(f));
         }
 
         protected virtual string[] GetFileNames()
@@ -74,7 +72,7 @@ namespace Ultima.IO
 
         protected virtual FileDescriptor GetFileDescriptor(string fileName)
         {
-            var descriptor = 
+            return 
                 new FileDescriptor
                 {
                     Name = NormalizeFileName(fileName, Path),
@@ -82,8 +80,6 @@ namespace Ultima.IO
                     LastWriteTime = GetLastWriteTime(fileName),
                     Hash = GetLazyFileHash(fileName)
                 };
-
-            return descriptor;
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Ultima.IO
         private static extern int EndDocPrinter(IntPtr hPrinter);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "WritePrinter")]
-        private static extern int WritePrinter(IntPtr hPrinter, IntPtr pBuf, int cdBuf, ref int pcWritten);
+        private static extern int WritePrinter(IntPtr hPrinter, IntPtr pBuf, int cbBuf, ref int pcWritten);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "ClosePrinter")]
         private static extern int ClosePrinter(IntPtr hPrinter);
@@ -81,9 +81,9 @@ namespace Ultima.IO
         {
             // The return codes of the spooler calls are stored but never checked, so an open or
             // write failure gives no error here.
-            int lbRes, dwWritten = 0;
+            int result, dwWritten = 0;
             IntPtr hPrinter = IntPtr.Zero;
-            PRINTER_DEFAULTS printerPars = new PRINTER_DEFAULTS();
+            PRINTER_DEFAULTS printerDefaults = new PRINTER_DEFAULTS();
             DOC_INFO_1 documentInfo = new DOC_INFO_1();
 
             documentInfo.pDocName = docName;
@@ -101,11 +101,11 @@ namespace Ultima.IO
                 Marshal.Copy(textData, 0, pTextData, textData.Length);
 
                 // Open the printer.
-                lbRes = OpenPrinter(printerName, ref hPrinter, ref printerPars);
+                result = OpenPrinter(printerName, ref hPrinter, ref printerDefaults);
                 // Start a document.
-                lbRes = StartDocPrinter(hPrinter, 1, ref documentInfo);
+                result = StartDocPrinter(hPrinter, 1, ref documentInfo);
                 // Write your text.
-                lbRes = WritePrinter(hPrinter, pTextData, textData.Length, ref dwWritten);
+                result = WritePrinter(hPrinter, pTextData, textData.Length, ref dwWritten);
 
                 // EndDocPrinter is skipped if any earlier call throws; the printer handle is
                 // closed in the finally block.

@@ -67,10 +67,10 @@ namespace Ultima.Toolbox
 				count++;
 				prevLower = char.IsLower(c);
 			}
-			var p = propertyName.ToUpper().Substring(0, count);
-			var s = count < propertyName.Length ? UpperCase(propertyName.Substring(count)) : string.Empty;
-			var sep = p.EndsWith("_") || s.StartsWith("_") || string.IsNullOrEmpty(s) ? string.Empty : "_";
-			return p + sep + s;
+			var head = propertyName.ToUpper().Substring(0, count);
+			var rest = count < propertyName.Length ? UpperCase(propertyName.Substring(count)) : string.Empty;
+			var sep = head.EndsWith("_") || rest.StartsWith("_") || string.IsNullOrEmpty(rest) ? string.Empty : "_";
+			return head + sep + rest;
 		}
 		/// <summary>
 		/// Only the first word can get a capital first letter, because recursive calls pass false.
@@ -94,8 +94,8 @@ namespace Ultima.Toolbox
 				prevLower = char.IsLower(c);
 			}
 			var word = propertyName.Substring(0, count).Trim(separators.ToCharArray());
-			var prevWasUpper = word == word.ToUpper();
-			if (!prevWasUpper)
+			var isAllUpper = word == word.ToUpper();
+			if (!isAllUpper)
 			{
 				if (!upperCaseFirstLetter)
 					word = word.ToLower();
@@ -111,18 +111,18 @@ namespace Ultima.Toolbox
 			if (string.IsNullOrWhiteSpace(words)) return string.Empty;
 
 			// A new en-US service is created on every call.
-			var svc = PluralizationService.CreateService(CultureInfo.GetCultureInfo("en-US"));
+			var pluralizer = PluralizationService.CreateService(CultureInfo.GetCultureInfo("en-US"));
 			// Empty pieces from repeated spaces are dropped, so the result has single spaces. The
 			// whitespace check guarantees at least one word for Last.
-			var ws = words.Split(' ');
-			var wList = ws
+			var pieces = words.Split(' ');
+			var nonEmptyWords = pieces
 				.Select(s => s.Trim())
 				.Where(s => !string.IsNullOrWhiteSpace(s))
 				.ToArray();
-			var lastWordIndx = wList.Length - 1;
-			var lastWord = wList.Last();
-			var pluralLastWord = svc.Pluralize(lastWord);
-			return string.Join(" ", wList.Take(lastWordIndx).Concat(Enumerable.Repeat(pluralLastWord, 1)));
+			var lastWordIndx = nonEmptyWords.Length - 1;
+			var lastWord = nonEmptyWords.Last();
+			var pluralLastWord = pluralizer.Pluralize(lastWord);
+			return string.Join(" ", nonEmptyWords.Take(lastWordIndx).Concat(Enumerable.Repeat(pluralLastWord, 1)));
 		}
 
 		/// <summary>

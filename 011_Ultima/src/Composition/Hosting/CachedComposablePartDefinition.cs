@@ -149,7 +149,7 @@ namespace Ultima.Composition.Hosting
                 // A part matches only if its type name, export, import and metadata counts and
                 // every cached metadata value agree with the record; the count checks keep a part
                 // with extra entries from matching.
-                var parts2 = parts.Where(part =>
+                var matchingParts = parts.Where(part =>
                     ReflectionModelServices.GetPartType(part).Value.FullName == PartRecord.PartTypeIdentity &&
                     part.ExportDefinitions.Count() == PartRecord.Exports.Count() &&
                     part.ImportDefinitions.Count() == PartRecord.Imports.Count() &&
@@ -157,7 +157,7 @@ namespace Ultima.Composition.Hosting
                     PartRecord.Metadata.All(md => AreEqual(part.Metadata[md.Name], md.Value)));
                 // Zero or several matches make Single throw, which the catch wraps, so an outdated
                 // cache surfaces as a CachedCompositionException.
-                return parts2.Single();
+                return matchingParts.Single();
             }
             catch (Exception e)
             {
