@@ -39,8 +39,8 @@ internal class Program
         public void AddUser(string name)
         {
             Console.WriteLine("Adding user: {0}", name);
-            User sale = new User { Name = name };
-            userContext.Users.Add(sale);
+            User user = new User { Name = name };
+            userContext.Users.Add(user);
             userContext.SaveChanges();
         }
 
@@ -105,7 +105,7 @@ internal class Program
             using (var userContext = new UserContext())
             {
                 // Trigger migration process just by accessing the Users table:
-                var result = userContext.Users.Count();
+                userContext.Users.Count();
             }
 
             Console.WriteLine("Server is ready. Press ENTER to stop.");

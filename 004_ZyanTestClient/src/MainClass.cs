@@ -16,10 +16,10 @@ namespace ZyanTest.Client
 			// skips automatic session handling, and disposing closes the connection.
 			using (ZyanConnection con = new ZyanConnection("tcp://localhost:8080/ZyanTest", false))
 			{
-				IEchoService obj = con.CreateProxy<IEchoService>();
+				IEchoService echoService = con.CreateProxy<IEchoService>();
 				// A null message from Console.ReadLine at end of input is passed through
 				// unchanged.
-				string result = obj.Echo(message);
+				string result = echoService.Echo(message);
 				Console.WriteLine("Nachricht vom Server: " + result);
 			}
 

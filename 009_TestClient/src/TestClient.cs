@@ -60,7 +60,7 @@ namespace TestClient
 				// int.Parse throws on a non-numeric argument.
 				timeout = int.Parse(args[0]);
 			}
-			TestClient testClient = new TestClient(timeout);
+			new TestClient(timeout);
 		}
 
 		public TestClient(int timeout)
