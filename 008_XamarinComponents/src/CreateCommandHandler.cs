@@ -131,9 +131,7 @@ namespace Xamarin.Components
 
 		static Stream GetEmbeddedResource (string resourceName)
 		{
-			var a = typeof (CreateCommandHandler).Assembly;
-			var icon = a.GetManifestResourceStream (resourceName);
-			return icon;
+			return typeof (CreateCommandHandler).Assembly.GetManifestResourceStream (resourceName);
 		}
 		
 		public void Invoke (string [] args)

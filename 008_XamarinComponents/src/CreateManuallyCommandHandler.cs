@@ -59,7 +59,7 @@ namespace Xamarin.Components
 
 		OptionSet BuildOptionSet (PackageSpec spec)
 		{
-			var os = new OptionSet () {
+			return new OptionSet () {
 				 "Usage: xamarin-component create <path> [arguments]",
 				"Builds a new package at <path>. The package must be named Name-Version.xam.",
 				"Any properties that are not specified on the command line will be prompted for by the tool.",
@@ -100,8 +100,6 @@ namespace Xamarin.Components
 				{ "interactive", "build the package interactively by answering questions", v => interactive = v != null },
 				{ "help", "show this help", v => showHelp = v != null },
 			};
-
-			return os;
 		}
 		
 		static void PromptForScreenshotProperties (Action<string, string, bool> callback)
@@ -155,11 +153,11 @@ namespace Xamarin.Components
 			ExtractFileFromTemplatePackage (inPackage, pathInsideZip, temporaryDetailsPath);
 		}
 		
-		void ExtractGettingStartedFileFromPackage (string inPackage, ComponentManifest manifest, string temporaryDetailsPath)
+		void ExtractGettingStartedFileFromPackage (string inPackage, ComponentManifest manifest, string temporaryGettingStartedPath)
 		{
 			var id = string.Format ("{0}-{1}", manifest.Id, manifest.Version);
 			var pathInsideZip = string.Join ("/", id, "component", "GettingStarted.md");
-			ExtractFileFromTemplatePackage (inPackage, pathInsideZip, temporaryDetailsPath);
+			ExtractFileFromTemplatePackage (inPackage, pathInsideZip, temporaryGettingStartedPath);
 		}
 		
 		void ExtractLicenseFileFromPackage (string inPackage, ComponentManifest manifest, string temporaryLicensePath)
@@ -549,14 +547,14 @@ namespace Xamarin.Components
 				}
 			}
 			
-			var cc = new PackageCreator ();
-			cc.CreatePackage (spec);
+			var creator = new PackageCreator ();
+			creator.CreatePackage (spec);
 			
 			// Any validation error is rethrown after the message is printed, so in that case the
 			// temporary files below are not deleted. Only single files are deleted; extracted
 			// directories and library, sample and source copies remain.
 			try {
-				cc.ValidatePackage (spec.PackagePath);
+				creator.ValidatePackage (spec.PackagePath);
 			} catch (Exception) {
 				Console.WriteLine ("Package was created but had this error:");
 				throw;

@@ -55,15 +55,15 @@ namespace Xamarin.Components
 			Stream formDataStream = new MemoryStream ();
 			// Parts are separated by CRLF before each boundary line except the first, so the body
 			// never starts with a blank line.
-			bool needsCLRF = false;
+			bool needsCRLF = false;
 
 			foreach (var param in postParameters) {
 				// Add a CRLF to allow multiple parameters to be added.
 				// Skip it on the first parameter, add it to subsequent parameters.
-				if (needsCLRF)
+				if (needsCRLF)
 					formDataStream.Write (encoding.GetBytes ("\r\n"), 0, encoding.GetByteCount ("\r\n"));
 
-				needsCLRF = true;
+				needsCRLF = true;
 
 				if (param.Value is FileParameter) {
 					FileParameter fileToUpload = (FileParameter)param.Value;

@@ -13,9 +13,7 @@ namespace Xamarin.Components {
 
 		private OptionSet GetOptionSet ()
 		{
-			var optionSet = new OptionSet () { { "h|help", "Show this message and exit", v => showHelp = v != null }, };
-
-			return optionSet;
+			return new OptionSet () { { "h|help", "Show this message and exit", v => showHelp = v != null }, };
 		}
 
 		/// <summary>

@@ -61,23 +61,23 @@ namespace Xamarin.Components
 			if (fi.Length == 0)
 				throw new InvalidPackageException ("The package in file " + packagePath + " is invalid because the file is 0 bytes.");
 
-			var p = new ComponentPackage (packagePath);
+			var package = new ComponentPackage (packagePath);
 
 			//just create a ComponentInfo that matches what the server would return.
 			var info = new ComponentInfo {
-				Alias = p.Manifest.Id,
-				Description = p.Details,
+				Alias = package.Manifest.Id,
+				Description = package.Details,
 				Hash = HashPackage (packagePath),
 				Id = 999,
-				Name = p.Manifest.Name,
-				QuickStart = p.GettingStarted,
-				Summary = p.Manifest.Summary,
-				TargetPlatforms = p.AvailableFrameworks.ToArray (),
-				Version = p.Manifest.Version,
+				Name = package.Manifest.Name,
+				QuickStart = package.GettingStarted,
+				Summary = package.Manifest.Summary,
+				TargetPlatforms = package.AvailableFrameworks.ToArray (),
+				Version = package.Manifest.Version,
 			};
 
-			var infoPath = Path.Combine (componentInfoCacheDir, string.Format ("{0}-{1}.info", p.Manifest.Id, p.Manifest.Version));
-			var imagePath = Path.Combine (componentInfoCacheDir, string.Format ("{0}-{1}.png", p.Manifest.Id, p.Manifest.Version));
+			var infoPath = Path.Combine (componentInfoCacheDir, string.Format ("{0}-{1}.info", package.Manifest.Id, package.Manifest.Version));
+			var imagePath = Path.Combine (componentInfoCacheDir, string.Format ("{0}-{1}.png", package.Manifest.Id, package.Manifest.Version));
 			var componentPath = Path.Combine (componentCacheDir, Path.GetFileName (packagePath));
 
 			//delete any existing files
@@ -89,7 +89,7 @@ namespace Xamarin.Components
 			File.Copy (packagePath, componentPath, true);
 
 			//write our image file to the cache ( we still need to do this because the extension that handles image selection will cached image urls )
-			File.WriteAllBytes (imagePath, p.GetIcon (512) ?? p.GetIcon (128));
+			File.WriteAllBytes (imagePath, package.GetIcon (512) ?? package.GetIcon (128));
 
 			//write the new component info to the component info cache
 			File.WriteAllText (infoPath, JsonConvert.SerializeObject (info));

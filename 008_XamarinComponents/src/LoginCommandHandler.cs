@@ -48,7 +48,7 @@ namespace Xamarin.Components
 			request.Method = "POST";
 			// Request-level credentials are sent as well as the form fields; PreAuthenticate makes
 			// them go out on the first request rather than only after a challenge.
-			request.Credentials = new NetworkCredential (key, key2);
+			request.Credentials = new NetworkCredential (requestUser, requestPassword);
 			request.PreAuthenticate = true;
 			request.Headers["X-Requested-With"] = "XMLHttpRequest";
 			request.ContentType = "application/x-www-form-urlencoded";
@@ -58,8 +58,8 @@ namespace Xamarin.Components
 				using (var writer = new StreamWriter (requestStream)) {
 					// Both fields are URL-encoded so characters such as '&' or '=' in a password
 					// cannot split the form body.
-					string json = String.Format ("Email={0}&Password={1}", HttpUtility.UrlEncode (username), HttpUtility.UrlEncode(password));
-					writer.Write (json);
+					string formBody = String.Format ("Email={0}&Password={1}", HttpUtility.UrlEncode (username), HttpUtility.UrlEncode(password));
+					writer.Write (formBody);
 				}
 			} catch (Exception ex) {
 				Log.Error ("Error sending request to server: {0}", ex.Message);
@@ -126,7 +126,7 @@ namespace Xamarin.Components
 				}
 			}
 		}
-        const string key = "AUTH_USER_PLACEHOLDER", key2 = "AUTH_PASSWORD_PLACEHOLDER";
+        const string requestUser = "AUTH_USER_PLACEHOLDER", requestPassword = "AUTH_PASSWORD_PLACEHOLDER";
 
 		/// <summary>
 		/// Invokes this command handler, parsing the given args.
@@ -164,9 +164,9 @@ namespace Xamarin.Components
 			server = Utility.GetServer (server);
 
 			// Retrieve password.
-			string p1 = (!String.IsNullOrWhiteSpace (password) ? password : Utility.GetPasswordFromConsole ());
+			string loginPassword = (!String.IsNullOrWhiteSpace (password) ? password : Utility.GetPasswordFromConsole ());
 
-			bool success = SetUpCookiesForInitialLogin (server, username, p1);
+			bool success = SetUpCookiesForInitialLogin (server, username, loginPassword);
 			if (success) {
 				Log.Info ("Credentials successfully stored.");
 			}

@@ -31,7 +31,7 @@ namespace Xamarin.Components
         // Naively run build tool for now
         void RunBuildTool (string path, string configuration = null)
         {
-            string bt = GetPathToBuildTool ();
+            string buildTool = GetPathToBuildTool ();
             var args = new List<string> ();
             // The Mac tool takes a "build" verb first, e.g. "build -c:Release Foo.sln"; msbuild and
             // xbuild take "/p:Configuration=Release Foo.sln".
@@ -45,7 +45,7 @@ namespace Xamarin.Components
                     args.Add ("-c:" + configuration);
             }
             args.Add (path);
-            Xamarin.Components.Packaging.Utility.Exe (bt,args.ToArray ());
+            Xamarin.Components.Packaging.Utility.Exe (buildTool,args.ToArray ());
         }
 
         // Files are matched by filename; extension is included in this name
@@ -76,18 +76,18 @@ namespace Xamarin.Components
             }
 
             var serializer = new YamlSerializer ();
-            object[] serialized = null;
+            object[] documents = null;
             try{
-                serialized = serializer.DeserializeFromFile (yamlPath);
+                documents = serializer.DeserializeFromFile (yamlPath);
             }catch(Exception e){
                 Log.Error ("Cannot deserialize component.yaml: {0}", e.Message);
                 Environment.Exit (1);
             }
             // DeserializeFromFile can return several documents; only the first is used.
-            if (serialized.Length < 1) {Log.Error ("YAML file does not contain any data.");
+            if (documents.Length < 1) {Log.Error ("YAML file does not contain any data.");
                 Environment.Exit (1);
             }
-            var yamlData = serialized[0] as Dictionary<object, object>;	
+            var yamlData = documents[0] as Dictionary<object, object>;	
             if (yamlData == null) {
                 Log.Error ("YAML file did not match expected format. Check that the YAML file is a key-value ");
                 Environment.Exit (1);
@@ -206,10 +206,10 @@ namespace Xamarin.Components
             } else {
                 // Otherwise "samples" must be a list of maps. Each map needs "path" and "name",
                 // and can have "description", "nobuild" and "configuration".
-                var sample = Utility.GetValueOrDefaultOrError<object[]> (yamlData, "samples", null, "At least one sample is required!");
+                var sampleList = Utility.GetValueOrDefaultOrError<object[]> (yamlData, "samples", null, "At least one sample is required!");
                 // Iterate through the list of samples.
-                var cyamlData = sample.Cast<IDictionary<object, object>> ();
-                foreach (var sampleObject in cyamlData) {
+                var sampleMaps = sampleList.Cast<IDictionary<object, object>> ();
+                foreach (var sampleObject in sampleMaps) {
                     var sPath = Path.Combine (directory, sampleObject [ "path" ].ToString ());
                     var SampleName = sampleObject [ "name" ].ToString ();
                     var sampleDescription = sampleObject.ContainsKey ("description") ? sampleObject [ "description" ].ToString () : SampleName;

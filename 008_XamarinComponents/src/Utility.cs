@@ -52,10 +52,10 @@ namespace Xamarin.Components
 		/// Returns the entry only if the key exists and holds a T. Otherwise the default factory
 		/// runs if one is given, or a fatal error is logged.
 		/// </summary>
-		internal static T GetValueOrDefaultOrError<T> (this Dictionary<object, object> data, string value, Func<T> @default = null, string error = null, object[] args = null) where T : class
+		internal static T GetValueOrDefaultOrError<T> (this Dictionary<object, object> data, string key, Func<T> @default = null, string error = null, object[] args = null) where T : class
 		{
-			if (data.ContainsKey (value) && data [value] is T)
-				return (T)data [value];
+			if (data.ContainsKey (key) && data [key] is T)
+				return (T)data [key];
 			
 			if (@default != null)
 				return @default ();
@@ -63,7 +63,7 @@ namespace Xamarin.Components
 			if (error != null)
 				Log.Fatal (error, 1, args);
 			else
-				Log.Fatal ("Could not find {0} matching type {1} in YAML data.", 1, value, typeof(T).Name);
+				Log.Fatal ("Could not find {0} matching type {1} in YAML data.", 1, key, typeof(T).Name);
 
 			// Reached only if Log.Fatal returns.
 			return null;
@@ -75,13 +75,13 @@ namespace Xamarin.Components
 			var submit = new SubmitCommandHandler { InvokedName = "submit" };
 			MainClass.CurrentCommand = submit;
 
-			var obj = new List<string> ();
+			var arguments = new List<string> ();
 			// Development takes precedence when both flags are set.
 			if (development || staging)
-				obj.Add (development ? "--development" : (staging ? "--staging" : string.Empty));
-			obj.Add (packageFile);
+				arguments.Add (development ? "--development" : (staging ? "--staging" : string.Empty));
+			arguments.Add (packageFile);
 
-			submit.Invoke (obj.ToArray ());
+			submit.Invoke (arguments.ToArray ());
 			// Restores the caller as the current command after the nested command runs.
 			MainClass.CurrentCommand = handler;
 		}
@@ -91,15 +91,15 @@ namespace Xamarin.Components
 			var check = new CheckCommandHandler { ExitAtEnd = false, InvokedName = "check" };
 			MainClass.CurrentCommand = check;
 
-			var obj = new List<string> ();
+			var arguments = new List<string> ();
 			if (!string.IsNullOrEmpty (version))
-				obj.Add ("--version=" + version);
+				arguments.Add ("--version=" + version);
 
 			if (development || staging)
-				obj.Add (development ? "--development" : (staging ? "--staging" : string.Empty));
-			obj.Add (id);
+				arguments.Add (development ? "--development" : (staging ? "--staging" : string.Empty));
+			arguments.Add (id);
 
-			check.Invoke (obj.ToArray ());
+			check.Invoke (arguments.ToArray ());
 			MainClass.CurrentCommand = handler;
 
 			return check.Found;
@@ -112,9 +112,9 @@ namespace Xamarin.Components
 					Log.Warn ("You don't appear to have credentials for {0} saved in your cookie jar!", new Uri(server).Host);
 
 					// It's OK to prompt here if we're only prompting for user/pass
-					var prompt = PromptForYesNoResponse ("Do you want me to run `xamarin-component login' for you now (Y/n)? ", true);
+					var runLogin = PromptForYesNoResponse ("Do you want me to run `xamarin-component login' for you now (Y/n)? ", true);
 
-					if (prompt) {
+					if (runLogin) {
 						// Keeps prompting and logging in until a line for this server's domain
 						// appears in the jar.
 						while (!HasCookieForServerInCookieJar (server)) {
@@ -261,7 +261,7 @@ namespace Xamarin.Components
 		internal static string GetPasswordFromConsole () {
 			Console.Write ("Password: ");
 
-			var obj = new StringBuilder ();
+			var password = new StringBuilder ();
 			
 			while (true) {
 				var keyInfo = Console.ReadKey (true);
@@ -274,15 +274,15 @@ namespace Xamarin.Components
 				} 
 				
 				if (keyInfo.Key == ConsoleKey.Backspace) {
-					if (obj.Length > 0)
-						obj.Length--;
+					if (password.Length > 0)
+						password.Length--;
 					continue;
 				}
 
-				obj.Append (keyInfo.KeyChar);
+				password.Append (keyInfo.KeyChar);
 			}
 			
-			return obj.ToString ();
+			return password.ToString ();
 		}
 		
 		internal static void PromptForSimpleProperty (string prompt, Action<string> callback, bool canBeNull = false)

@@ -20,8 +20,7 @@ namespace Xamarin.Components.Packaging
 		private string[] zipEntries;
 
 		/// <summary>
-		/// An icon of either size satisfies the required-icon check, even though the flag in
-		/// ValidateIcons is named for 512 only.
+		/// An icon of either size satisfies the required-icon check.
 		/// </summary>
 		readonly static int[] requiredIconSizes = new[] {128, 512};
 
@@ -158,8 +157,8 @@ namespace Xamarin.Components.Packaging
 		void CheckAllEntriesAreRooted()
 		{
 			// All entries in the package must be rooted in the root directory
-			var notRooted = zipEntries.All (x => x.StartsWith(this.name.RootDirectoryName));
-			if (!notRooted)
+			var allRooted = zipEntries.All (x => x.StartsWith(this.name.RootDirectoryName));
+			if (!allRooted)
 				throw new InvalidPackageException ("Not all entries in file are rooted in " + this.name.RootDirectoryName + ". Check for cruft in your package.");
 		}
 
@@ -197,7 +196,7 @@ namespace Xamarin.Components.Packaging
 		{
 			var iconFolderPath = string.Join ("/", this.name.RootDirectoryName, "component", "icons/");
 
-			bool contains512 = false;
+			bool containsRequiredSize = false;
 			foreach (var icoFullPath in zipEntries.Where (x => x.StartsWith(iconFolderPath))) {
 				if (icoFullPath == iconFolderPath)
 					continue;
@@ -239,7 +238,7 @@ namespace Xamarin.Components.Packaging
 				// We found at least one icon that is appropriate for use as the 
 				// component's Xamarin Studio project icon
 				if (requiredIconSizes.Contains (icoSize))
-					contains512 = true;
+					containsRequiredSize = true;
 
 				icons.Add(new ComponentIcon () {
 					Retina = isRetinaIcon,
@@ -248,7 +247,7 @@ namespace Xamarin.Components.Packaging
 				});
 			}
 
-			if (!contains512)
+			if (!containsRequiredSize)
 				throw new InvalidPackageException ("The package does not provide any of the required icon sizes.");
 		}
 

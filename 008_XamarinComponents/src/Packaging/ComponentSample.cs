@@ -27,12 +27,12 @@ namespace Xamarin.Components.Packaging
 
 		public string Name {
 			get { return name; }
-			set { name = ComponentManifest.CheckValueLength (value, "name", "sample", 80); }
+			set { name = ComponentManifest.CheckValueLength (value, "name", "sample", ComponentManifest.NameLength); }
 		}
 
 		public string Summary {
 			get { return summary; }
-			set { summary = ComponentManifest.CheckValueLength (value, "summary", "sample", 160); }
+			set { summary = ComponentManifest.CheckValueLength (value, "summary", "sample", ComponentManifest.SummaryLength); }
 		}
 
 		/// <summary>

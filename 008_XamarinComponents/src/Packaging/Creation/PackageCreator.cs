@@ -261,11 +261,11 @@ namespace Xamarin.Components.Packaging.Creation
 				
 				var name = Path.GetFileName(p);	
 				var xamarinzip = spec.PackageFileName.RootDirectoryName  + ".xam";
-				var solutioName = Path.GetFileName(solutionPath);
+				var solutionName = Path.GetFileName(solutionPath);
 				
 				// The solution file is written separately, after its projects. A previously built
 				// package file is never packed.
-				if (name.Equals(solutioName, comparison) || name.Equals(xamarinzip)) {
+				if (name.Equals(solutionName, comparison) || name.Equals(xamarinzip)) {
 					return;
 				}				
 				
@@ -347,7 +347,7 @@ namespace Xamarin.Components.Packaging.Creation
 			};
 			
 			var projectDirectory = Path.GetDirectoryName (Path.GetFullPath (filePath));
-			var projectsCcludedFromSolution = new List<string> ();
+			var projectsExcludedFromSolution = new List<string> ();
 			
 			var xdoc = new XmlDocument ();
 			xdoc.Load (filePath);
@@ -392,8 +392,8 @@ namespace Xamarin.Components.Packaging.Creation
 						}
 						
 						if (assemblyRef != null) {
-							projectsCcludedFromSolution.Add (projPath);
-							projectsCcludedFromSolution.AddRange (GetCsprojIncludedProjects (projPath));
+							projectsExcludedFromSolution.Add (projPath);
+							projectsExcludedFromSolution.AddRange (GetCsprojIncludedProjects (projPath));
 							
 							itemGroup.RemoveChild (projectRef);
 							refsGroup.AppendChild (assemblyRef.CreateReferenceElement (xdoc));
@@ -417,7 +417,7 @@ namespace Xamarin.Components.Packaging.Creation
 				}
 			}
 			
-			return projectsCcludedFromSolution;
+			return projectsExcludedFromSolution;
 		}
 		
 		/// <summary>
