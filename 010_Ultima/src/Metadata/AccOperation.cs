@@ -266,8 +266,7 @@ namespace Ultima.Metadata
 			get 
 			{
 				// The record counts as changed when any one of its three fields is changed.
-				bool result = idValue.IsChanged || nameValue.IsChanged || sqlStatementValue.IsChanged ;
-				return result;
+				return idValue.IsChanged || nameValue.IsChanged || sqlStatementValue.IsChanged ;
 			}
 		}
 

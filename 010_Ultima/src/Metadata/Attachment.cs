@@ -1200,7 +1200,7 @@ namespace Ultima.Metadata
 			{
 				case 104:
 					{
-						return (IBaseDescriptor)new Ultima.ClassDescriptors.DictionaryDescriptor
+						return new Ultima.ClassDescriptors.DictionaryDescriptor
 						{
 							// Must stay equal to the case label above and to the ID in
 							// StaticClassDescriptor.

@@ -747,14 +747,14 @@ namespace Ultima.Metadata
                         ID = 0,
                         Name = "ID",
                         Caption = ResourceHelper.GetString(typeof(AttachmentType).Assembly, "Ultima.Metadata.Classes.Resources", "AttachmentType_Lookup__ID"),
-                        Comments = (string)null,
+                        Comments = null,
                     },
                     new LookupPropertyDescriptor
                     {
                         ID = 0,
                         Name = "Name",
                         Caption = ResourceHelper.GetString(typeof(AttachmentType).Assembly, "Ultima.Metadata.Classes.Resources", "AttachmentType_Lookup__Name"),
-                        Comments = (string)null,
+                        Comments = null,
                     },
                 };
 
@@ -862,14 +862,14 @@ namespace Ultima.Metadata
                                 ID = 0,
                                 Name = "ID",
                                 Caption = ResourceHelper.GetString(typeof(AttachmentType).Assembly, "Ultima.Metadata.Classes.Resources", "AttachmentType_Lookup__ID"),
-                                Comments = (string)null,
+                                Comments = null,
                             },
                             new LookupPropertyDescriptor
                             {
                                 ID = 0,
                                 Name = "Name",
                                 Caption = ResourceHelper.GetString(typeof(AttachmentType).Assembly, "Ultima.Metadata.Classes.Resources", "AttachmentType_Lookup__Name"),
-                                Comments = (string)null,
+                                Comments = null,
                             },
                         };
 

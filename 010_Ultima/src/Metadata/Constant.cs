@@ -826,19 +826,19 @@ namespace Ultima.Metadata
 		{
 			switch (propertyName)
 			{
-				case Constant.idPropertyName : return (Int64)this.idValue.Value;
-				case Constant.namePropertyName : return (String)this.nameValue.Value;
-				case Constant.displayValuePropertyName : return (String)this.displayValueValue.Value;
-				case Constant.groupIDPropertyName : return (Int64)this.groupIDValue.Value;
-				case Constant.constantTypeIDPropertyName : return (Int64)this.constantTypeIDValue.Value;
-				case Constant.referencedDictionaryIDPropertyName : return (long?)this.referencedDictionaryIDValue.Value;
-				case Constant.numberValuePropertyName : return (decimal?)this.numberValueValue.Value;
-				case Constant.dateTimeValuePropertyName : return (DateTime?)this.dateTimeValueValue.Value;
-				case Constant.dateValuePropertyName : return (DateTime?)this.dateValueValue.Value;
-				case Constant.textValuePropertyName : return (String)this.textValueValue.Value;
-				case Constant.stringValuePropertyName : return (String)this.stringValueValue.Value;
-				case Constant.largeTextValuePropertyName : return (String)this.largeTextValueValue.Value;
-				case Constant.devCommentsPropertyName : return (String)this.devCommentsValue.Value;
+				case Constant.idPropertyName : return this.idValue.Value;
+				case Constant.namePropertyName : return this.nameValue.Value;
+				case Constant.displayValuePropertyName : return this.displayValueValue.Value;
+				case Constant.groupIDPropertyName : return this.groupIDValue.Value;
+				case Constant.constantTypeIDPropertyName : return this.constantTypeIDValue.Value;
+				case Constant.referencedDictionaryIDPropertyName : return this.referencedDictionaryIDValue.Value;
+				case Constant.numberValuePropertyName : return this.numberValueValue.Value;
+				case Constant.dateTimeValuePropertyName : return this.dateTimeValueValue.Value;
+				case Constant.dateValuePropertyName : return this.dateValueValue.Value;
+				case Constant.textValuePropertyName : return this.textValueValue.Value;
+				case Constant.stringValuePropertyName : return this.stringValueValue.Value;
+				case Constant.largeTextValuePropertyName : return this.largeTextValueValue.Value;
+				case Constant.devCommentsPropertyName : return this.devCommentsValue.Value;
 				default : throw new ArgumentOutOfRangeException("propertyName");
 			}
 		}

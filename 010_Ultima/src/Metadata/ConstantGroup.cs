@@ -280,26 +280,26 @@ namespace Ultima.Metadata
 			add 
 			{ 
 				PropertyChangedEventHandler handler = PropertyChangedEvent;
-				PropertyChangedEventHandler newHandler;
+				PropertyChangedEventHandler snapshot;
 
 				do
 				{
-					newHandler = handler;
-					PropertyChangedEventHandler desired = (PropertyChangedEventHandler)Delegate.Combine( newHandler, value );
-					handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>( ref PropertyChangedEvent, desired, newHandler );
-				} while ( !Object.ReferenceEquals( handler, newHandler ) );
+					snapshot = handler;
+					PropertyChangedEventHandler desired = (PropertyChangedEventHandler)Delegate.Combine( snapshot, value );
+					handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>( ref PropertyChangedEvent, desired, snapshot );
+				} while ( !Object.ReferenceEquals( handler, snapshot ) );
 			}
 			remove 
 			{
 				PropertyChangedEventHandler handler = PropertyChangedEvent;
-				PropertyChangedEventHandler newHandler;
+				PropertyChangedEventHandler snapshot;
 
 				do
 				{
-					newHandler = handler;
-					PropertyChangedEventHandler desired = (PropertyChangedEventHandler)Delegate.Remove( newHandler, value );
-					handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>( ref PropertyChangedEvent, desired, newHandler );
-				} while ( !Object.ReferenceEquals( handler, newHandler ) );
+					snapshot = handler;
+					PropertyChangedEventHandler desired = (PropertyChangedEventHandler)Delegate.Remove( snapshot, value );
+					handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>( ref PropertyChangedEvent, desired, snapshot );
+				} while ( !Object.ReferenceEquals( handler, snapshot ) );
 			}
 		}
 
@@ -317,26 +317,26 @@ namespace Ultima.Metadata
 			add 
 			{ 
 				PropertyChangingEventHandler handler = PropertyChangingEvent;
-				PropertyChangingEventHandler newHandler;
+				PropertyChangingEventHandler snapshot;
 
 				do
 				{
-					newHandler = handler;
-					PropertyChangingEventHandler desired = (PropertyChangingEventHandler)Delegate.Combine( newHandler, value );
-					handler = System.Threading.Interlocked.CompareExchange<PropertyChangingEventHandler>( ref PropertyChangingEvent, desired, newHandler );
-				} while ( !Object.ReferenceEquals( handler, newHandler ) );
+					snapshot = handler;
+					PropertyChangingEventHandler desired = (PropertyChangingEventHandler)Delegate.Combine( snapshot, value );
+					handler = System.Threading.Interlocked.CompareExchange<PropertyChangingEventHandler>( ref PropertyChangingEvent, desired, snapshot );
+				} while ( !Object.ReferenceEquals( handler, snapshot ) );
 			}
 			remove 
 			{
 				PropertyChangingEventHandler handler = PropertyChangingEvent;
-				PropertyChangingEventHandler newHandler;
+				PropertyChangingEventHandler snapshot;
 
 				do
 				{
-					newHandler = handler;
-					PropertyChangingEventHandler desired = (PropertyChangingEventHandler)Delegate.Remove( newHandler, value );
-					handler = System.Threading.Interlocked.CompareExchange<PropertyChangingEventHandler>( ref PropertyChangingEvent, desired, newHandler );
-				} while ( !Object.ReferenceEquals( handler, newHandler ) );
+					snapshot = handler;
+					PropertyChangingEventHandler desired = (PropertyChangingEventHandler)Delegate.Remove( snapshot, value );
+					handler = System.Threading.Interlocked.CompareExchange<PropertyChangingEventHandler>( ref PropertyChangingEvent, desired, snapshot );
+				} while ( !Object.ReferenceEquals( handler, snapshot ) );
 			}
 		}
 

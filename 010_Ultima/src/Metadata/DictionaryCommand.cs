@@ -49,7 +49,7 @@ namespace Ultima.Metadata {
         /// <summary>
         /// Starts at 1 rather than 0 for a new record.
         /// </summary>
-        Ultima.EditableObjects.EditableValue<global::System.Int64> parameterModeIDValue = new Ultima.EditableObjects.EditableValue<global::System.Int64>(1);
+        Ultima.EditableObjects.EditableValue<global::System.Int64> parameterModeIDValue = new Ultima.EditableObjects.EditableValue<global::System.Int64>(global::Ultima.Metadata.ParameterMode.Constants.None);
         Ultima.EditableObjects.EditableValue<global::System.String> parameterFormValue = default(Ultima.EditableObjects.EditableValue<global::System.String>);
         Ultima.EditableObjects.EditableValue<global::System.String> devCommentValue = default(Ultima.EditableObjects.EditableValue<global::System.String>);
         Ultima.EditableObjects.EditableValue<global::System.Byte[]> iconValue = default(Ultima.EditableObjects.EditableValue<global::System.Byte[]>);

@@ -676,14 +676,13 @@ namespace Ultima.Metadata
 		{
 			// Takes a snapshot of the current values. DevComments and DictionaryID are not carried
 			// into the descriptor.
-			var descriptor = new DictionaryConstantDescriptor
+			return new DictionaryConstantDescriptor
 			{
 				ID = ID,
 				Name = Name,
 				Comments = Name,
 				Value = Value
 			};
-			return descriptor;
 		}
 		#endregion
 	}

@@ -544,7 +544,7 @@ namespace Ultima.Metadata
 			{
 				// Tags and CaptionTranslations count too, so adding or removing a tag makes the
 				// whole record changed.
-				var result = 
+				return
 					   idValue.IsChanged
 					|| nameValue.IsChanged
 					|| captionValue.IsChanged
@@ -555,8 +555,6 @@ namespace Ultima.Metadata
 					|| Tags.IsChanged
 					|| CaptionTranslations.IsChanged
 					;
-
-				return result;
 			}
 		}
 
@@ -1205,7 +1203,7 @@ namespace Ultima.Metadata
 			if (RefProperty == null)
 				throw new ArgumentNullException(refPropertyPropertyName);
 
-			var result = new DictionaryListDescriptor()
+			return new DictionaryListDescriptor()
 			             	{
 			             		ID = ID,
 			             		Name = Name.TrimTrailing(idPropertyName, true),
@@ -1215,7 +1213,6 @@ namespace Ultima.Metadata
 			             		OtherKey = RefProperty.Name,
 			             		GetClassDescriptor = RefDictionary.CreateDescriptor
 			             	};
-			return result;
 		}
 
 		#endregion

@@ -36,7 +36,7 @@ namespace Ultima.Metadata
         private EditableValue<long> dictionaryIDValue = new EditableValue<long>(-1);
         private EditableValue<long?> scriptIDValue;
         private EditableValue<long> groupIDValue = new EditableValue<long>(-1);
-        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(1);
+        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(ParameterMode.Constants.None);
         private EditableValue<string> parameterFormValue;
         private EditableValue<string> devCommentValue;
         private EditableValue<byte[]> iconValue;
@@ -778,7 +778,7 @@ namespace Ultima.Metadata
         /// </summary>
         public override int GetHashCode()
         {
-            int result = (int)19088743
+            return 19088743
                          ^ this.idValue.GetHashCode()
                          ^ this.captionValue.GetHashCode()
                          ^ this.dictionaryIDValue.GetHashCode()
@@ -788,7 +788,6 @@ namespace Ultima.Metadata
                          ^ this.parameterFormValue.GetHashCode()
                          ^ this.devCommentValue.GetHashCode()
                          ^ this.iconValue.GetHashCode();
-            return result;
         }
         #endregion
         #region StaticClassDescriptor

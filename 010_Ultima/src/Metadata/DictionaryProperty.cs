@@ -845,7 +845,7 @@ namespace Ultima.Metadata
             {
                 // Covers the scalar values and both tables. The trailing "|| false" lets each
                 // listed term end with "||".
-                bool result = 
+                return
 
 					idValue.IsChanged ||
 					nameValue.IsChanged ||
@@ -864,8 +864,6 @@ namespace Ultima.Metadata
 					Tags.IsChanged || 
 					CaptionTranslations.IsChanged || 
 					false;
-
-                return result;
             }
         }
 
@@ -1843,7 +1841,7 @@ namespace Ultima.Metadata
             // still yields a value and does not throw.
             var type = (PropertyTypes)TypeID;
 
-            var descriptor = new DictionaryPropertyDescriptor
+            return new DictionaryPropertyDescriptor
             {
                 ID = ID,
                 Name = Name,
@@ -1856,8 +1854,6 @@ namespace Ultima.Metadata
                 IsTranslatable = IsMultilanguage,
                 Type = type
             };
-
-            return descriptor;
         }
         #endregion
     }

@@ -49,7 +49,7 @@ namespace Ultima.Metadata
 		private EditableValue<long> groupIDValue = new EditableValue<long>( -1 );
 		private static PropertyChangingEventArgs parameterModeIDPropertyChangingArgs = new PropertyChangingEventArgs(parameterModeIDPropertyName);
 		private static PropertyChangedEventArgs parameterModeIDPropertyChangedArgs = new PropertyChangedEventArgs(parameterModeIDPropertyName);
-		private EditableValue<long> parameterModeIDValue = new EditableValue<long>( 1 );
+		private EditableValue<long> parameterModeIDValue = new EditableValue<long>( ParameterMode.Constants.None );
 		private static PropertyChangingEventArgs parameterFormPropertyChangingArgs = new PropertyChangingEventArgs(parameterFormPropertyName);
 		private static PropertyChangedEventArgs parameterFormPropertyChangedArgs = new PropertyChangedEventArgs(parameterFormPropertyName);
 		private EditableValue<string> parameterFormValue;
@@ -1516,15 +1516,15 @@ namespace Ultima.Metadata
 			switch( dictionaryTableName )
 			{
 				case "Tags":
-					this.Tags.CopyFrom( (System.Collections.IEnumerable)dictionaryTableRecords );
+					this.Tags.CopyFrom( dictionaryTableRecords );
 					this.Tags.AcceptChanges();
 					break;
 				case "DocumentSubtypes":
-					this.DocumentSubtypes.CopyFrom( (System.Collections.IEnumerable)dictionaryTableRecords );
+					this.DocumentSubtypes.CopyFrom( dictionaryTableRecords );
 					this.DocumentSubtypes.AcceptChanges();
 					break;
 				case "CaptionTranslations":
-					this.CaptionTranslations.CopyFrom( (System.Collections.IEnumerable)dictionaryTableRecords );
+					this.CaptionTranslations.CopyFrom( dictionaryTableRecords );
 					this.CaptionTranslations.AcceptChanges();
 					break;
 				default:

@@ -315,10 +315,10 @@ namespace Ultima.Metadata
 			// inside the one SerializationInfo. Index 0 is ID, 1 is Caption, 2 is DocumentTypeID
 			// and 3 is InterfaceID, and this mapping must match GetObjectData exactly, or values
 			// are read back into the wrong field.
-			idValue = new EditableValue<long>(info, new StreamingContext(context.State, (Int32)0));
-			captionValue = new EditableValue<string>(info, new StreamingContext(context.State, (Int32)1));
-			documentTypeIDValue = new EditableValue<long>(info, new StreamingContext(context.State, (Int32)2));
-			interfaceIDValue = new EditableValue<long>(info, new StreamingContext(context.State, (Int32)3));
+			idValue = new EditableValue<long>(info, new StreamingContext(context.State, 0));
+			captionValue = new EditableValue<string>(info, new StreamingContext(context.State, 1));
+			documentTypeIDValue = new EditableValue<long>(info, new StreamingContext(context.State, 2));
+			interfaceIDValue = new EditableValue<long>(info, new StreamingContext(context.State, 3));
 			CaptionTranslations = (DictionaryTable<MetadataTranslation>)info.GetValue("CaptionTranslations", typeof(DictionaryTable<MetadataTranslation>));
 			// This constructor does not chain to this(), so the handler that forwards translation
 			// changes has to be attached again here. Without it, edits to a deserialized record's
@@ -337,10 +337,10 @@ namespace Ultima.Metadata
 
 			// These indices must stay identical to the deserialization constructor. If a new field
 			// is added, give it the next free index in both places.
-			idValue.GetObjectData(info, new StreamingContext(context.State, (Int32)0));
-			captionValue.GetObjectData(info, new StreamingContext(context.State, (Int32)1));
-			documentTypeIDValue.GetObjectData(info, new StreamingContext(context.State, (Int32)2));
-			interfaceIDValue.GetObjectData(info, new StreamingContext(context.State, (Int32)3));
+			idValue.GetObjectData(info, new StreamingContext(context.State, 0));
+			captionValue.GetObjectData(info, new StreamingContext(context.State, 1));
+			documentTypeIDValue.GetObjectData(info, new StreamingContext(context.State, 2));
+			interfaceIDValue.GetObjectData(info, new StreamingContext(context.State, 3));
 			info.AddValue("CaptionTranslations", CaptionTranslations);
 
 			info.AddValue("DocumentType", DocumentType);

@@ -589,8 +589,8 @@ namespace Ultima.Metadata
 					IsKernel = true,
 					IconName = null,
 					LargeIconName = null,
-					Icon = (Image) null,
-					LargeIcon = (Image) null,
+					Icon = null,
+					LargeIcon = null,
 
 					Properties = new List<LinkTablePropertyDescriptor>
 					{
@@ -683,8 +683,8 @@ namespace Ultima.Metadata
 					IsKernel = true,
 					IconName = null,
 					LargeIconName = null,
-					Icon = (Image) null,
-					LargeIcon = (Image) null,
+					Icon = null,
+					LargeIcon = null,
 
 					Properties = new List<LinkTablePropertyDescriptor>
 					{

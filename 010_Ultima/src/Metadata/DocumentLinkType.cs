@@ -386,7 +386,7 @@ namespace Ultima.Metadata
             ID = 0,
             Name = "Default",
             Comments = "Default",
-            Value = 1
+            Value = DocumentLinkType.Constants.Default
           }
          }
       };
@@ -473,7 +473,7 @@ namespace Ultima.Metadata
             ID = 0,
             Name = "Default",
             Comments = "Default",
-            Value = 1
+            Value = DocumentLinkType.Constants.Default
           }
          }
       };

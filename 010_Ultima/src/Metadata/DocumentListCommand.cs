@@ -354,7 +354,7 @@ namespace Ultima.Metadata
             // for these two properties, "-1" and "ParameterMode.Constants.None", describe the same
             // starting state, so change them together.
             groupIDValue = new EditableValue<long>(-1);
-            parameterModeIDValue = new EditableValue<long>(1);
+            parameterModeIDValue = new EditableValue<long>(ParameterMode.Constants.None);
             Tags = new DictionaryTable<MetadataTag>();
             // Any change inside a table is reported as a change of the list property itself. A new
             // args object is built for each such event.
@@ -1399,9 +1399,9 @@ namespace Ultima.Metadata
                 // Records are copied into the existing table, which keeps the same instance and
                 // its ListChanged subscription. AcceptChanges then makes the loaded records the
                 // baseline, so the load is not reported as a pending change of the table.
-                case "Tags": Tags.CopyFrom((System.Collections.IEnumerable)dictionaryTableRecords); Tags.AcceptChanges(); break;
-                case "DocumentTypes": DocumentTypes.CopyFrom((System.Collections.IEnumerable)dictionaryTableRecords); DocumentTypes.AcceptChanges(); break;
-                case "CaptionTranslations": CaptionTranslations.CopyFrom((System.Collections.IEnumerable)dictionaryTableRecords); CaptionTranslations.AcceptChanges(); break;
+                case "Tags": Tags.CopyFrom(dictionaryTableRecords); Tags.AcceptChanges(); break;
+                case "DocumentTypes": DocumentTypes.CopyFrom(dictionaryTableRecords); DocumentTypes.AcceptChanges(); break;
+                case "CaptionTranslations": CaptionTranslations.CopyFrom(dictionaryTableRecords); CaptionTranslations.AcceptChanges(); break;
                 default: throw new ArgumentOutOfRangeException("dictionaryTableName");
             }
         }

@@ -769,7 +769,7 @@ namespace Ultima.Metadata
 		{
 			switch (id)
 			{
-				case 128: return (IBaseDescriptor)StaticClassDescriptor;
+				case 128: return StaticClassDescriptor;
 			}		
 			return null;
 		}

@@ -562,13 +562,12 @@ namespace Ultima.Metadata
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode =
+            return
                 0x1234567 ^
                 idValue.GetHashCode() ^
                 nameValue.GetHashCode() ^
                 captionValue.GetHashCode() ^
                 documentTypeIDValue.GetHashCode();
-            return hashCode;
         }
 
         [EditorBrowsable(EditorBrowsableState.Advanced)]

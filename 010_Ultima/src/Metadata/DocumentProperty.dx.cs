@@ -1644,7 +1644,7 @@ namespace Ultima.Metadata
             // Casting a long to an enum never throws, so a TypeID that matches no member still
             // yields a PropertyTypes value.
             PropertyTypes propType = (PropertyTypes)TypeID;
-            var descriptor = new global::Ultima.ClassDescriptors.DocumentPropertyDescriptor
+            return new global::Ultima.ClassDescriptors.DocumentPropertyDescriptor
             {
                 // Comments falls back to Caption only when DevComments is null. With DevComments
                 // null and Caption "Amount", Comments is "Amount"; with DevComments "", Comments
@@ -1660,7 +1660,6 @@ namespace Ultima.Metadata
                 StringSize = this.StringSize,
                 Type = propType,
             };
-            return descriptor;
         }
     }
 

@@ -348,11 +348,11 @@ namespace Ultima.Metadata
 			// binding to the whole list refreshes. Lists raise no PropertyChanging. The handler
 			// captures this record, so each list keeps its owner reachable.
 			TransactionScripts = new DictionaryTable<DocumentSubtypeTransactionScript>();
-			((BindingList<DocumentSubtypeTransactionScript>)TransactionScripts).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
+			TransactionScripts.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
 			Tags = new DictionaryTable<MetadataTag>();
-			((BindingList<MetadataTag>)Tags).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
+			Tags.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
 			CaptionTranslations = new DictionaryTable<MetadataTranslation>();
-			((BindingList<MetadataTranslation>)CaptionTranslations).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
+			CaptionTranslations.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
 		}
 
 		/// <summary>
@@ -377,13 +377,13 @@ namespace Ultima.Metadata
 				// Each element goes through its own copy constructor, so the copy's child rows are
 				// separate objects and edits to them do not reach the source record.
 				TransactionScripts.CopyFrom(other.TransactionScripts, x => new DocumentSubtypeTransactionScript(x));
-				((BindingList<DocumentSubtypeTransactionScript>)TransactionScripts).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
+				TransactionScripts.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
 				Tags = new DictionaryTable<MetadataTag>();
 				Tags.CopyFrom(other.Tags, x => new MetadataTag(x));
-				((BindingList<MetadataTag>)Tags).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
+				Tags.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
 				CaptionTranslations = new DictionaryTable<MetadataTranslation>();
 				CaptionTranslations.CopyFrom(other.CaptionTranslations, x => new MetadataTranslation(x));
-				((BindingList<MetadataTranslation>)CaptionTranslations).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
+				CaptionTranslations.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
 			}
 		}
 
@@ -413,11 +413,11 @@ namespace Ultima.Metadata
 			// The ListChanged forwarding must be attached to each list after it is read. Without
 			// it, list edits on a deserialized record raise no PropertyChanged.
 			TransactionScripts = (DictionaryTable<DocumentSubtypeTransactionScript>)info.GetValue("TransactionScripts", typeof(DictionaryTable<DocumentSubtypeTransactionScript>));
-			((BindingList<DocumentSubtypeTransactionScript>)TransactionScripts).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
+			TransactionScripts.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("TransactionScripts"));
 			Tags = (DictionaryTable<MetadataTag>)info.GetValue("Tags", typeof(DictionaryTable<MetadataTag>));
-			((BindingList<MetadataTag>)Tags).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
+			Tags.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("Tags"));
 			CaptionTranslations = (DictionaryTable<MetadataTranslation>)info.GetValue("CaptionTranslations", typeof(DictionaryTable<MetadataTranslation>));
-			((BindingList<MetadataTranslation>)CaptionTranslations).ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
+			CaptionTranslations.ListChanged += (s, e) => OnPropertyChanged(new PropertyChangedEventArgs("CaptionTranslations"));
 			document_type = (DocumentType)info.GetValue("DocumentType", typeof(DocumentType));
 		}
 

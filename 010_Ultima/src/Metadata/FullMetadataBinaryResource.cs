@@ -287,8 +287,8 @@ namespace Ultima.Metadata
         /// every property may have changed. RejectChanges and AcceptChanges use them instead of
         /// raising one event per field.
         /// </summary>
-        private static PropertyChangingEventArgs allPropertiesChangingArgs = new PropertyChangingEventArgs(null as string);
-        private static PropertyChangedEventArgs allPropertiesChangedArgs = new PropertyChangedEventArgs(null as string);
+        private static PropertyChangingEventArgs allPropertiesChangingArgs = new PropertyChangingEventArgs(null);
+        private static PropertyChangedEventArgs allPropertiesChangedArgs = new PropertyChangedEventArgs(null);
         /// <exclude/>
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         public void RejectChanges()

@@ -646,8 +646,8 @@ namespace Ultima.Metadata
 				classDescriptor.FilterProperties = new List<string>{idPropertyName, namePropertyName, captionPropertyName};
 				classDescriptor.IconName = @"ClassIcons\Language.png";
 				classDescriptor.LargeIconName = @"ClassIcons\LanguageLarge.png";
-				classDescriptor.Icon = (Image)(Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_CmdIcon" );
-				classDescriptor.LargeIcon = (Image)(Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_LargeCmdIcon" );
+				classDescriptor.Icon = (Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_CmdIcon" );
+				classDescriptor.LargeIcon = (Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_LargeCmdIcon" );
 
 					// IsRequired mirrors CanBeNull on the Column attributes: only Icon may be
 					// null.
@@ -744,14 +744,14 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = "English",
 							Comments = "English",
-							Value = 1,
+							Value = Language.Constants.English,
 						},
 						new DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = "Russian",
 							Comments = "Russian",
-							Value = 2,
+							Value = Language.Constants.Russian,
 						},
 					};
 
@@ -793,8 +793,8 @@ namespace Ultima.Metadata
                         classDescriptor.FilterProperties = new List<string>{idPropertyName, namePropertyName, captionPropertyName};
                         classDescriptor.IconName = @"ClassIcons\Language.png";
                         classDescriptor.LargeIconName = @"ClassIcons\LanguageLarge.png";
-                        classDescriptor.Icon = (Image)(Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_CmdIcon" );
-                        classDescriptor.LargeIcon = (Image)(Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_LargeCmdIcon" );
+                        classDescriptor.Icon = (Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_CmdIcon" );
+                        classDescriptor.LargeIcon = (Bitmap)ResourceHelper.GetObject( typeof(Language).Assembly, "Ultima.Metadata.Classes.Resources", "Language_LargeCmdIcon" );
 
 							classDescriptor.Properties =
 								new List<DictionaryPropertyDescriptor>()
@@ -887,14 +887,14 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = "English",
 							Comments = "English",
-							Value = 1,
+							Value = Language.Constants.English,
 						},
 						new DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = "Russian",
 							Comments = "Russian",
-							Value = 2,
+							Value = Language.Constants.Russian,
 						},
 					};
 

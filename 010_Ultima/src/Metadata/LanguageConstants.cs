@@ -14,12 +14,12 @@ namespace Ultima.Metadata
 			/// <summary>
 			/// English.
 			/// </summary>
-			public const long English = (long)1;
+			public const long English = 1;
 
 			/// <summary>
 			/// Russian.
 			/// </summary>
-			public const long Russian = (long)2;
+			public const long Russian = 2;
 		}
 	}
 }

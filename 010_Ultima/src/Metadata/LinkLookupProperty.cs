@@ -269,8 +269,7 @@ namespace Ultima.Metadata
 		{
 			// Goes through the copy constructor, not serialization. LinkTable, Saved and
 			// Initialized are not carried over, while list items are rebuilt one by one.
-			LinkLookupProperty copy = new LinkLookupProperty(this);
-			return copy;
+			return new LinkLookupProperty(this);
 		}
 
 		/// <summary>

@@ -1638,7 +1638,7 @@ namespace Ultima.Metadata
             try {
                 // Only FormatException is caught; it becomes a returned message, and the details
                 // are written to trace listeners. Other exceptions from FormatWith propagate.
-                return ((String)ValueDisplayFormat).FormatWith(this);
+                return ValueDisplayFormat.FormatWith(this);
             } catch (FormatException e) {
                 Trace.WriteLine(e.ToString());
                 return "LinkProperty.DisplayFormat references a property that doesn't exist. " + e.Message;
@@ -1742,7 +1742,7 @@ namespace Ultima.Metadata
 
             // Comments falls back to Caption only when DevComments is null; an empty DevComments
             // is kept as the empty string.
-            var result = new LinkTablePropertyDescriptor
+            return new LinkTablePropertyDescriptor
             {
             	ID = this.ID,
             	Name = this.Name,
@@ -1754,8 +1754,6 @@ namespace Ultima.Metadata
             	IsRequired = this.IsRequired,
             	Type = type,                                         
             };
-
-            return result;
         }
     }
 }

@@ -327,7 +327,7 @@ namespace Ultima.Metadata
         public LinkToOneReference(LinkToOneReference other)
             : this()
         {
-            if ((object)other != null)
+            if (other != null)
             {
                 this.idValue = new EditableValue<long>(other.idValue);
                 this.nameValue = new EditableValue<string>(other.nameValue);

@@ -67,8 +67,8 @@ namespace Ultima.Metadata
 		
 		public MessageTopicReader()
 		{
-			userIDValue = new EditableValue<long>((long)-1);
-			messageTopicIDValue = new EditableValue<long>((long)-1);
+			userIDValue = new EditableValue<long>(-1);
+			messageTopicIDValue = new EditableValue<long>(-1);
 			lastReadMessageIDValue = default(EditableValue<System.Nullable<long>>);		    
 		}
 		

@@ -6,7 +6,6 @@ using Ultima;
 using Ultima.Localization;
 
 using Ultima.EditableObjects;
-using T = Ultima.Metadata.MetadataTranslation;
 
 namespace Ultima.Metadata
 {
@@ -17,7 +16,7 @@ namespace Ultima.Metadata
     /// </summary>
     [Serializable, LocalizedDisplayName(typeof(MetadataTranslation), "Ultima.Metadata.Classes.Resources", "MetadataTranslation")]
     [System.Data.Linq.Mapping.Table(Name = "KERNEL.VMETADATA_TRANSLATIONS")]
-    public class MetadataTranslation : IDictionaryRecord, IBusinessObject, IEntity, ISerializable, ICloneable, System.ComponentModel.IRevertibleChangeTracking, System.ComponentModel.IChangeTracking, System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IEquatable<T>
+    public class MetadataTranslation : IDictionaryRecord, IBusinessObject, IEntity, ISerializable, ICloneable, System.ComponentModel.IRevertibleChangeTracking, System.ComponentModel.IChangeTracking, System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IEquatable<MetadataTranslation>
     {
         #region property names
         /// <summary>
@@ -191,9 +190,8 @@ namespace Ultima.Metadata
         #region ICloneable
         object ICloneable.Clone()
         {
-            // T is the alias for MetadataTranslation, so this goes through the copy constructor
-            // above.
-            return new T(this);
+            // This goes through the copy constructor above.
+            return new MetadataTranslation(this);
         }
         #endregion ICloneable
         #region IRevertibleChangeTracking
@@ -484,9 +482,9 @@ namespace Ultima.Metadata
         /// </summary>
         public override bool Equals(object other)
         {
-            return this.Equals(other as T);
+            return this.Equals(other as MetadataTranslation);
         }
-        public bool Equals(T other)
+        public bool Equals(MetadataTranslation other)
         {
             // Records are equal only when all four field wrappers compare equal under
             // EditableValue's own Equals.
@@ -534,7 +532,7 @@ namespace Ultima.Metadata
                 var descriptor = new Ultima.ClassDescriptors.DictionaryDescriptor {
                     ID = 150,
                     Name = "MetadataTranslation",
-                    Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation"),
+                    Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation"),
                     Type = typeof(Ultima.Metadata.MetadataTranslation),
                     ImplementedInterfaces = new System.Collections.Generic.List<string>() { "IDictionaryRecord" },
                     TableName = "KERNEL.METADATA_TRANSLATIONS",
@@ -559,15 +557,15 @@ namespace Ultima.Metadata
                 var properties = new System.Collections.Generic.List<Ultima.ClassDescriptors.DictionaryPropertyDescriptor>();
                 // ColumnName must match the Column attribute on the matching property: ID,
                 // REF_OBJ_ID, LANG_ID, CAPTION.
-                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_ID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "ID", DefaultValue = String.Empty, Comments = "Identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = refObjectIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_RefObjectID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "REF_OBJ_ID", DefaultValue = String.Empty, Comments = "Translated object identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = languageIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_LanguageID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "LANG_ID", DefaultValue = String.Empty, Comments = "Language identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Caption"), Type = Ultima.ClassDescriptors.PropertyTypes.String, ColumnName = "CAPTION", DefaultValue = String.Empty, Comments = "Caption.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_ID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "ID", DefaultValue = String.Empty, Comments = "Identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = refObjectIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_RefObjectID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "REF_OBJ_ID", DefaultValue = String.Empty, Comments = "Translated object identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = languageIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_LanguageID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "LANG_ID", DefaultValue = String.Empty, Comments = "Language identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Caption"), Type = Ultima.ClassDescriptors.PropertyTypes.String, ColumnName = "CAPTION", DefaultValue = String.Empty, Comments = "Caption.", StringSize = 0, IsRequired = true, IsTranslatable = false });
                 descriptor.Properties = properties;
                 // Lookups show only the identity and the caption, each with its own resource key.
                 var lookupProperties = new System.Collections.Generic.List<Ultima.ClassDescriptors.LookupPropertyDescriptor>();
-                lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__ID"), Comments=null });
-                lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__Caption"), Comments=null });
+                lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__ID"), Comments=null });
+                lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__Caption"), Comments=null });
                 descriptor.LookupProperties = lookupProperties;
                 return descriptor;
             }
@@ -587,7 +585,7 @@ namespace Ultima.Metadata
                     var descriptor = new Ultima.ClassDescriptors.DictionaryDescriptor {
                         ID = 150,
                         Name = "MetadataTranslation",
-                        Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation"),
+                        Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation"),
                         Type = typeof(Ultima.Metadata.MetadataTranslation),
                         ImplementedInterfaces = new System.Collections.Generic.List<string>() { "IDictionaryRecord" },
                         TableName = "KERNEL.METADATA_TRANSLATIONS",
@@ -610,14 +608,14 @@ namespace Ultima.Metadata
                         LargeIcon = null,
                     };
                     var properties = new System.Collections.Generic.List<Ultima.ClassDescriptors.DictionaryPropertyDescriptor>();
-                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_ID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "ID", DefaultValue = String.Empty, Comments = "Identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = refObjectIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_RefObjectID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "REF_OBJ_ID", DefaultValue = String.Empty, Comments = "Translated object identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = languageIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_LanguageID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "LANG_ID", DefaultValue = String.Empty, Comments = "Language identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
-                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Caption"), Type = Ultima.ClassDescriptors.PropertyTypes.String, ColumnName = "CAPTION", DefaultValue = String.Empty, Comments = "Caption.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_ID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "ID", DefaultValue = String.Empty, Comments = "Identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = refObjectIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_RefObjectID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "REF_OBJ_ID", DefaultValue = String.Empty, Comments = "Translated object identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = languageIDPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_LanguageID"), Type = Ultima.ClassDescriptors.PropertyTypes.Int64, ColumnName = "LANG_ID", DefaultValue = String.Empty, Comments = "Language identity.", StringSize = 0, IsRequired = true, IsTranslatable = false });
+                    properties.Add(new Ultima.ClassDescriptors.DictionaryPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Caption"), Type = Ultima.ClassDescriptors.PropertyTypes.String, ColumnName = "CAPTION", DefaultValue = String.Empty, Comments = "Caption.", StringSize = 0, IsRequired = true, IsTranslatable = false });
                     descriptor.Properties = properties;
                     var lookupProperties = new System.Collections.Generic.List<Ultima.ClassDescriptors.LookupPropertyDescriptor>();
-                    lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__ID"), Comments=null });
-                    lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(T).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__Caption"), Comments=null });
+                    lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = idPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__ID"), Comments=null });
+                    lookupProperties.Add(new Ultima.ClassDescriptors.LookupPropertyDescriptor { ID = 0, Name = captionPropertyName, Caption = Ultima.Localization.ResourceHelper.GetString(typeof(MetadataTranslation).Assembly, "Ultima.Metadata.Classes.Resources", "MetadataTranslation_Lookup__Caption"), Comments=null });
                     descriptor.LookupProperties = lookupProperties;
                     return descriptor;
                 // Any id other than 150 gives null rather than an exception.

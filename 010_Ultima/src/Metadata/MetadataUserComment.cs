@@ -11,7 +11,6 @@ using Ultima.ClassDescriptors;
 using Ultima.EditableObjects;
 using Ultima.Extensions;
 using Ultima.Localization;
-using type = System.Int64;
 
 namespace Ultima.Metadata
 {
@@ -54,9 +53,9 @@ namespace Ultima.Metadata
         /// state that the IsXChanged checkers, Accept/RejectChanges and Begin/Cancel/EndEdit rely
         /// on.
         /// </summary>
-        private EditableValue<type> idValue;
-        private EditableValue<type> languageIDValue;
-        private EditableValue<type> refObjectIDValue;
+        private EditableValue<long> idValue;
+        private EditableValue<long> languageIDValue;
+        private EditableValue<long> refObjectIDValue;
         private EditableValue<string> textValue;
 
         #region Saved and Initialized Fields
@@ -78,7 +77,7 @@ namespace Ultima.Metadata
         [Browsable(true)]
         [LocalizedDisplayName(typeof(MetadataUserComment), "Ultima.Metadata.Classes.Resources", "MetadataUserComment_ID")]
         [global::System.Data.Linq.Mapping.Column(Name = "ID", CanBeNull = false, IsPrimaryKey = true)]
-        public type ID
+        public long ID
         {
             get
             {
@@ -102,7 +101,7 @@ namespace Ultima.Metadata
         [Browsable(true)]
         [LocalizedDisplayName(typeof(MetadataUserComment), "Ultima.Metadata.Classes.Resources", "MetadataUserComment_LanguageID")]
         [global::System.Data.Linq.Mapping.Column(Name = "LANG_ID", CanBeNull = false)]
-        public type LanguageID
+        public long LanguageID
         {
             get
             {
@@ -125,7 +124,7 @@ namespace Ultima.Metadata
         [Browsable(true)]
         [LocalizedDisplayName(typeof(MetadataUserComment), "Ultima.Metadata.Classes.Resources", "MetadataUserComment_RefObjectID")]
         [global::System.Data.Linq.Mapping.Column(Name = "REF_OBJ_ID", CanBeNull = false)]
-        public type RefObjectID
+        public long RefObjectID
         {
             get
             {
@@ -235,11 +234,11 @@ namespace Ultima.Metadata
         {
             #region Initialize editable properties
 
-            idValue = new EditableValue<type>();
+            idValue = new EditableValue<long>();
             // This -1 and the LanguageID DefaultValue in both descriptor copies should be kept
             // equal.
-            languageIDValue = new EditableValue<type>(-1);
-            refObjectIDValue = new EditableValue<type>();
+            languageIDValue = new EditableValue<long>(-1);
+            refObjectIDValue = new EditableValue<long>();
             textValue = new EditableValue<string>();
 
             #endregion Initialize editable properties
@@ -257,9 +256,9 @@ namespace Ultima.Metadata
             {
                 #region Copy editable values
 
-                idValue = new EditableValue<type>(other.idValue);
-                languageIDValue = new EditableValue<type>(other.languageIDValue);
-                refObjectIDValue = new EditableValue<type>(other.refObjectIDValue);
+                idValue = new EditableValue<long>(other.idValue);
+                languageIDValue = new EditableValue<long>(other.languageIDValue);
+                refObjectIDValue = new EditableValue<long>(other.refObjectIDValue);
                 textValue = new EditableValue<string>(other.textValue);
 
                 #endregion Copy editable values
@@ -289,9 +288,9 @@ namespace Ultima.Metadata
             // The second StreamingContext argument gives each editable value its own index, 0 to
             // 3. The index used for a field here must match the one GetObjectData uses for that
             // same field, and no two fields may share one.
-            idValue = new EditableValue<type>(info, new StreamingContext(context.State, 0));
-            languageIDValue = new EditableValue<type>(info, new StreamingContext(context.State, 1));
-            refObjectIDValue = new EditableValue<type>(info, new StreamingContext(context.State, 2));
+            idValue = new EditableValue<long>(info, new StreamingContext(context.State, 0));
+            languageIDValue = new EditableValue<long>(info, new StreamingContext(context.State, 1));
+            refObjectIDValue = new EditableValue<long>(info, new StreamingContext(context.State, 2));
             textValue = new EditableValue<string>(info, new StreamingContext(context.State, 3));
 
             #endregion De-serialize Editable Values
@@ -571,13 +570,13 @@ namespace Ultima.Metadata
             switch (propertyName)
             {
                 case idPropertyName:
-                    idValue.Value = (type)value;
+                    idValue.Value = (long)value;
                     break;
                 case languageIDPropertyName:
-                    languageIDValue.Value = (type)value;
+                    languageIDValue.Value = (long)value;
                     break;
                 case refObjectIDPropertyName:
-                    refObjectIDValue.Value = (type)value;
+                    refObjectIDValue.Value = (long)value;
                     break;
                 case textPropertyName:
                     textValue.Value = (string)value;

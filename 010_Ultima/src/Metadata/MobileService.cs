@@ -521,12 +521,12 @@ namespace Ultima.Metadata
 				return false;
 			}
 			// Two records whose Tags are both null pass this step.
-			if ((null == (Object)other.Tags) != (null == (Object)this.Tags)) {
+			if ((null == other.Tags) != (null == this.Tags)) {
 				return false;
 			}
 			// Order matters here, so the same tags in a different order compare unequal. The Count
 			// check lets records with different tag counts fail before the sequences are walked.
-			if ((null != (Object)other.Tags) 
+			if ((null != other.Tags) 
 					&& ((other.Tags.Count != this.Tags.Count) 
 					|| (!other.Tags.SequenceEqual(this.Tags)))) {
 				return false;

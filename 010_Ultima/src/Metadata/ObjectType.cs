@@ -671,504 +671,504 @@ namespace Ultima.Metadata
 						ID = 0,
 						Name = @"ClientAppModule",
 						Comments = "Client app module",
-						Value = 48
+						Value = ObjectType.Constants.ClientAppModule
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ClientApplication",
 						Comments = "Client application",
-						Value = 1
+						Value = ObjectType.Constants.ClientApplication
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ClientAssembly",
 						Comments = "Client assembly",
-						Value = 2
+						Value = ObjectType.Constants.ClientAssembly
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ClientModule",
 						Comments = "Client module",
-						Value = 28
+						Value = ObjectType.Constants.ClientModule
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Constant",
 						Comments = "Constant",
-						Value = 4
+						Value = ObjectType.Constants.Constant
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"CustomReport",
 						Comments = "Custom report",
-						Value = 5
+						Value = ObjectType.Constants.CustomReport
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"CustomReportView",
 						Comments = "Custom report view",
-						Value = 65
+						Value = ObjectType.Constants.CustomReportView
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Dictionary",
 						Comments = "Dictionary",
-						Value = 7
+						Value = ObjectType.Constants.Dictionary
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryCommand",
 						Comments = "Dictionary command",
-						Value = 6
+						Value = ObjectType.Constants.DictionaryCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryConstant",
 						Comments = "Dictionary constant",
-						Value = 75
+						Value = ObjectType.Constants.DictionaryConstant
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryLinkTable",
 						Comments = "Dictionary link table",
-						Value = 8
+						Value = ObjectType.Constants.DictionaryLinkTable
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryList",
 						Comments = "Dictionary list",
-						Value = 11
+						Value = ObjectType.Constants.DictionaryList
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryListCommand",
 						Comments = "Dictionary list command",
-						Value = 9
+						Value = ObjectType.Constants.DictionaryListCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryLookupProperty",
 						Comments = "Dictionary lookup property",
-						Value = 71
+						Value = ObjectType.Constants.DictionaryLookupProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryProperty",
 						Comments = "Dictionary property",
-						Value = 10
+						Value = ObjectType.Constants.DictionaryProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DictionaryToOneReference",
 						Comments = "Dictionary to one reference",
-						Value = 61
+						Value = ObjectType.Constants.DictionaryToOneReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentCommand",
 						Comments = "Document command",
-						Value = 17
+						Value = ObjectType.Constants.DocumentCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentCommandToSubtype",
 						Comments = "Document command to subtype",
-						Value = 50
+						Value = ObjectType.Constants.DocumentCommandToSubtype
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentInterface",
 						Comments = "Document interface",
-						Value = 51
+						Value = ObjectType.Constants.DocumentInterface
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentListCommand",
 						Comments = "Document list command",
-						Value = 12
+						Value = ObjectType.Constants.DocumentListCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentListCommandToType",
 						Comments = "Document list command to type",
-						Value = 49
+						Value = ObjectType.Constants.DocumentListCommandToType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentLookupProperty",
 						Comments = "Document lookup property",
-						Value = 73
+						Value = ObjectType.Constants.DocumentLookupProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentProperty",
 						Comments = "Document property",
-						Value = 13
+						Value = ObjectType.Constants.DocumentProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentSubtype",
 						Comments = "Document subtype",
-						Value = 14
+						Value = ObjectType.Constants.DocumentSubtype
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentSubtypeTransactionScript",
 						Comments = "Document subtype transaction script",
-						Value = 56
+						Value = ObjectType.Constants.DocumentSubtypeTransactionScript
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentTablePart",
 						Comments = "Document table part",
-						Value = 15
+						Value = ObjectType.Constants.DocumentTablePart
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentToOneReference",
 						Comments = "Document to one reference",
-						Value = 63
+						Value = ObjectType.Constants.DocumentToOneReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentType",
 						Comments = "Document type",
-						Value = 16
+						Value = ObjectType.Constants.DocumentType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"DocumentTypeTransactionScript",
 						Comments = "Document type transaction script",
-						Value = 55
+						Value = ObjectType.Constants.DocumentTypeTransactionScript
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"FormLayout",
 						Comments = "Form layout",
-						Value = 18
+						Value = ObjectType.Constants.FormLayout
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Interface",
 						Comments = "Interface",
-						Value = 25
+						Value = ObjectType.Constants.Interface
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"LinkLookupProperty",
 						Comments = "Link lookup property",
-						Value = 72
+						Value = ObjectType.Constants.LinkLookupProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"LinkProperty",
 						Comments = "Link property",
-						Value = 26
+						Value = ObjectType.Constants.LinkProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"LinkTable",
 						Comments = "Link table",
-						Value = 27
+						Value = ObjectType.Constants.LinkTable
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"LinkToOneReference",
 						Comments = "Link to one reference",
-						Value = 62
+						Value = ObjectType.Constants.LinkToOneReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"MetadataTag",
 						Comments = "Metadata tag",
-						Value = 54
+						Value = ObjectType.Constants.MetadataTag
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"MetadataTranslation",
 						Comments = "Metadata translation",
-						Value = 59
+						Value = ObjectType.Constants.MetadataTranslation
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"MetadataUserComment",
 						Comments = "Metadata user comment",
-						Value = 60
+						Value = ObjectType.Constants.MetadataUserComment
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"MobileInterface",
 						Comments = "Mobile interface",
-						Value = 69
+						Value = ObjectType.Constants.MobileInterface
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"MobileService",
 						Comments = "Mobile service",
-						Value = 70
+						Value = ObjectType.Constants.MobileService
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ObjectHotkey",
 						Comments = "Object hotkey",
-						Value = 58
+						Value = ObjectType.Constants.ObjectHotkey
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintForm",
 						Comments = "Print form",
-						Value = 33
+						Value = ObjectType.Constants.PrintForm
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintFormSubTemplate",
 						Comments = "Print form sub template",
-						Value = 31
+						Value = ObjectType.Constants.PrintFormSubTemplate
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintFormToDictionary",
 						Comments = "Print form to dictionary",
-						Value = 30
+						Value = ObjectType.Constants.PrintFormToDictionary
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintFormToDictionaryList",
 						Comments = "Print form to dictionary list",
-						Value = 29
+						Value = ObjectType.Constants.PrintFormToDictionaryList
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintFormToDocumentSubType",
 						Comments = "Print form to document sub type",
-						Value = 35
+						Value = ObjectType.Constants.PrintFormToDocumentSubType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"PrintFormToDocumentType",
 						Comments = "Print form to document type",
-						Value = 32
+						Value = ObjectType.Constants.PrintFormToDocumentType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ReportView",
 						Comments = "Report view",
-						Value = 47
+						Value = ObjectType.Constants.ReportView
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Script",
 						Comments = "Script",
-						Value = 20
+						Value = ObjectType.Constants.Script
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ScriptResource",
 						Comments = "Script resource",
-						Value = 19
+						Value = ObjectType.Constants.ScriptResource
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ScriptServerAssemblyReference",
 						Comments = "Script server assembly reference",
-						Value = 52
+						Value = ObjectType.Constants.ScriptServerAssemblyReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ScriptType",
 						Comments = "Script type",
-						Value = 21
+						Value = ObjectType.Constants.ScriptType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ScriptTypeServerAssemblyReference",
 						Comments = "Script type server assembly reference",
-						Value = 53
+						Value = ObjectType.Constants.ScriptTypeServerAssemblyReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ScriptUserParameter",
 						Comments = "Script user parameter",
-						Value = 22
+						Value = ObjectType.Constants.ScriptUserParameter
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"ServerAssembly",
 						Comments = "Server assembly",
-						Value = 34
+						Value = ObjectType.Constants.ServerAssembly
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Service",
 						Comments = "Service",
-						Value = 24
+						Value = ObjectType.Constants.Service
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TablePartLookupProperty",
 						Comments = "Table part lookup property",
-						Value = 74
+						Value = ObjectType.Constants.TablePartLookupProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TablePartProperty",
 						Comments = "Table part property",
-						Value = 39
+						Value = ObjectType.Constants.TablePartProperty
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TablePartToOneReference",
 						Comments = "Table part to one reference",
-						Value = 64
+						Value = ObjectType.Constants.TablePartToOneReference
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TablePartType",
 						Comments = "Table part type",
-						Value = 37
+						Value = ObjectType.Constants.TablePartType
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Task",
 						Comments = "Task",
-						Value = 38
+						Value = ObjectType.Constants.Task
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"Total",
 						Comments = "Total",
-						Value = 42
+						Value = ObjectType.Constants.Total
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TotalDimension",
 						Comments = "Total dimension",
-						Value = 40
+						Value = ObjectType.Constants.TotalDimension
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TotalDriver",
 						Comments = "Total driver",
-						Value = 41
+						Value = ObjectType.Constants.TotalDriver
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TotalReportView",
 						Comments = "Total report view",
-						Value = 66
+						Value = ObjectType.Constants.TotalReportView
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"TotalVariable",
 						Comments = "Total variable",
-						Value = 43
+						Value = ObjectType.Constants.TotalVariable
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"UserCommand",
 						Comments = "User command",
-						Value = 44
+						Value = ObjectType.Constants.UserCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"VirtualTotal",
 						Comments = "Virtual total",
-						Value = 45
+						Value = ObjectType.Constants.VirtualTotal
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"VirtualTotalPredicate",
 						Comments = "Virtual total predicate",
-						Value = 46
+						Value = ObjectType.Constants.VirtualTotalPredicate
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"VirtualTotalReportView",
 						Comments = "Virtual total report view",
-						Value = 67
+						Value = ObjectType.Constants.VirtualTotalReportView
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"WebService",
 						Comments = "Web service",
-						Value = 23
+						Value = ObjectType.Constants.WebService
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 					{
 						ID = 0,
 						Name = @"WebServiceParameter",
 						Comments = "Web service parameter",
-						Value = 68
+						Value = ObjectType.Constants.WebServiceParameter
 					}
 				};
 				return descriptor;
@@ -1307,504 +1307,504 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = @"ClientAppModule",
 							Comments = "Client app module",
-							Value = 48
+							Value = ObjectType.Constants.ClientAppModule
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ClientApplication",
 							Comments = "Client application",
-							Value = 1
+							Value = ObjectType.Constants.ClientApplication
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ClientAssembly",
 							Comments = "Client assembly",
-							Value = 2
+							Value = ObjectType.Constants.ClientAssembly
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ClientModule",
 							Comments = "Client module",
-							Value = 28
+							Value = ObjectType.Constants.ClientModule
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Constant",
 							Comments = "Constant",
-							Value = 4
+							Value = ObjectType.Constants.Constant
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"CustomReport",
 							Comments = "Custom report",
-							Value = 5
+							Value = ObjectType.Constants.CustomReport
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"CustomReportView",
 							Comments = "Custom report view",
-							Value = 65
+							Value = ObjectType.Constants.CustomReportView
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Dictionary",
 							Comments = "Dictionary",
-							Value = 7
+							Value = ObjectType.Constants.Dictionary
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryCommand",
 							Comments = "Dictionary command",
-							Value = 6
+							Value = ObjectType.Constants.DictionaryCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryConstant",
 							Comments = "Dictionary constant",
-							Value = 75
+							Value = ObjectType.Constants.DictionaryConstant
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryLinkTable",
 							Comments = "Dictionary link table",
-							Value = 8
+							Value = ObjectType.Constants.DictionaryLinkTable
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryList",
 							Comments = "Dictionary list",
-							Value = 11
+							Value = ObjectType.Constants.DictionaryList
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryListCommand",
 							Comments = "Dictionary list command",
-							Value = 9
+							Value = ObjectType.Constants.DictionaryListCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryLookupProperty",
 							Comments = "Dictionary lookup property",
-							Value = 71
+							Value = ObjectType.Constants.DictionaryLookupProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryProperty",
 							Comments = "Dictionary property",
-							Value = 10
+							Value = ObjectType.Constants.DictionaryProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DictionaryToOneReference",
 							Comments = "Dictionary to one reference",
-							Value = 61
+							Value = ObjectType.Constants.DictionaryToOneReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentCommand",
 							Comments = "Document command",
-							Value = 17
+							Value = ObjectType.Constants.DocumentCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentCommandToSubtype",
 							Comments = "Document command to subtype",
-							Value = 50
+							Value = ObjectType.Constants.DocumentCommandToSubtype
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentInterface",
 							Comments = "Document interface",
-							Value = 51
+							Value = ObjectType.Constants.DocumentInterface
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentListCommand",
 							Comments = "Document list command",
-							Value = 12
+							Value = ObjectType.Constants.DocumentListCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentListCommandToType",
 							Comments = "Document list command to type",
-							Value = 49
+							Value = ObjectType.Constants.DocumentListCommandToType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentLookupProperty",
 							Comments = "Document lookup property",
-							Value = 73
+							Value = ObjectType.Constants.DocumentLookupProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentProperty",
 							Comments = "Document property",
-							Value = 13
+							Value = ObjectType.Constants.DocumentProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentSubtype",
 							Comments = "Document subtype",
-							Value = 14
+							Value = ObjectType.Constants.DocumentSubtype
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentSubtypeTransactionScript",
 							Comments = "Document subtype transaction script",
-							Value = 56
+							Value = ObjectType.Constants.DocumentSubtypeTransactionScript
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentTablePart",
 							Comments = "Document table part",
-							Value = 15
+							Value = ObjectType.Constants.DocumentTablePart
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentToOneReference",
 							Comments = "Document to one reference",
-							Value = 63
+							Value = ObjectType.Constants.DocumentToOneReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentType",
 							Comments = "Document type",
-							Value = 16
+							Value = ObjectType.Constants.DocumentType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"DocumentTypeTransactionScript",
 							Comments = "Document type transaction script",
-							Value = 55
+							Value = ObjectType.Constants.DocumentTypeTransactionScript
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"FormLayout",
 							Comments = "Form layout",
-							Value = 18
+							Value = ObjectType.Constants.FormLayout
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Interface",
 							Comments = "Interface",
-							Value = 25
+							Value = ObjectType.Constants.Interface
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"LinkLookupProperty",
 							Comments = "Link lookup property",
-							Value = 72
+							Value = ObjectType.Constants.LinkLookupProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"LinkProperty",
 							Comments = "Link property",
-							Value = 26
+							Value = ObjectType.Constants.LinkProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"LinkTable",
 							Comments = "Link table",
-							Value = 27
+							Value = ObjectType.Constants.LinkTable
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"LinkToOneReference",
 							Comments = "Link to one reference",
-							Value = 62
+							Value = ObjectType.Constants.LinkToOneReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"MetadataTag",
 							Comments = "Metadata tag",
-							Value = 54
+							Value = ObjectType.Constants.MetadataTag
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"MetadataTranslation",
 							Comments = "Metadata translation",
-							Value = 59
+							Value = ObjectType.Constants.MetadataTranslation
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"MetadataUserComment",
 							Comments = "Metadata user comment",
-							Value = 60
+							Value = ObjectType.Constants.MetadataUserComment
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"MobileInterface",
 							Comments = "Mobile interface",
-							Value = 69
+							Value = ObjectType.Constants.MobileInterface
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"MobileService",
 							Comments = "Mobile service",
-							Value = 70
+							Value = ObjectType.Constants.MobileService
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ObjectHotkey",
 							Comments = "Object hotkey",
-							Value = 58
+							Value = ObjectType.Constants.ObjectHotkey
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintForm",
 							Comments = "Print form",
-							Value = 33
+							Value = ObjectType.Constants.PrintForm
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintFormSubTemplate",
 							Comments = "Print form sub template",
-							Value = 31
+							Value = ObjectType.Constants.PrintFormSubTemplate
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintFormToDictionary",
 							Comments = "Print form to dictionary",
-							Value = 30
+							Value = ObjectType.Constants.PrintFormToDictionary
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintFormToDictionaryList",
 							Comments = "Print form to dictionary list",
-							Value = 29
+							Value = ObjectType.Constants.PrintFormToDictionaryList
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintFormToDocumentSubType",
 							Comments = "Print form to document sub type",
-							Value = 35
+							Value = ObjectType.Constants.PrintFormToDocumentSubType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"PrintFormToDocumentType",
 							Comments = "Print form to document type",
-							Value = 32
+							Value = ObjectType.Constants.PrintFormToDocumentType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ReportView",
 							Comments = "Report view",
-							Value = 47
+							Value = ObjectType.Constants.ReportView
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Script",
 							Comments = "Script",
-							Value = 20
+							Value = ObjectType.Constants.Script
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ScriptResource",
 							Comments = "Script resource",
-							Value = 19
+							Value = ObjectType.Constants.ScriptResource
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ScriptServerAssemblyReference",
 							Comments = "Script server assembly reference",
-							Value = 52
+							Value = ObjectType.Constants.ScriptServerAssemblyReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ScriptType",
 							Comments = "Script type",
-							Value = 21
+							Value = ObjectType.Constants.ScriptType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ScriptTypeServerAssemblyReference",
 							Comments = "Script type server assembly reference",
-							Value = 53
+							Value = ObjectType.Constants.ScriptTypeServerAssemblyReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ScriptUserParameter",
 							Comments = "Script user parameter",
-							Value = 22
+							Value = ObjectType.Constants.ScriptUserParameter
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"ServerAssembly",
 							Comments = "Server assembly",
-							Value = 34
+							Value = ObjectType.Constants.ServerAssembly
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Service",
 							Comments = "Service",
-							Value = 24
+							Value = ObjectType.Constants.Service
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TablePartLookupProperty",
 							Comments = "Table part lookup property",
-							Value = 74
+							Value = ObjectType.Constants.TablePartLookupProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TablePartProperty",
 							Comments = "Table part property",
-							Value = 39
+							Value = ObjectType.Constants.TablePartProperty
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TablePartToOneReference",
 							Comments = "Table part to one reference",
-							Value = 64
+							Value = ObjectType.Constants.TablePartToOneReference
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TablePartType",
 							Comments = "Table part type",
-							Value = 37
+							Value = ObjectType.Constants.TablePartType
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Task",
 							Comments = "Task",
-							Value = 38
+							Value = ObjectType.Constants.Task
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"Total",
 							Comments = "Total",
-							Value = 42
+							Value = ObjectType.Constants.Total
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TotalDimension",
 							Comments = "Total dimension",
-							Value = 40
+							Value = ObjectType.Constants.TotalDimension
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TotalDriver",
 							Comments = "Total driver",
-							Value = 41
+							Value = ObjectType.Constants.TotalDriver
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TotalReportView",
 							Comments = "Total report view",
-							Value = 66
+							Value = ObjectType.Constants.TotalReportView
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"TotalVariable",
 							Comments = "Total variable",
-							Value = 43
+							Value = ObjectType.Constants.TotalVariable
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"UserCommand",
 							Comments = "User command",
-							Value = 44
+							Value = ObjectType.Constants.UserCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"VirtualTotal",
 							Comments = "Virtual total",
-							Value = 45
+							Value = ObjectType.Constants.VirtualTotal
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"VirtualTotalPredicate",
 							Comments = "Virtual total predicate",
-							Value = 46
+							Value = ObjectType.Constants.VirtualTotalPredicate
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"VirtualTotalReportView",
 							Comments = "Virtual total report view",
-							Value = 67
+							Value = ObjectType.Constants.VirtualTotalReportView
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"WebService",
 							Comments = "Web service",
-							Value = 23
+							Value = ObjectType.Constants.WebService
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor()
 						{
 							ID = 0,
 							Name = @"WebServiceParameter",
 							Comments = "Web service parameter",
-							Value = 68
+							Value = ObjectType.Constants.WebServiceParameter
 						}
 					};
 					return descriptor;

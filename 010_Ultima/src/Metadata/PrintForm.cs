@@ -195,7 +195,7 @@ namespace Ultima.Metadata
         /// New records start at 1. The descriptor gives this default as
         /// ParameterMode.Constants.None rather than as a number.
         /// </summary>
-        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(1);
+        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(ParameterMode.Constants.None);
         private static PropertyChangingEventArgs parameterModeIDPropertyChangingArgs = new PropertyChangingEventArgs(parameterModeIDPropertyName);
         private static PropertyChangedEventArgs parameterModeIDPropertyChangedArgs = new PropertyChangedEventArgs(parameterModeIDPropertyName);
         [global::System.Data.Linq.Mapping.Column(Name="PARAM_MODE_ID", CanBeNull=false)]

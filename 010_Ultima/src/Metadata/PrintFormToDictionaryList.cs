@@ -516,74 +516,74 @@ namespace Ultima.Metadata {
 			get {
 				var retValue = new DictionaryDescriptor();
 
-				((BaseDescriptor)retValue).ID = 163;
-				((BaseDescriptor)retValue).Name = "PrintFormToDictionaryList";
-				((BaseDescriptor)retValue).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList");
-				((ClassDescriptor)retValue).Type = typeof(PrintFormToDictionaryList);
-				((ClassDescriptor)retValue).ImplementedInterfaces = new List<string> {
+				retValue.ID = 163;
+				retValue.Name = "PrintFormToDictionaryList";
+				retValue.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList");
+				retValue.Type = typeof(PrintFormToDictionaryList);
+				retValue.ImplementedInterfaces = new List<string> {
 					"IDictionaryRecord",
 				};
-				((ClassDescriptor)retValue).TableName = "KERNEL.PF_TO_DICT_LISTS";
-				((ClassDescriptor)retValue).MapObjectName = "KERNEL.VPF_TO_DICT_LISTS";
+				retValue.TableName = "KERNEL.PF_TO_DICT_LISTS";
+				retValue.MapObjectName = "KERNEL.VPF_TO_DICT_LISTS";
 				retValue.SequenceName = "KERNEL.OBJECTS_SEQ";
-				((BaseDescriptor)retValue).Comments = "Print forms for dictionary lists.";
-				((ClassDescriptor)retValue).Guid = new Guid("f2d65cb6-af97-d16b-18e1-678196da4d51");
-				((ClassDescriptor)retValue).DisplayFormat = ValueDisplayFormat;
+				retValue.Comments = "Print forms for dictionary lists.";
+				retValue.Guid = new Guid("f2d65cb6-af97-d16b-18e1-678196da4d51");
+				retValue.DisplayFormat = ValueDisplayFormat;
 				retValue.IsCached = false;
 				retValue.IsSmall = false;
-				((ClassDescriptor)retValue).IsKernel = true;
+				retValue.IsKernel = true;
 				retValue.TransparentTranslation = false;
 				retValue.NotificationEnabled = false;
 				retValue.DefaultSearchProperty = null;
 				retValue.ParentProperty = string.Empty;
-				((ClassDescriptor)retValue).FilterProperties = new List<string>{
+				retValue.FilterProperties = new List<string>{
 					idPropertyName,
 					printFormIDPropertyName,
 					dictionaryIDPropertyName,
 				};
-				((ClassDescriptor)retValue).IconName = null;
-				((ClassDescriptor)retValue).LargeIconName = null;
-				((ClassDescriptor)retValue).Icon = null;
-				((ClassDescriptor)retValue).LargeIcon = null;
+				retValue.IconName = null;
+				retValue.LargeIconName = null;
+				retValue.Icon = null;
+				retValue.LargeIcon = null;
 
 				var idProperty = new DictionaryPropertyDescriptor();
-				((BaseDescriptor)idProperty).ID = 0;
-				((BaseDescriptor)idProperty).Name = idPropertyName;
-				((BaseDescriptor)idProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_ID");
-				((ScalarPropertyDescriptor)idProperty).Type = PropertyTypes.Integer;
-				((ScalarPropertyDescriptor)idProperty).ColumnName = idPropertyName;
-				((ScalarPropertyDescriptor)idProperty).DefaultValue = string.Empty;
-				((BaseDescriptor)idProperty).Comments = "Identity.";
-				((ScalarPropertyDescriptor)idProperty).StringSize = 0;
-				((ScalarPropertyDescriptor)idProperty).IsRequired = true;
+				idProperty.ID = 0;
+				idProperty.Name = idPropertyName;
+				idProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_ID");
+				idProperty.Type = PropertyTypes.Integer;
+				idProperty.ColumnName = idPropertyName;
+				idProperty.DefaultValue = string.Empty;
+				idProperty.Comments = "Identity.";
+				idProperty.StringSize = 0;
+				idProperty.IsRequired = true;
 				idProperty.IsTranslatable = false;
 
 				// DefaultValue "-1" matches the initial value the default constructor gives
 				// PrintFormID.
 				var printFormIDProperty = new DictionaryPropertyDescriptor();
-				((BaseDescriptor)printFormIDProperty).ID = 0;
-				((BaseDescriptor)printFormIDProperty).Name = printFormIDPropertyName;
-				((BaseDescriptor)printFormIDProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintFormID");
-				((ScalarPropertyDescriptor)printFormIDProperty).Type = PropertyTypes.Integer;
-				((ScalarPropertyDescriptor)printFormIDProperty).ColumnName = "PRINT_FORM_OBJ_ID";
-				((ScalarPropertyDescriptor)printFormIDProperty).DefaultValue = "-1";
-				((BaseDescriptor)printFormIDProperty).Comments = "Print form identity.";
-				((ScalarPropertyDescriptor)printFormIDProperty).StringSize = 0;
-				((ScalarPropertyDescriptor)printFormIDProperty).IsRequired = true;
+				printFormIDProperty.ID = 0;
+				printFormIDProperty.Name = printFormIDPropertyName;
+				printFormIDProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintFormID");
+				printFormIDProperty.Type = PropertyTypes.Integer;
+				printFormIDProperty.ColumnName = "PRINT_FORM_OBJ_ID";
+				printFormIDProperty.DefaultValue = "-1";
+				printFormIDProperty.Comments = "Print form identity.";
+				printFormIDProperty.StringSize = 0;
+				printFormIDProperty.IsRequired = true;
 				printFormIDProperty.IsTranslatable = false;
 
 				// DefaultValue "-1" matches the initial value the default constructor gives
 				// DictionaryID.
 				var dictionaryIDProperty = new DictionaryPropertyDescriptor();
-				((BaseDescriptor)dictionaryIDProperty).ID = 0;
-				((BaseDescriptor)dictionaryIDProperty).Name = dictionaryIDPropertyName;
-				((BaseDescriptor)dictionaryIDProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_DictionaryID");
-				((ScalarPropertyDescriptor)dictionaryIDProperty).Type = PropertyTypes.Integer;
-				((ScalarPropertyDescriptor)dictionaryIDProperty).ColumnName = "DICTIONARY_OBJ_ID";
-				((ScalarPropertyDescriptor)dictionaryIDProperty).DefaultValue = "-1";
-				((BaseDescriptor)dictionaryIDProperty).Comments = "Dictionary identity.";
-				((ScalarPropertyDescriptor)dictionaryIDProperty).StringSize = 0;
-				((ScalarPropertyDescriptor)dictionaryIDProperty).IsRequired = true;
+				dictionaryIDProperty.ID = 0;
+				dictionaryIDProperty.Name = dictionaryIDPropertyName;
+				dictionaryIDProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_DictionaryID");
+				dictionaryIDProperty.Type = PropertyTypes.Integer;
+				dictionaryIDProperty.ColumnName = "DICTIONARY_OBJ_ID";
+				dictionaryIDProperty.DefaultValue = "-1";
+				dictionaryIDProperty.Comments = "Dictionary identity.";
+				dictionaryIDProperty.StringSize = 0;
+				dictionaryIDProperty.IsRequired = true;
 				dictionaryIDProperty.IsTranslatable = false;
 
 				// Keep this list in the same order as FilterProperties and the lookup list: ID,
@@ -597,22 +597,22 @@ namespace Ultima.Metadata {
 				// GetClassDescriptor is a delegate, so the referenced class's descriptor is built
 				// only when asked for, and anew on each call.
 				var printFormReference = new DictionaryReferenceDescriptor();
-				((BaseDescriptor)printFormReference).ID = 0;
-				((BaseDescriptor)printFormReference).Name = "PrintForm";
-				((BaseDescriptor)printFormReference).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintForm");
-				((ReferencePropertyDescriptor)printFormReference).Type = "PrintForm";
-				((ReferencePropertyDescriptor)printFormReference).ThisKey = printFormIDPropertyName;
-				((BaseDescriptor)printFormReference).Comments = "Print form.";
-				((ReferencePropertyDescriptor)printFormReference).GetClassDescriptor = () => PrintForm.StaticClassDescriptor;
+				printFormReference.ID = 0;
+				printFormReference.Name = "PrintForm";
+				printFormReference.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintForm");
+				printFormReference.Type = "PrintForm";
+				printFormReference.ThisKey = printFormIDPropertyName;
+				printFormReference.Comments = "Print form.";
+				printFormReference.GetClassDescriptor = () => PrintForm.StaticClassDescriptor;
 
 				var dictionaryReference = new DictionaryReferenceDescriptor();
-				((BaseDescriptor)dictionaryReference).ID = 0;
-				((BaseDescriptor)dictionaryReference).Name = "Dictionary";
-				((BaseDescriptor)dictionaryReference).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Dictionary");
-				((ReferencePropertyDescriptor)dictionaryReference).Type = "Dictionary";
-				((ReferencePropertyDescriptor)dictionaryReference).ThisKey = dictionaryIDPropertyName;
-				((BaseDescriptor)dictionaryReference).Comments = "Dictionary.";
-				((ReferencePropertyDescriptor)dictionaryReference).GetClassDescriptor = () => Dictionary.StaticClassDescriptor;
+				dictionaryReference.ID = 0;
+				dictionaryReference.Name = "Dictionary";
+				dictionaryReference.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Dictionary");
+				dictionaryReference.Type = "Dictionary";
+				dictionaryReference.ThisKey = dictionaryIDPropertyName;
+				dictionaryReference.Comments = "Dictionary.";
+				dictionaryReference.GetClassDescriptor = () => Dictionary.StaticClassDescriptor;
 
 				retValue.References = new List<DictionaryReferenceDescriptor> {
 					printFormReference,
@@ -622,24 +622,24 @@ namespace Ultima.Metadata {
 				// Lookup names must equal the property names above, since they refer to the same
 				// three columns.
 				var idLookup = new LookupPropertyDescriptor();
-				((BaseDescriptor)idLookup).ID = 0;
-				((BaseDescriptor)idLookup).Name = idPropertyName;
-				((BaseDescriptor)idLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__ID");
-				((BaseDescriptor)idLookup).Comments = null;
+				idLookup.ID = 0;
+				idLookup.Name = idPropertyName;
+				idLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__ID");
+				idLookup.Comments = null;
 
 				var printFormIDLookup = new LookupPropertyDescriptor();
-				((BaseDescriptor)printFormIDLookup).ID = 0;
-				((BaseDescriptor)printFormIDLookup).Name = printFormIDPropertyName;
-				((BaseDescriptor)printFormIDLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__PrintFormID");
-				((BaseDescriptor)printFormIDLookup).Comments = null;
+				printFormIDLookup.ID = 0;
+				printFormIDLookup.Name = printFormIDPropertyName;
+				printFormIDLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__PrintFormID");
+				printFormIDLookup.Comments = null;
 
 				var dictionaryIDLookup = new LookupPropertyDescriptor();
-				((BaseDescriptor)dictionaryIDLookup).ID = 0;
-				((BaseDescriptor)dictionaryIDLookup).Name = dictionaryIDPropertyName;
-				((BaseDescriptor)dictionaryIDLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__DictionaryID");
-				((BaseDescriptor)dictionaryIDLookup).Comments = null;
+				dictionaryIDLookup.ID = 0;
+				dictionaryIDLookup.Name = dictionaryIDPropertyName;
+				dictionaryIDLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__DictionaryID");
+				dictionaryIDLookup.Comments = null;
 
-				((ClassDescriptor)retValue).LookupProperties = new List<LookupPropertyDescriptor>{
+				retValue.LookupProperties = new List<LookupPropertyDescriptor>{
 					idLookup,
 					printFormIDLookup,
 					dictionaryIDLookup,
@@ -660,70 +660,70 @@ namespace Ultima.Metadata {
 				case 163: {
 					var retValue = new DictionaryDescriptor();
 
-					((BaseDescriptor)retValue).ID = 163;
-					((BaseDescriptor)retValue).Name = "PrintFormToDictionaryList";
-					((BaseDescriptor)retValue).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList");
-					((ClassDescriptor)retValue).Type = typeof(PrintFormToDictionaryList);
-					((ClassDescriptor)retValue).ImplementedInterfaces = new List<string> {
+					retValue.ID = 163;
+					retValue.Name = "PrintFormToDictionaryList";
+					retValue.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList");
+					retValue.Type = typeof(PrintFormToDictionaryList);
+					retValue.ImplementedInterfaces = new List<string> {
 						"IDictionaryRecord",
 					};
-					((ClassDescriptor)retValue).TableName = "KERNEL.PF_TO_DICT_LISTS";
-					((ClassDescriptor)retValue).MapObjectName = "KERNEL.VPF_TO_DICT_LISTS";
+					retValue.TableName = "KERNEL.PF_TO_DICT_LISTS";
+					retValue.MapObjectName = "KERNEL.VPF_TO_DICT_LISTS";
 					retValue.SequenceName = "KERNEL.OBJECTS_SEQ";
-					((BaseDescriptor)retValue).Comments = "Print forms for dictionary lists.";
-					((ClassDescriptor)retValue).Guid = new Guid("f2d65cb6-af97-d16b-18e1-678196da4d51");
-					((ClassDescriptor)retValue).DisplayFormat = ValueDisplayFormat;
+					retValue.Comments = "Print forms for dictionary lists.";
+					retValue.Guid = new Guid("f2d65cb6-af97-d16b-18e1-678196da4d51");
+					retValue.DisplayFormat = ValueDisplayFormat;
 					retValue.IsCached = false;
 					retValue.IsSmall = false;
-					((ClassDescriptor)retValue).IsKernel = true;
+					retValue.IsKernel = true;
 					retValue.TransparentTranslation = false;
 					retValue.NotificationEnabled = false;
 					retValue.DefaultSearchProperty = null;
 					retValue.ParentProperty = string.Empty;
-					((ClassDescriptor)retValue).FilterProperties = new List<string>{
+					retValue.FilterProperties = new List<string>{
 						idPropertyName,
 						printFormIDPropertyName,
 						dictionaryIDPropertyName,
 					};
-					((ClassDescriptor)retValue).IconName = null;
-					((ClassDescriptor)retValue).LargeIconName = null;
-					((ClassDescriptor)retValue).Icon = null;
-					((ClassDescriptor)retValue).LargeIcon = null;
+					retValue.IconName = null;
+					retValue.LargeIconName = null;
+					retValue.Icon = null;
+					retValue.LargeIcon = null;
 
 					var idProperty = new DictionaryPropertyDescriptor();
-					((BaseDescriptor)idProperty).ID = 0;
-					((BaseDescriptor)idProperty).Name = idPropertyName;
-					((BaseDescriptor)idProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_ID");
-					((ScalarPropertyDescriptor)idProperty).Type = PropertyTypes.Integer;
-					((ScalarPropertyDescriptor)idProperty).ColumnName = idPropertyName;
-					((ScalarPropertyDescriptor)idProperty).DefaultValue = string.Empty;
-					((BaseDescriptor)idProperty).Comments = "Identity.";
-					((ScalarPropertyDescriptor)idProperty).StringSize = 0;
-					((ScalarPropertyDescriptor)idProperty).IsRequired = true;
+					idProperty.ID = 0;
+					idProperty.Name = idPropertyName;
+					idProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_ID");
+					idProperty.Type = PropertyTypes.Integer;
+					idProperty.ColumnName = idPropertyName;
+					idProperty.DefaultValue = string.Empty;
+					idProperty.Comments = "Identity.";
+					idProperty.StringSize = 0;
+					idProperty.IsRequired = true;
 					idProperty.IsTranslatable = false;
 
 					var printFormIDProperty = new DictionaryPropertyDescriptor();
-					((BaseDescriptor)printFormIDProperty).ID = 0;
-					((BaseDescriptor)printFormIDProperty).Name = printFormIDPropertyName;
-					((BaseDescriptor)printFormIDProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintFormID");
-					((ScalarPropertyDescriptor)printFormIDProperty).Type = PropertyTypes.Integer;
-					((ScalarPropertyDescriptor)printFormIDProperty).ColumnName = "PRINT_FORM_OBJ_ID";
-					((ScalarPropertyDescriptor)printFormIDProperty).DefaultValue = "-1";
-					((BaseDescriptor)printFormIDProperty).Comments = "Print form identity.";
-					((ScalarPropertyDescriptor)printFormIDProperty).StringSize = 0;
-					((ScalarPropertyDescriptor)printFormIDProperty).IsRequired = true;
+					printFormIDProperty.ID = 0;
+					printFormIDProperty.Name = printFormIDPropertyName;
+					printFormIDProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintFormID");
+					printFormIDProperty.Type = PropertyTypes.Integer;
+					printFormIDProperty.ColumnName = "PRINT_FORM_OBJ_ID";
+					printFormIDProperty.DefaultValue = "-1";
+					printFormIDProperty.Comments = "Print form identity.";
+					printFormIDProperty.StringSize = 0;
+					printFormIDProperty.IsRequired = true;
 					printFormIDProperty.IsTranslatable = false;
 
 					var dictionaryIDProperty = new DictionaryPropertyDescriptor();
-					((BaseDescriptor)dictionaryIDProperty).ID = 0;
-					((BaseDescriptor)dictionaryIDProperty).Name = dictionaryIDPropertyName;
-					((BaseDescriptor)dictionaryIDProperty).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_DictionaryID");
-					((ScalarPropertyDescriptor)dictionaryIDProperty).Type = PropertyTypes.Integer;
-					((ScalarPropertyDescriptor)dictionaryIDProperty).ColumnName = "DICTIONARY_OBJ_ID";
-					((ScalarPropertyDescriptor)dictionaryIDProperty).DefaultValue = "-1";
-					((BaseDescriptor)dictionaryIDProperty).Comments = "Dictionary identity.";
-					((ScalarPropertyDescriptor)dictionaryIDProperty).StringSize = 0;
-					((ScalarPropertyDescriptor)dictionaryIDProperty).IsRequired = true;
+					dictionaryIDProperty.ID = 0;
+					dictionaryIDProperty.Name = dictionaryIDPropertyName;
+					dictionaryIDProperty.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_DictionaryID");
+					dictionaryIDProperty.Type = PropertyTypes.Integer;
+					dictionaryIDProperty.ColumnName = "DICTIONARY_OBJ_ID";
+					dictionaryIDProperty.DefaultValue = "-1";
+					dictionaryIDProperty.Comments = "Dictionary identity.";
+					dictionaryIDProperty.StringSize = 0;
+					dictionaryIDProperty.IsRequired = true;
 					dictionaryIDProperty.IsTranslatable = false;
 
 					retValue.Properties = new List<DictionaryPropertyDescriptor> {
@@ -733,22 +733,22 @@ namespace Ultima.Metadata {
 					};
 
 					var printFormReference = new DictionaryReferenceDescriptor();
-					((BaseDescriptor)printFormReference).ID = 0;
-					((BaseDescriptor)printFormReference).Name = "PrintForm";
-					((BaseDescriptor)printFormReference).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintForm");
-					((ReferencePropertyDescriptor)printFormReference).Type = "PrintForm";
-					((ReferencePropertyDescriptor)printFormReference).ThisKey = printFormIDPropertyName;
-					((BaseDescriptor)printFormReference).Comments = "Print form.";
-					((ReferencePropertyDescriptor)printFormReference).GetClassDescriptor = () => PrintForm.StaticClassDescriptor;
+					printFormReference.ID = 0;
+					printFormReference.Name = "PrintForm";
+					printFormReference.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_PrintForm");
+					printFormReference.Type = "PrintForm";
+					printFormReference.ThisKey = printFormIDPropertyName;
+					printFormReference.Comments = "Print form.";
+					printFormReference.GetClassDescriptor = () => PrintForm.StaticClassDescriptor;
 
 					var dictionaryReference = new DictionaryReferenceDescriptor();
-					((BaseDescriptor)dictionaryReference).ID = 0;
-					((BaseDescriptor)dictionaryReference).Name = "Dictionary";
-					((BaseDescriptor)dictionaryReference).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Dictionary");
-					((ReferencePropertyDescriptor)dictionaryReference).Type = "Dictionary";
-					((ReferencePropertyDescriptor)dictionaryReference).ThisKey = dictionaryIDPropertyName;
-					((BaseDescriptor)dictionaryReference).Comments = "Dictionary.";
-					((ReferencePropertyDescriptor)dictionaryReference).GetClassDescriptor = () => Dictionary.StaticClassDescriptor;
+					dictionaryReference.ID = 0;
+					dictionaryReference.Name = "Dictionary";
+					dictionaryReference.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Dictionary");
+					dictionaryReference.Type = "Dictionary";
+					dictionaryReference.ThisKey = dictionaryIDPropertyName;
+					dictionaryReference.Comments = "Dictionary.";
+					dictionaryReference.GetClassDescriptor = () => Dictionary.StaticClassDescriptor;
 
 					retValue.References = new List<DictionaryReferenceDescriptor> {
 						printFormReference,
@@ -756,24 +756,24 @@ namespace Ultima.Metadata {
 					};
 
 					var idLookup = new LookupPropertyDescriptor();
-					((BaseDescriptor)idLookup).ID = 0;
-					((BaseDescriptor)idLookup).Name = idPropertyName;
-					((BaseDescriptor)idLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__ID");
-					((BaseDescriptor)idLookup).Comments = null;
+					idLookup.ID = 0;
+					idLookup.Name = idPropertyName;
+					idLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__ID");
+					idLookup.Comments = null;
 
 					var printFormIDLookup = new LookupPropertyDescriptor();
-					((BaseDescriptor)printFormIDLookup).ID = 0;
-					((BaseDescriptor)printFormIDLookup).Name = printFormIDPropertyName;
-					((BaseDescriptor)printFormIDLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__PrintFormID");
-					((BaseDescriptor)printFormIDLookup).Comments = null;
+					printFormIDLookup.ID = 0;
+					printFormIDLookup.Name = printFormIDPropertyName;
+					printFormIDLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__PrintFormID");
+					printFormIDLookup.Comments = null;
 
 					var dictionaryIDLookup = new LookupPropertyDescriptor();
-					((BaseDescriptor)dictionaryIDLookup).ID = 0;
-					((BaseDescriptor)dictionaryIDLookup).Name = dictionaryIDPropertyName;
-					((BaseDescriptor)dictionaryIDLookup).Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__DictionaryID");
-					((BaseDescriptor)dictionaryIDLookup).Comments = null;
+					dictionaryIDLookup.ID = 0;
+					dictionaryIDLookup.Name = dictionaryIDPropertyName;
+					dictionaryIDLookup.Caption = ResourceHelper.GetString(typeof(PrintFormToDictionaryList).Assembly, "Ultima.Metadata.Classes.Resources", "PrintFormToDictionaryList_Lookup__DictionaryID");
+					dictionaryIDLookup.Comments = null;
 
-					((ClassDescriptor)retValue).LookupProperties = new List<LookupPropertyDescriptor>{
+					retValue.LookupProperties = new List<LookupPropertyDescriptor>{
 						idLookup,
 						printFormIDLookup,
 						dictionaryIDLookup,

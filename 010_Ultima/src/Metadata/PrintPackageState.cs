@@ -539,14 +539,14 @@ namespace Ultima.Metadata
 						ID = 0,
 						Name = "Active",
 						Comments = "Package is active",
-						Value = 1
+						Value = PrintPackageState.Constants.Active
 					},
 					new DictionaryConstantDescriptor
 					{
 						ID = 0,
 						Name = "Canceled",
 						Comments = "Package is canceled",
-						Value = 2
+						Value = PrintPackageState.Constants.Canceled
 					}
 				};
 				return dictionaryDescriptorInstance;
@@ -640,14 +640,14 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = "Active",
 							Comments = "Package is active",
-							Value = 1
+							Value = PrintPackageState.Constants.Active
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Canceled",
 							Comments = "Package is canceled",
-							Value = 2
+							Value = PrintPackageState.Constants.Canceled
 						}
 					};
 					return dictionaryDescriptorInstance;

@@ -446,11 +446,11 @@ ID = 0, Name = namePropertyName, Caption = ResourceHelper.GetString(typeof(Ultim
 // These values must match the Constants class below. Changing one without the other makes the
 // descriptor and code disagree.
 result.Constants = new List<DictionaryConstantDescriptor>() {new DictionaryConstantDescriptor() {
-ID = 0, Name = "NotBuilt", Value = 1, Comments = "Task is not built"},
+ID = 0, Name = "NotBuilt", Value = PrintTaskState.Constants.NotBuilt, Comments = "Task is not built"},
 new DictionaryConstantDescriptor() {
-ID = 0, Name = "Built", Value = 2, Comments = "Task is built"},
+ID = 0, Name = "Built", Value = PrintTaskState.Constants.Built, Comments = "Task is built"},
 new DictionaryConstantDescriptor() {
-ID = 0, Name = "Error", Value = 3, Comments = "Task is invalid"}};
+ID = 0, Name = "Error", Value = PrintTaskState.Constants.Error, Comments = "Task is invalid"}};
 				return result;
 			}
 		}
@@ -506,11 +506,11 @@ ID = 0, Name = idPropertyName, Caption = ResourceHelper.GetString(typeof(Ultima.
 new LookupPropertyDescriptor() {
 ID = 0, Name = namePropertyName, Caption = ResourceHelper.GetString(typeof(Ultima.Metadata.PrintTaskState).Assembly, "Ultima.Metadata.Classes.Resources", "PrintTaskState_Lookup__Name"), Comments = null}};
 result.Constants = new List<DictionaryConstantDescriptor>() {new DictionaryConstantDescriptor() {
-ID = 0, Name = "NotBuilt", Value = 1, Comments = "Task is not built"},
+ID = 0, Name = "NotBuilt", Value = PrintTaskState.Constants.NotBuilt, Comments = "Task is not built"},
 new DictionaryConstantDescriptor() {
-ID = 0, Name = "Built", Value = 2, Comments = "Task is built"},
+ID = 0, Name = "Built", Value = PrintTaskState.Constants.Built, Comments = "Task is built"},
 new DictionaryConstantDescriptor() {
-ID = 0, Name = "Error", Value = 3, Comments = "Task is invalid"}};
+ID = 0, Name = "Error", Value = PrintTaskState.Constants.Error, Comments = "Task is invalid"}};
 					return result;
 				default:
 					return null;

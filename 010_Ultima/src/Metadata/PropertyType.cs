@@ -658,8 +658,8 @@ namespace Ultima.Metadata
           FilterProperties = new List<string> { idPropertyName, namePropertyName, captionPropertyName, databaseNamePropertyName, },
           IconName = null,
           LargeIconName = null,
-          Icon = (Image)null,
-          LargeIcon = (Image)null,
+          Icon = null,
+          LargeIcon = null,
           Properties = new List<DictionaryPropertyDescriptor>
             {
               new DictionaryPropertyDescriptor
@@ -778,8 +778,8 @@ namespace Ultima.Metadata
             FilterProperties = new List<string> { idPropertyName, namePropertyName, captionPropertyName, databaseNamePropertyName, },
             IconName = null,
             LargeIconName = null,
-            Icon = (Image)null,
-            LargeIcon = (Image)null,
+            Icon = null,
+            LargeIcon = null,
             Properties = new List<DictionaryPropertyDescriptor>
               {
                 new DictionaryPropertyDescriptor

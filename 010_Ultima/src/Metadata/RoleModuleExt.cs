@@ -209,27 +209,27 @@ namespace Ultima.Metadata
 		{
 			add {
 				PropertyChangedEventHandler propertyChanged = this.propertyChanged;
-				PropertyChangedEventHandler newPropertyChanged;
+				PropertyChangedEventHandler snapshot;
 				// Lock-free add. If another thread replaced the delegate between the read and the
 				// CompareExchange, the exchange returns that newer value and the loop combines
 				// again on top of it, so no subscription is lost.
 				do
 				{
-					newPropertyChanged = propertyChanged;
-					PropertyChangedEventHandler newValue = (PropertyChangedEventHandler) Delegate.Combine(newPropertyChanged, value);
-					propertyChanged = Interlocked.CompareExchange(ref this.propertyChanged, newValue, newPropertyChanged);
-				} while (!ReferenceEquals(propertyChanged, newPropertyChanged));
+					snapshot = propertyChanged;
+					PropertyChangedEventHandler newValue = (PropertyChangedEventHandler) Delegate.Combine(snapshot, value);
+					propertyChanged = Interlocked.CompareExchange(ref this.propertyChanged, newValue, snapshot);
+				} while (!ReferenceEquals(propertyChanged, snapshot));
 			}
 			remove {
 				PropertyChangedEventHandler propertyChanged = this.propertyChanged;
-				PropertyChangedEventHandler newPropertyChanged;
+				PropertyChangedEventHandler snapshot;
 				// Same compare-and-retry loop as add, using Delegate.Remove.
 				do
 				{
-					newPropertyChanged = propertyChanged;
-					PropertyChangedEventHandler newValue = (PropertyChangedEventHandler) Delegate.Remove(newPropertyChanged, value);
-					propertyChanged = Interlocked.CompareExchange(ref this.propertyChanged, newValue, newPropertyChanged);
-				} while (!ReferenceEquals(propertyChanged, newPropertyChanged));
+					snapshot = propertyChanged;
+					PropertyChangedEventHandler newValue = (PropertyChangedEventHandler) Delegate.Remove(snapshot, value);
+					propertyChanged = Interlocked.CompareExchange(ref this.propertyChanged, newValue, snapshot);
+				} while (!ReferenceEquals(propertyChanged, snapshot));
 			}
 		}
 
@@ -245,23 +245,23 @@ namespace Ultima.Metadata
 		{
 			add {
 				PropertyChangingEventHandler propertyChanging = this.propertyChanging;
-				PropertyChangingEventHandler newPropertyChanging;
+				PropertyChangingEventHandler snapshot;
 				do
 				{
-					newPropertyChanging = propertyChanging;
-					PropertyChangingEventHandler newValue = (PropertyChangingEventHandler) Delegate.Combine(newPropertyChanging, value);
-					propertyChanging = Interlocked.CompareExchange(ref this.propertyChanging, newValue, newPropertyChanging);
-				} while (!ReferenceEquals(propertyChanging, newPropertyChanging));
+					snapshot = propertyChanging;
+					PropertyChangingEventHandler newValue = (PropertyChangingEventHandler) Delegate.Combine(snapshot, value);
+					propertyChanging = Interlocked.CompareExchange(ref this.propertyChanging, newValue, snapshot);
+				} while (!ReferenceEquals(propertyChanging, snapshot));
 			}
 			remove {
 				PropertyChangingEventHandler propertyChanging = this.propertyChanging;
-				PropertyChangingEventHandler newPropertyChanging;
+				PropertyChangingEventHandler snapshot;
 				do
 				{
-					newPropertyChanging = propertyChanging;
-					PropertyChangingEventHandler newValue = (PropertyChangingEventHandler) Delegate.Remove(newPropertyChanging, value);
-					propertyChanging = Interlocked.CompareExchange(ref this.propertyChanging, newValue, newPropertyChanging);
-				} while (!ReferenceEquals(propertyChanging, newPropertyChanging));
+					snapshot = propertyChanging;
+					PropertyChangingEventHandler newValue = (PropertyChangingEventHandler) Delegate.Remove(snapshot, value);
+					propertyChanging = Interlocked.CompareExchange(ref this.propertyChanging, newValue, snapshot);
+				} while (!ReferenceEquals(propertyChanging, snapshot));
 			}
 		}
 

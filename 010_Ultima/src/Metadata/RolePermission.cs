@@ -572,26 +572,26 @@ namespace Ultima.Metadata
                 // A new descriptor is built and captions are looked up on every read, so callers
                 // get separate instances. The export puts it in the "AllDescriptors" set that MEF
                 // composes.
-                LinkTableDescriptor lnk1 = new LinkTableDescriptor();
-                lnk1.ID = 311L;
-                lnk1.Name = "RolePermission";
-                lnk1.Caption = ResourceHelper.GetString(typeof(RolePermission).Assembly, "Ultima.Metadata.Classes.Resources", "RolePermission");
-                lnk1.Type = typeof(RolePermission);
-                lnk1.ImplementedInterfaces = new List<string>() { "ILinkTableRecord" };
-                lnk1.TableName = "KERNEL.ROLE_PERMISSIONS";
-                lnk1.MapObjectName = "KERNEL.ROLE_PERMISSIONS";
-                lnk1.Comments = "Role to permission link.";
+                LinkTableDescriptor descriptor = new LinkTableDescriptor();
+                descriptor.ID = 311L;
+                descriptor.Name = "RolePermission";
+                descriptor.Caption = ResourceHelper.GetString(typeof(RolePermission).Assembly, "Ultima.Metadata.Classes.Resources", "RolePermission");
+                descriptor.Type = typeof(RolePermission);
+                descriptor.ImplementedInterfaces = new List<string>() { "ILinkTableRecord" };
+                descriptor.TableName = "KERNEL.ROLE_PERMISSIONS";
+                descriptor.MapObjectName = "KERNEL.ROLE_PERMISSIONS";
+                descriptor.Comments = "Role to permission link.";
                 // The filter list uses the name constants, but the Name values of the property
                 // descriptors below are literals. Those must be kept equal to the constants by
                 // hand.
-                lnk1.FilterProperties = new List<string>() { roleIDPropertyName, permissionIDPropertyName, revokedPropertyName };
-                lnk1.DisplayFormat = string.Empty;
-                lnk1.IsKernel = true;
-                lnk1.IconName = null;
-                lnk1.LargeIconName = null;
-                lnk1.Icon = null;
-                lnk1.LargeIcon = null;
-                lnk1.Properties = new List<LinkTablePropertyDescriptor>()
+                descriptor.FilterProperties = new List<string>() { roleIDPropertyName, permissionIDPropertyName, revokedPropertyName };
+                descriptor.DisplayFormat = string.Empty;
+                descriptor.IsKernel = true;
+                descriptor.IconName = null;
+                descriptor.LargeIconName = null;
+                descriptor.Icon = null;
+                descriptor.LargeIcon = null;
+                descriptor.Properties = new List<LinkTablePropertyDescriptor>()
                 {
                     new LinkTablePropertyDescriptor()
                     {
@@ -633,7 +633,7 @@ namespace Ultima.Metadata
                         IsPrimaryKey = false,
                     },
                 };
-                lnk1.References = new List<LinkTableReferenceDescriptor>()
+                descriptor.References = new List<LinkTableReferenceDescriptor>()
                 {
                     new LinkTableReferenceDescriptor()
                     {
@@ -646,7 +646,7 @@ namespace Ultima.Metadata
                         GetClassDescriptor = () => Permission.StaticClassDescriptor,
                     },
                 };
-                return lnk1;
+                return descriptor;
             }
         }
 
@@ -665,23 +665,23 @@ namespace Ultima.Metadata
                         // This must stay in step with StaticClassDescriptor. The ID 311, names,
                         // columns, defaults and reference are written out twice, and a change made
                         // in only one place gives two different descriptions of the same class.
-                        LinkTableDescriptor lnk2 = new LinkTableDescriptor();
-                        lnk2.ID = 311L;
-                        lnk2.Name = "RolePermission";
-                        lnk2.Caption = ResourceHelper.GetString(typeof(RolePermission).Assembly, "Ultima.Metadata.Classes.Resources", "RolePermission");
-                        lnk2.Type = typeof(RolePermission);
-                        lnk2.ImplementedInterfaces = new List<string>() { "ILinkTableRecord" };
-                        lnk2.TableName = "KERNEL.ROLE_PERMISSIONS";
-                        lnk2.MapObjectName = "KERNEL.ROLE_PERMISSIONS";
-                        lnk2.Comments = "Role to permission link.";
-                        lnk2.FilterProperties = new List<string>() { roleIDPropertyName, permissionIDPropertyName, revokedPropertyName };
-                        lnk2.DisplayFormat = string.Empty;
-                        lnk2.IsKernel = true;
-                        lnk2.IconName = null;
-                        lnk2.LargeIconName = null;
-                        lnk2.Icon = null;
-                        lnk2.LargeIcon = null;
-                        lnk2.Properties = new List<LinkTablePropertyDescriptor>()
+                        LinkTableDescriptor descriptor = new LinkTableDescriptor();
+                        descriptor.ID = 311L;
+                        descriptor.Name = "RolePermission";
+                        descriptor.Caption = ResourceHelper.GetString(typeof(RolePermission).Assembly, "Ultima.Metadata.Classes.Resources", "RolePermission");
+                        descriptor.Type = typeof(RolePermission);
+                        descriptor.ImplementedInterfaces = new List<string>() { "ILinkTableRecord" };
+                        descriptor.TableName = "KERNEL.ROLE_PERMISSIONS";
+                        descriptor.MapObjectName = "KERNEL.ROLE_PERMISSIONS";
+                        descriptor.Comments = "Role to permission link.";
+                        descriptor.FilterProperties = new List<string>() { roleIDPropertyName, permissionIDPropertyName, revokedPropertyName };
+                        descriptor.DisplayFormat = string.Empty;
+                        descriptor.IsKernel = true;
+                        descriptor.IconName = null;
+                        descriptor.LargeIconName = null;
+                        descriptor.Icon = null;
+                        descriptor.LargeIcon = null;
+                        descriptor.Properties = new List<LinkTablePropertyDescriptor>()
                         {
                             new LinkTablePropertyDescriptor()
                             {
@@ -723,7 +723,7 @@ namespace Ultima.Metadata
                                 IsPrimaryKey = false,
                             },
                         };
-                        lnk2.References = new List<LinkTableReferenceDescriptor>()
+                        descriptor.References = new List<LinkTableReferenceDescriptor>()
                         {
                             new LinkTableReferenceDescriptor()
                             {
@@ -736,7 +736,7 @@ namespace Ultima.Metadata
                                 GetClassDescriptor = () => Permission.StaticClassDescriptor,
                             },
                         };
-                        return lnk2;
+                        return descriptor;
                     }
 
                 default:

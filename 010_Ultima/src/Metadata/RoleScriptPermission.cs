@@ -630,10 +630,10 @@ namespace Ultima.Metadata
                         },
                         DisplayFormat = ValueDisplayFormat,
                         IsKernel = true,
-                        IconName = (string)null,
-                        LargeIconName = (string)null,
-                        Icon = (Image)null,
-                        LargeIcon = (Image)null
+                        IconName = null,
+                        LargeIconName = null,
+                        Icon = null,
+                        LargeIcon = null
                     };
 
                 classDescriptor.Properties = new List<LinkTablePropertyDescriptor>
@@ -735,10 +735,10 @@ namespace Ultima.Metadata
                             },
                             DisplayFormat = ValueDisplayFormat,
                             IsKernel = true,
-                            IconName = (string)null,
-                            LargeIconName = (string)null,
-                            Icon = (Image)null,
-                            LargeIcon = (Image)null
+                            IconName = null,
+                            LargeIconName = null,
+                            Icon = null,
+                            LargeIcon = null
                         };
 
                     classDescriptor.Properties = new List<LinkTablePropertyDescriptor>

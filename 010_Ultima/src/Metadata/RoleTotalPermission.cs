@@ -380,24 +380,24 @@ namespace Ultima.Metadata
 				// This lock-free subscribe retries when another thread replaced the delegate
 				// between the read and the exchange, so no concurrent subscription is lost.
 				PropertyChangedEventHandler handler = PropertyChangedEvent;
-				PropertyChangedEventHandler newHandler;
+				PropertyChangedEventHandler snapshot;
 				do
 				{
-					newHandler = handler;
-					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, newHandler + value, newHandler);
-				} while (handler != newHandler);
+					snapshot = handler;
+					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, snapshot + value, snapshot);
+				} while (handler != snapshot);
 			}
 			remove
 			{
 				PropertyChangedEventHandler handler = PropertyChangedEvent;
-				PropertyChangedEventHandler newHandler;
+				PropertyChangedEventHandler snapshot;
 				do
 				{
-					newHandler = handler;
+					snapshot = handler;
 					// Removal uses the same retry loop. Removing a handler that was never added
 					// leaves the delegate unchanged.
-					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, newHandler - value, newHandler);
-				} while (handler != newHandler);
+					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, snapshot - value, snapshot);
+				} while (handler != snapshot);
 			}
 		}
 
@@ -419,22 +419,22 @@ namespace Ultima.Metadata
 			add
 			{
 				PropertyChangingEventHandler handler = PropertyChangingEvent;
-				PropertyChangingEventHandler newHandler;
+				PropertyChangingEventHandler snapshot;
 				do
 				{
-					newHandler = handler;
-					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangingEvent, newHandler + value, newHandler);
-				} while (handler != newHandler);
+					snapshot = handler;
+					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangingEvent, snapshot + value, snapshot);
+				} while (handler != snapshot);
 			}
 			remove
 			{
 				PropertyChangingEventHandler handler = PropertyChangingEvent;
-				PropertyChangingEventHandler newHandler;
+				PropertyChangingEventHandler snapshot;
 				do
 				{
-					newHandler = handler;
-					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangingEvent, newHandler - value, newHandler);
-				} while (handler != newHandler);
+					snapshot = handler;
+					handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangingEvent, snapshot - value, snapshot);
+				} while (handler != snapshot);
 			}
 		}
 

@@ -475,10 +475,9 @@ namespace Ultima.Metadata
             // Combines the same two fields that Equals compares, so equal instances hash alike.
             // XOR is symmetric, so a row with the two IDs swapped gets the same hash. Equals still
             // tells such rows apart.
-            int hash = 0x01234567
+            return 0x01234567
  ^ ancestorIDValue.GetHashCode()
  ^ descendantIDValue.GetHashCode();
- return hash;
         }
         #endregion
 

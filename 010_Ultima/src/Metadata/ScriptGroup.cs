@@ -859,147 +859,147 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = "CustomReports",
 							Comments = "Custom reports",
-							Value = 58,
+							Value = ScriptGroup.Constants.CustomReports,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "ColumnProviders",
 							Comments = "Column providers",
-							Value = 60,
+							Value = ScriptGroup.Constants.ColumnProviders,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Default",
 							Comments = "Default",
-							Value = 1,
+							Value = ScriptGroup.Constants.Default,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Dictionaries",
 							Comments = "Dictionary event scripts",
-							Value = 50,
+							Value = ScriptGroup.Constants.Dictionaries,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DictionaryCommand",
 							Comments = "Commands for dictionary records",
-							Value = 12,
+							Value = ScriptGroup.Constants.DictionaryCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DictionaryListCommand",
 							Comments = "Commands for dictionary lists",
-							Value = 16,
+							Value = ScriptGroup.Constants.DictionaryListCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Documents",
 							Comments = "Document event scripts",
-							Value = 51,
+							Value = ScriptGroup.Constants.Documents,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DocumentCommand",
 							Comments = "Document command",
-							Value = 18,
+							Value = ScriptGroup.Constants.DocumentCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DocumentListCommand",
 							Comments = "Commands for document lists",
-							Value = 19,
+							Value = ScriptGroup.Constants.DocumentListCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Interface",
 							Comments = "General-purpose service interfaces",
-							Value = 8,
+							Value = ScriptGroup.Constants.Interface,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "MobileInterface",
 							Comments = "Mobile interface",
-							Value = 73,
+							Value = ScriptGroup.Constants.MobileInterface,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "MobileService",
 							Comments = "Mobile service",
-							Value = 74,
+							Value = ScriptGroup.Constants.MobileService,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "PrintForm",
 							Comments = "Print form",
-							Value = 6,
+							Value = ScriptGroup.Constants.PrintForm,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Service",
 							Comments = "General-purpose services",
-							Value = 7,
+							Value = ScriptGroup.Constants.Service,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Task",
 							Comments = "Scheduled tasks",
-							Value = 22,
+							Value = ScriptGroup.Constants.Task,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Totals",
 							Comments = "Total event scripts",
-							Value = 53,
+							Value = ScriptGroup.Constants.Totals,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "TotalDrivers",
 							Comments = "Total drivers",
-							Value = 77,
+							Value = ScriptGroup.Constants.TotalDrivers,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Transactions",
 							Comments = "Transaction scripts",
-							Value = 70,
+							Value = ScriptGroup.Constants.Transactions,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "TransactionValidator",
 							Comments = "Transaction validator",
-							Value = 79,
+							Value = ScriptGroup.Constants.TransactionValidator,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "UserCommand",
 							Comments = "User command",
-							Value = 5,
+							Value = ScriptGroup.Constants.UserCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "WebService",
 							Comments = "Web service",
-							Value = 9,
+							Value = ScriptGroup.Constants.WebService,
 						},
 					},
 				};
@@ -1159,147 +1159,147 @@ namespace Ultima.Metadata
 							ID = 0,
 							Name = "CustomReports",
 							Comments = "Custom reports",
-							Value = 58,
+							Value = ScriptGroup.Constants.CustomReports,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "ColumnProviders",
 							Comments = "Column providers",
-							Value = 60,
+							Value = ScriptGroup.Constants.ColumnProviders,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Default",
 							Comments = "Default",
-							Value = 1,
+							Value = ScriptGroup.Constants.Default,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Dictionaries",
 							Comments = "Dictionary event scripts",
-							Value = 50,
+							Value = ScriptGroup.Constants.Dictionaries,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DictionaryCommand",
 							Comments = "Commands for dictionary records",
-							Value = 12,
+							Value = ScriptGroup.Constants.DictionaryCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DictionaryListCommand",
 							Comments = "Commands for dictionary lists",
-							Value = 16,
+							Value = ScriptGroup.Constants.DictionaryListCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Documents",
 							Comments = "Document event scripts",
-							Value = 51,
+							Value = ScriptGroup.Constants.Documents,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DocumentCommand",
 							Comments = "Document command",
-							Value = 18,
+							Value = ScriptGroup.Constants.DocumentCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "DocumentListCommand",
 							Comments = "Commands for document lists",
-							Value = 19,
+							Value = ScriptGroup.Constants.DocumentListCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Interface",
 							Comments = "General-purpose service interfaces",
-							Value = 8,
+							Value = ScriptGroup.Constants.Interface,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "MobileInterface",
 							Comments = "Mobile interface",
-							Value = 73,
+							Value = ScriptGroup.Constants.MobileInterface,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "MobileService",
 							Comments = "Mobile service",
-							Value = 74,
+							Value = ScriptGroup.Constants.MobileService,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "PrintForm",
 							Comments = "Print form",
-							Value = 6,
+							Value = ScriptGroup.Constants.PrintForm,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Service",
 							Comments = "General-purpose services",
-							Value = 7,
+							Value = ScriptGroup.Constants.Service,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Task",
 							Comments = "Scheduled tasks",
-							Value = 22,
+							Value = ScriptGroup.Constants.Task,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Totals",
 							Comments = "Total event scripts",
-							Value = 53,
+							Value = ScriptGroup.Constants.Totals,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "TotalDrivers",
 							Comments = "Total drivers",
-							Value = 77,
+							Value = ScriptGroup.Constants.TotalDrivers,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "Transactions",
 							Comments = "Transaction scripts",
-							Value = 70,
+							Value = ScriptGroup.Constants.Transactions,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "TransactionValidator",
 							Comments = "Transaction validator",
-							Value = 79,
+							Value = ScriptGroup.Constants.TransactionValidator,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "UserCommand",
 							Comments = "User command",
-							Value = 5,
+							Value = ScriptGroup.Constants.UserCommand,
 						},
 						new DictionaryConstantDescriptor
 						{
 							ID = 0,
 							Name = "WebService",
 							Comments = "Web service",
-							Value = 9,
+							Value = ScriptGroup.Constants.WebService,
 						},
 					},
 				};

@@ -792,133 +792,133 @@ namespace Ultima.Metadata {
 						ID = 0,
 						Name = "CommonDictionaryEventHandler",
 						Comments = "Common dictionary event handler",
-						Value = 27
+						Value = ScriptType.Constants.CommonDictionaryEventHandler
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "CommonDocumentEventHandler",
 						Comments = "Common document event handler",
-						Value = 28
+						Value = ScriptType.Constants.CommonDocumentEventHandler
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "CustomReport",
 						Comments = "Custom report",
-						Value = 11
+						Value = ScriptType.Constants.CustomReport
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DictionaryCommand",
 						Comments = "Command for dictionary record",
-						Value = 12
+						Value = ScriptType.Constants.DictionaryCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DictionaryEventHandler",
 						Comments = "Dictionary event handler",
-						Value = 13
+						Value = ScriptType.Constants.DictionaryEventHandler
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DictionaryListCommand",
 						Comments = "Command for list of dictionary records",
-						Value = 14
+						Value = ScriptType.Constants.DictionaryListCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DocumentCommand",
 						Comments = "Document command",
-						Value = 15
+						Value = ScriptType.Constants.DocumentCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DocumentEventHandler",
 						Comments = "Document event handler",
-						Value = 16
+						Value = ScriptType.Constants.DocumentEventHandler
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DocumentListCommand",
 						Comments = "Command for document lists",
-						Value = 17
+						Value = ScriptType.Constants.DocumentListCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "DocumentTransactionScript",
 						Comments = "Document transaction script",
-						Value = 18
+						Value = ScriptType.Constants.DocumentTransactionScript
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "Interface",
 						Comments = "General-purpose service interface",
-						Value = 19
+						Value = ScriptType.Constants.Interface
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "MobileInterface",
 						Comments = "Mobile interface",
-						Value = 30
+						Value = ScriptType.Constants.MobileInterface
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "MobileService",
 						Comments = "Mobile service",
-						Value = 31
+						Value = ScriptType.Constants.MobileService
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "PrintForm",
 						Comments = "Print form",
-						Value = 20
+						Value = ScriptType.Constants.PrintForm
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "ReportColumnProvider",
 						Comments = "Report column provider",
-						Value = 21
+						Value = ScriptType.Constants.ReportColumnProvider
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "Service",
 						Comments = "General-purpose service",
-						Value = 22
+						Value = ScriptType.Constants.Service
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "Task",
 						Comments = "Scheduled task",
-						Value = 23
+						Value = ScriptType.Constants.Task
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "TotalDriver",
 						Comments = "Total calculation driver",
-						Value = 24
+						Value = ScriptType.Constants.TotalDriver
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "TotalEventHandler",
 						Comments = "Total event handler",
-						Value = 25
+						Value = ScriptType.Constants.TotalEventHandler
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "TransactionValidator",
 						Comments = "Transaction validator",
-						Value = 33
+						Value = ScriptType.Constants.TransactionValidator
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "UserCommand",
 						Comments = "User command",
-						Value = 26
+						Value = ScriptType.Constants.UserCommand
 					},
 					new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 						ID = 0,
 						Name = "WebService",
 						Comments = "Web service",
-						Value = 29
+						Value = ScriptType.Constants.WebService
 					}
 				
 			};
@@ -1113,133 +1113,133 @@ namespace Ultima.Metadata {
 							ID = 0,
 							Name = "CommonDictionaryEventHandler",
 							Comments = "Common dictionary event handler",
-							Value = 27
+							Value = ScriptType.Constants.CommonDictionaryEventHandler
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "CommonDocumentEventHandler",
 							Comments = "Common document event handler",
-							Value = 28
+							Value = ScriptType.Constants.CommonDocumentEventHandler
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "CustomReport",
 							Comments = "Custom report",
-							Value = 11
+							Value = ScriptType.Constants.CustomReport
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DictionaryCommand",
 							Comments = "Command for dictionary record",
-							Value = 12
+							Value = ScriptType.Constants.DictionaryCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DictionaryEventHandler",
 							Comments = "Dictionary event handler",
-							Value = 13
+							Value = ScriptType.Constants.DictionaryEventHandler
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DictionaryListCommand",
 							Comments = "Command for list of dictionary records",
-							Value = 14
+							Value = ScriptType.Constants.DictionaryListCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DocumentCommand",
 							Comments = "Document command",
-							Value = 15
+							Value = ScriptType.Constants.DocumentCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DocumentEventHandler",
 							Comments = "Document event handler",
-							Value = 16
+							Value = ScriptType.Constants.DocumentEventHandler
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DocumentListCommand",
 							Comments = "Command for document lists",
-							Value = 17
+							Value = ScriptType.Constants.DocumentListCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "DocumentTransactionScript",
 							Comments = "Document transaction script",
-							Value = 18
+							Value = ScriptType.Constants.DocumentTransactionScript
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "Interface",
 							Comments = "General-purpose service interface",
-							Value = 19
+							Value = ScriptType.Constants.Interface
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "MobileInterface",
 							Comments = "Mobile interface",
-							Value = 30
+							Value = ScriptType.Constants.MobileInterface
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "MobileService",
 							Comments = "Mobile service",
-							Value = 31
+							Value = ScriptType.Constants.MobileService
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "PrintForm",
 							Comments = "Print form",
-							Value = 20
+							Value = ScriptType.Constants.PrintForm
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "ReportColumnProvider",
 							Comments = "Report column provider",
-							Value = 21
+							Value = ScriptType.Constants.ReportColumnProvider
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "Service",
 							Comments = "General-purpose service",
-							Value = 22
+							Value = ScriptType.Constants.Service
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "Task",
 							Comments = "Scheduled task",
-							Value = 23
+							Value = ScriptType.Constants.Task
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "TotalDriver",
 							Comments = "Total calculation driver",
-							Value = 24
+							Value = ScriptType.Constants.TotalDriver
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "TotalEventHandler",
 							Comments = "Total event handler",
-							Value = 25
+							Value = ScriptType.Constants.TotalEventHandler
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "TransactionValidator",
 							Comments = "Transaction validator",
-							Value = 33
+							Value = ScriptType.Constants.TransactionValidator
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "UserCommand",
 							Comments = "User command",
-							Value = 26
+							Value = ScriptType.Constants.UserCommand
 						},
 						new Ultima.ClassDescriptors.DictionaryConstantDescriptor() {
 							ID = 0,
 							Name = "WebService",
 							Comments = "Web service",
-							Value = 29
+							Value = ScriptType.Constants.WebService
 						}
 					
 				};

@@ -36,9 +36,9 @@ namespace Ultima.Metadata
 		/// the copy constructor or Clone.
 		/// </summary>
 		[NonSerialized]
-		private PropertyChangedEventHandler chh;
+		private PropertyChangedEventHandler propertyChanged;
 		[NonSerialized]
-		private PropertyChangingEventHandler chi;
+		private PropertyChangingEventHandler propertyChanging;
 		
 		/// <summary>
 		/// Saved and initialized travel through serialization but are left out of Equals,
@@ -347,17 +347,17 @@ namespace Ultima.Metadata
 		{
 			add
 			{
-				// Lock-free subscribe. Combine onto the snapshot and publish only if chh still
+				// Lock-free subscribe. Combine onto the snapshot and publish only if propertyChanged still
 				// holds that snapshot. CompareExchange returns the value it found, so a mismatch
 				// means another thread changed the list in the meantime, and the loop retries on
 				// the newer list.
-				PropertyChangedEventHandler eh = chh;
+				PropertyChangedEventHandler eh = propertyChanged;
 				PropertyChangedEventHandler eh2;
 				do
 				{
 					eh2 = eh;
 					PropertyChangedEventHandler eh3 = (PropertyChangedEventHandler)Delegate.Combine(eh2, value);
-					eh = Interlocked.CompareExchange(ref chh, eh3, eh2);
+					eh = Interlocked.CompareExchange(ref propertyChanged, eh3, eh2);
 				}
 				while ((object)eh != (object)eh2);
 			}
@@ -365,13 +365,13 @@ namespace Ultima.Metadata
 			{
 				// Same compare-and-retry loop as add. Removing a handler that was never added
 				// leaves the list unchanged, so the loop ends on its first pass.
-				PropertyChangedEventHandler eh = chh;
+				PropertyChangedEventHandler eh = propertyChanged;
 				PropertyChangedEventHandler eh2;
 				do
 				{
 					eh2 = eh;
 					PropertyChangedEventHandler eh3 = (PropertyChangedEventHandler)Delegate.Remove(eh2, value);
-					eh = Interlocked.CompareExchange(ref chh, eh3, eh2);
+					eh = Interlocked.CompareExchange(ref propertyChanged, eh3, eh2);
 				}
 				while ((object)eh != (object)eh2);
 			}
@@ -385,8 +385,8 @@ namespace Ultima.Metadata
 		{
 			// Subscribers run synchronously on the calling thread. Nothing happens when there are
 			// none.
-			if (chh != null)
-				chh(this, args);
+			if (propertyChanged != null)
+				propertyChanged(this, args);
 		}
 
 		/// <summary>
@@ -396,26 +396,26 @@ namespace Ultima.Metadata
 		{
 			add
 			{
-				// Same compare-and-retry pattern as PropertyChanged, applied to chi.
-				PropertyChangingEventHandler eh = chi;
+				// Same compare-and-retry pattern as PropertyChanged, applied to propertyChanging.
+				PropertyChangingEventHandler eh = propertyChanging;
 				PropertyChangingEventHandler eh2;
 				do
 				{
 					eh2 = eh;
 					PropertyChangingEventHandler eh3 = (PropertyChangingEventHandler)Delegate.Combine(eh2, value);
-					eh = Interlocked.CompareExchange(ref chi, eh3, eh2);
+					eh = Interlocked.CompareExchange(ref propertyChanging, eh3, eh2);
 				}
 				while ((object)eh != (object)eh2);
 			}
 			remove
 			{
-				PropertyChangingEventHandler eh = chi;
+				PropertyChangingEventHandler eh = propertyChanging;
 				PropertyChangingEventHandler eh2;
 				do
 				{
 					eh2 = eh;
 					PropertyChangingEventHandler eh3 = (PropertyChangingEventHandler)Delegate.Remove(eh2, value);
-					eh = Interlocked.CompareExchange(ref chi, eh3, eh2);
+					eh = Interlocked.CompareExchange(ref propertyChanging, eh3, eh2);
 				}
 				while ((object)eh != (object)eh2);
 			}
@@ -427,8 +427,8 @@ namespace Ultima.Metadata
 		/// <param name="args">PropertyChangingEventArgs, containing arguments to be passed thru the event.</param>
 		private void OnPropertyChanging(PropertyChangingEventArgs args)
 		{
-			if (chi != null)
-				chi(this, args);
+			if (propertyChanging != null)
+				propertyChanging(this, args);
 		}
 		#endregion
 		
@@ -995,196 +995,192 @@ namespace Ultima.Metadata
 				result.LargeIcon = (Image)ResourceHelper.GetObject(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_LargeCmdIcon");
 	
 				#region Type descriptors
-				List<ScalarPropertyDescriptor> typeDescriptors = new List<ScalarPropertyDescriptor>();
-				// td is another name for typeDescriptors; both refer to one list.
-				List<ScalarPropertyDescriptor> td = typeDescriptors;
-				ScalarPropertyDescriptor pd;
+				List<ScalarPropertyDescriptor> propertyDescriptors = new List<ScalarPropertyDescriptor>();
+				ScalarPropertyDescriptor propertyDescriptor;
 				
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = idPropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_ID");
-				pd.Type = PropertyTypes.String;
-				pd.ColumnName = "ID";
-				pd.DefaultValue = @"";
-				pd.Comments = "Session ID.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = idPropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_ID");
+				propertyDescriptor.Type = PropertyTypes.String;
+				propertyDescriptor.ColumnName = "ID";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "Session ID.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
 				// ID is the only primary key, matching IsPrimaryKey on the ID column attribute.
-				pd.IsPrimaryKey = true;
-				td.Add(pd);
+				propertyDescriptor.IsPrimaryKey = true;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = serverIDPropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_ServerID");
-				pd.Type = PropertyTypes.Long;
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = serverIDPropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_ServerID");
+				propertyDescriptor.Type = PropertyTypes.Long;
 				// ColumnName repeats the Column attribute name on the property. APP_SERVER_ID,
 				// USER_ID, LOGGED_USER_ID and TIME_STAMP differ from their property names, so each
 				// pair must be edited together.
-				pd.ColumnName = "APP_SERVER_ID";
-				pd.DefaultValue = @"";
-				pd.Comments = "Application server which started the session.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor.ColumnName = "APP_SERVER_ID";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "Application server which started the session.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = realUserIDPropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_RealUserID");
-				pd.Type = PropertyTypes.Long;
-				pd.ColumnName = "USER_ID";
-				pd.DefaultValue = @"";
-				pd.Comments = "User who logged in using his own password.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = realUserIDPropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_RealUserID");
+				propertyDescriptor.Type = PropertyTypes.Long;
+				propertyDescriptor.ColumnName = "USER_ID";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "User who logged in using his own password.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = loggedAsUserIDPropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_LoggedAsUserID");
-				pd.Type = PropertyTypes.Long;
-				pd.ColumnName = "LOGGED_USER_ID";
-				pd.DefaultValue = @"";
-				pd.Comments = "User who is logged in.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = loggedAsUserIDPropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_LoggedAsUserID");
+				propertyDescriptor.Type = PropertyTypes.Long;
+				propertyDescriptor.ColumnName = "LOGGED_USER_ID";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "User who is logged in.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = startTimePropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_StartTime");
-				pd.Type = PropertyTypes.DateTime;
-				pd.ColumnName = "START_TIME";
-				pd.DefaultValue = @"";
-				pd.Comments = "Session start time.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = startTimePropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_StartTime");
+				propertyDescriptor.Type = PropertyTypes.DateTime;
+				propertyDescriptor.ColumnName = "START_TIME";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "Session start time.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = timestampPropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Timestamp");
-				pd.Type = PropertyTypes.DateTime;
-				pd.ColumnName = "TIME_STAMP";
-				pd.DefaultValue = @"";
-				pd.Comments = "Last access time.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = timestampPropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Timestamp");
+				propertyDescriptor.Type = PropertyTypes.DateTime;
+				propertyDescriptor.ColumnName = "TIME_STAMP";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "Last access time.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = activePropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Active");
-				pd.Type = PropertyTypes.Boolean;
-				pd.ColumnName = "ACTIVE";
-				pd.DefaultValue = @"";
-				pd.Comments = "Active.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = activePropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Active");
+				propertyDescriptor.Type = PropertyTypes.Boolean;
+				propertyDescriptor.ColumnName = "ACTIVE";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "Active.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = machineNamePropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_MachineName");
-				pd.Type = PropertyTypes.String;
-				pd.ColumnName = "MACHINE_NAME";
-				pd.DefaultValue = @"";
-				pd.Comments = "User machine name the session was initiated from.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = machineNamePropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_MachineName");
+				propertyDescriptor.Type = PropertyTypes.String;
+				propertyDescriptor.ColumnName = "MACHINE_NAME";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "User machine name the session was initiated from.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				pd = new ScalarPropertyDescriptor();
-				pd.Name = osUserNamePropertyName;
-				pd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_OsUserName");
-				pd.Type = PropertyTypes.String;
-				pd.ColumnName = "OS_USER_NAME";
-				pd.DefaultValue = @"";
-				pd.Comments = "OS User name on the machine session was initiated from.";
-				pd.StringSize = 0;
-				pd.IsRequired = true;
-				pd.IsPrimaryKey = false;
-				td.Add(pd);
+				propertyDescriptor = new ScalarPropertyDescriptor();
+				propertyDescriptor.Name = osUserNamePropertyName;
+				propertyDescriptor.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_OsUserName");
+				propertyDescriptor.Type = PropertyTypes.String;
+				propertyDescriptor.ColumnName = "OS_USER_NAME";
+				propertyDescriptor.DefaultValue = @"";
+				propertyDescriptor.Comments = "OS User name on the machine session was initiated from.";
+				propertyDescriptor.StringSize = 0;
+				propertyDescriptor.IsRequired = true;
+				propertyDescriptor.IsPrimaryKey = false;
+				propertyDescriptors.Add(propertyDescriptor);
 
-				result.Properties = typeDescriptors;
+				result.Properties = propertyDescriptors;
 				#endregion
 
 				#region Lookup property descriptors
 				List<LookupPropertyDescriptor> lookupDescriptors = new List<LookupPropertyDescriptor>();
-				// ld is another name for lookupDescriptors; both refer to one list.
-				List<LookupPropertyDescriptor> ld = lookupDescriptors;
-				LookupPropertyDescriptor lpd;
+				LookupPropertyDescriptor lookupProperty;
 				
-				lpd = new LookupPropertyDescriptor();
+				lookupProperty = new LookupPropertyDescriptor();
 				// Every lookup descriptor here has ID 0. Name ties each one to a property, and its
 				// caption comes from a Session_Lookup__ resource key.
-				lpd.ID = 0;
-				lpd.Name = idPropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__ID");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty.ID = 0;
+				lookupProperty.Name = idPropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__ID");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = serverIDPropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__ServerID");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = serverIDPropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__ServerID");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = realUserIDPropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__RealUserID");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = realUserIDPropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__RealUserID");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = loggedAsUserIDPropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__LoggedAsUserID");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = loggedAsUserIDPropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__LoggedAsUserID");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = startTimePropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__StartTime");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = startTimePropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__StartTime");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = timestampPropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__Timestamp");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = timestampPropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__Timestamp");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = activePropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__Active");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = activePropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__Active");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = machineNamePropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__MachineName");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = machineNamePropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__MachineName");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
-				lpd = new LookupPropertyDescriptor();
-				lpd.ID = 0;
-				lpd.Name = osUserNamePropertyName;
-				lpd.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__OsUserName");
-				lpd.Comments = null;
-				ld.Add(lpd);
+				lookupProperty = new LookupPropertyDescriptor();
+				lookupProperty.ID = 0;
+				lookupProperty.Name = osUserNamePropertyName;
+				lookupProperty.Caption = ResourceHelper.GetString(typeof(Session).Assembly, "Ultima.Metadata.Classes.Resources", "Session_Lookup__OsUserName");
+				lookupProperty.Comments = null;
+				lookupDescriptors.Add(lookupProperty);
 
 				result.LookupProperties = lookupDescriptors;
 				#endregion

@@ -714,8 +714,8 @@ namespace Ultima.Metadata
                 FilterProperties = new List<string> { idPropertyName, namePropertyName, captionPropertyName, tablePartIDPropertyName },
                 IconName = null,
                 LargeIconName = null,
-                Icon = (Image)null,
-                LargeIcon = (Image)null,
+                Icon = null,
+                LargeIcon = null,
                 Properties = new List<DictionaryPropertyDescriptor>
                 {
                     new DictionaryPropertyDescriptor

@@ -36,7 +36,7 @@ namespace Ultima.Metadata
             // Only current scalar values are copied. Tags, CaptionTranslations and the TablePart
             // and Type references do not reach the descriptor. Comments falls back to Caption only
             // when DevComments is null: a DevComments of "" gives Comments "", not the caption.
-            TablePartPropertyDescriptor descr = new TablePartPropertyDescriptor
+            return new TablePartPropertyDescriptor
             {
                 ID = this.ID,
                 Name = this.Name,
@@ -49,7 +49,6 @@ namespace Ultima.Metadata
                 StringSize = this.StringSize,
                 Type = propertyType
             };
-            return descr;
         }
         #endregion CreateDescriptor
 

@@ -1009,7 +1009,7 @@ namespace Ultima.Metadata
 			// null rather than throwing.
 			switch(id)
 			{
-				case (long)185:
+				case 185:
 					// This mirrors StaticClassDescriptor entry for entry, so a change to either
 					// must be made in both.
 					return new DictionaryDescriptor()
@@ -1257,7 +1257,7 @@ namespace Ultima.Metadata
 				case "CaptionTranslations":
 					// Right after copying, the rows are accepted, so filling the list from storage
 					// does not show up as a pending change through IsChanged.
-					CaptionTranslations.CopyFrom((System.Collections.IEnumerable)dictionaryTableRecords);
+					CaptionTranslations.CopyFrom(dictionaryTableRecords);
 					CaptionTranslations.AcceptChanges();
 					return;
 				default:

@@ -276,7 +276,7 @@ namespace Ultima.Metadata
     {   
       add
       {
-        PropertyChangedEventHandler eh = this.cnb;
+        PropertyChangedEventHandler eh = this.propertyChanged;
         PropertyChangedEventHandler eh2;
         do
         {
@@ -284,33 +284,33 @@ namespace Ultima.Metadata
           // Lock-free subscribe. CompareExchange installs the combined delegate only if the field
           // still holds the snapshot. If another thread changed it meanwhile, the loop retries
           // with the newer value, so no concurrent add or remove is lost.
-          eh = Interlocked.CompareExchange(ref this.cnb, (PropertyChangedEventHandler)Delegate.Combine(eh, value), eh);
+          eh = Interlocked.CompareExchange(ref this.propertyChanged, (PropertyChangedEventHandler)Delegate.Combine(eh, value), eh);
         }while (!ReferenceEquals(eh, eh2));
       }
       remove
       {
-        PropertyChangedEventHandler eh = this.cnb;
+        PropertyChangedEventHandler eh = this.propertyChanged;
         PropertyChangedEventHandler eh2;
         do
         {
           eh2 = eh;
           // Same compare-and-retry loop as add, using Delegate.Remove. Removing a handler that was
           // never added leaves the list unchanged.
-          eh = Interlocked.CompareExchange(ref this.cnb, (PropertyChangedEventHandler)Delegate.Remove(eh, value), eh);
+          eh = Interlocked.CompareExchange(ref this.propertyChanged, (PropertyChangedEventHandler)Delegate.Remove(eh, value), eh);
         }while (!ReferenceEquals(eh, eh2));
       }    
     }
 
     private void OnPropertyChanged(PropertyChangedEventArgs args)
     {
-      if (this.cnb != null)
+      if (this.propertyChanged != null)
       {
-        this.cnb(this, args);
+        this.propertyChanged(this, args);
       }
     }
 
 
-    private PropertyChangedEventHandler cnb;
+    private PropertyChangedEventHandler propertyChanged;
 
     #region Property changed event args.
     
@@ -333,36 +333,36 @@ namespace Ultima.Metadata
     {
       add
       {
-        PropertyChangingEventHandler eh = this.cnc;
+        PropertyChangingEventHandler eh = this.propertyChanging;
         PropertyChangingEventHandler eh2;
         do
         {
           eh2 = eh;
           // Same lock-free pattern as PropertyChanged.add, applied to the PropertyChanging handler
           // list.
-          eh = Interlocked.CompareExchange(ref this.cnc, (PropertyChangingEventHandler)Delegate.Combine(eh, value), eh);
+          eh = Interlocked.CompareExchange(ref this.propertyChanging, (PropertyChangingEventHandler)Delegate.Combine(eh, value), eh);
         }while (!ReferenceEquals(eh, eh2));
       }
       remove
       {
-        PropertyChangingEventHandler eh = this.cnc;
+        PropertyChangingEventHandler eh = this.propertyChanging;
         PropertyChangingEventHandler eh2;
         do
         {
           eh2 = eh;
-          eh = Interlocked.CompareExchange(ref this.cnc, (PropertyChangingEventHandler)Delegate.Remove(eh, value), eh);
+          eh = Interlocked.CompareExchange(ref this.propertyChanging, (PropertyChangingEventHandler)Delegate.Remove(eh, value), eh);
         }while (!ReferenceEquals(eh, eh2));
       }      
     }
 
     private void OnPropertyChanging(PropertyChangingEventArgs args)
     {
-      if (this.cnc != null)
+      if (this.propertyChanging != null)
       {
-        this.cnc(this, args);
+        this.propertyChanging(this, args);
       }
     }
-    private PropertyChangingEventHandler cnc;
+    private PropertyChangingEventHandler propertyChanging;
 
     #region Property changing event args.
     
@@ -556,49 +556,42 @@ namespace Ultima.Metadata
         classDescriptor.LargeIconName = null;
         classDescriptor.Icon = null;
         classDescriptor.LargeIcon = null;
-        // The alias targets the same object as classDescriptor, so setting Properties below fills
-        // in the returned descriptor.
-        LinkTableDescriptor tableDescriptor = classDescriptor;
         List<LinkTablePropertyDescriptor> linkTablePropertyDescriptors = new List<LinkTablePropertyDescriptor>();
-        List<LinkTablePropertyDescriptor> properties = linkTablePropertyDescriptors;
-        LinkTablePropertyDescriptor item = new LinkTablePropertyDescriptor();
-        item.ID = 0;
-        item.Name = "ID";
-        item.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_ID");
-        item.Type = PropertyTypes.Integer;
-        item.ColumnName = "ID";
-        item.DefaultValue = string.Empty;
-        item.Comments = "Identity.";
-        item.StringSize = 0;
-        item.IsRequired = true;
-        item.IsPrimaryKey = true;
-        properties.Add(item);
-        List<LinkTablePropertyDescriptor> descriptorList2 = linkTablePropertyDescriptors;
-        LinkTablePropertyDescriptor descriptor2 = new LinkTablePropertyDescriptor();
-        descriptor2.ID = 0;
-        descriptor2.Name = "Tag";
-        descriptor2.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Tag");
-        descriptor2.Type = PropertyTypes.Integer;
-        descriptor2.ColumnName = "TAG";
-        descriptor2.DefaultValue = string.Empty;
-        descriptor2.Comments = "Tag.";
-        descriptor2.StringSize = 0;
-        descriptor2.IsRequired = true;
-        descriptor2.IsPrimaryKey = true;
-        descriptorList2.Add(descriptor2);
+        LinkTablePropertyDescriptor idDescriptor = new LinkTablePropertyDescriptor();
+        idDescriptor.ID = 0;
+        idDescriptor.Name = "ID";
+        idDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_ID");
+        idDescriptor.Type = PropertyTypes.Integer;
+        idDescriptor.ColumnName = "ID";
+        idDescriptor.DefaultValue = string.Empty;
+        idDescriptor.Comments = "Identity.";
+        idDescriptor.StringSize = 0;
+        idDescriptor.IsRequired = true;
+        idDescriptor.IsPrimaryKey = true;
+        linkTablePropertyDescriptors.Add(idDescriptor);
+        LinkTablePropertyDescriptor tagDescriptor = new LinkTablePropertyDescriptor();
+        tagDescriptor.ID = 0;
+        tagDescriptor.Name = "Tag";
+        tagDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Tag");
+        tagDescriptor.Type = PropertyTypes.Integer;
+        tagDescriptor.ColumnName = "TAG";
+        tagDescriptor.DefaultValue = string.Empty;
+        tagDescriptor.Comments = "Tag.";
+        tagDescriptor.StringSize = 0;
+        tagDescriptor.IsRequired = true;
+        tagDescriptor.IsPrimaryKey = true;
+        linkTablePropertyDescriptors.Add(tagDescriptor);
         // The descriptor exposes ID and Tag in this order.
-        tableDescriptor.Properties = linkTablePropertyDescriptors;
-        LinkTableDescriptor descriptor = classDescriptor;
+        classDescriptor.Properties = linkTablePropertyDescriptors;
         List<LookupPropertyDescriptor> lookupPropertyDescriptors = new List<LookupPropertyDescriptor>();
-        List<LookupPropertyDescriptor> descriptorList3 = lookupPropertyDescriptors;
-        LookupPropertyDescriptor descriptor3 = new LookupPropertyDescriptor();
-        descriptor3.ID = 0;
-        descriptor3.Name = "ID";
-        descriptor3.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Lookup__ID");
-        descriptor3.Comments = null;
-        descriptorList3.Add(descriptor3);
+        LookupPropertyDescriptor idLookupDescriptor = new LookupPropertyDescriptor();
+        idLookupDescriptor.ID = 0;
+        idLookupDescriptor.Name = "ID";
+        idLookupDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Lookup__ID");
+        idLookupDescriptor.Comments = null;
+        lookupPropertyDescriptors.Add(idLookupDescriptor);
         // Only ID is offered as a lookup property.
-        descriptor.LookupProperties = lookupPropertyDescriptors;
+        classDescriptor.LookupProperties = lookupPropertyDescriptors;
         return classDescriptor;
       }
     }
@@ -628,45 +621,40 @@ namespace Ultima.Metadata
       	classDescriptor.LargeIconName = null;
       	classDescriptor.Icon = null;
       	classDescriptor.LargeIcon = null;
-      	LinkTableDescriptor tableDescriptor = classDescriptor;
       	List<LinkTablePropertyDescriptor> linkTablePropertyDescriptors = new List<LinkTablePropertyDescriptor>();
-      	List<LinkTablePropertyDescriptor> properties = linkTablePropertyDescriptors;
-      	LinkTablePropertyDescriptor item = new LinkTablePropertyDescriptor();
-      	item.ID = 0;
-      	item.Name = "ID";
-      	item.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_ID");
-      	item.Type = PropertyTypes.Integer;
-      	item.ColumnName = "ID";
-      	item.DefaultValue = string.Empty;
-      	item.Comments = "Identity.";
-      	item.StringSize = 0;
-      	item.IsRequired = true;
-      	item.IsPrimaryKey = true;
-      	properties.Add(item);
-      	List<LinkTablePropertyDescriptor> descriptorList2 = linkTablePropertyDescriptors;
-      	LinkTablePropertyDescriptor descriptor2 = new LinkTablePropertyDescriptor();
-      	descriptor2.ID = 0;
-      	descriptor2.Name = "Tag";
-      	descriptor2.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Tag");
-      	descriptor2.Type = PropertyTypes.Integer;
-      	descriptor2.ColumnName = "TAG";
-      	descriptor2.DefaultValue = string.Empty;
-      	descriptor2.Comments = "Tag.";
-      	descriptor2.StringSize = 0;
-      	descriptor2.IsRequired = true;
-      	descriptor2.IsPrimaryKey = true;
-      	descriptorList2.Add(descriptor2);
-      	tableDescriptor.Properties = linkTablePropertyDescriptors;
-      	LinkTableDescriptor descriptor = classDescriptor;
+      	LinkTablePropertyDescriptor idDescriptor = new LinkTablePropertyDescriptor();
+      	idDescriptor.ID = 0;
+      	idDescriptor.Name = "ID";
+      	idDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_ID");
+      	idDescriptor.Type = PropertyTypes.Integer;
+      	idDescriptor.ColumnName = "ID";
+      	idDescriptor.DefaultValue = string.Empty;
+      	idDescriptor.Comments = "Identity.";
+      	idDescriptor.StringSize = 0;
+      	idDescriptor.IsRequired = true;
+      	idDescriptor.IsPrimaryKey = true;
+      	linkTablePropertyDescriptors.Add(idDescriptor);
+      	LinkTablePropertyDescriptor tagDescriptor = new LinkTablePropertyDescriptor();
+      	tagDescriptor.ID = 0;
+      	tagDescriptor.Name = "Tag";
+      	tagDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Tag");
+      	tagDescriptor.Type = PropertyTypes.Integer;
+      	tagDescriptor.ColumnName = "TAG";
+      	tagDescriptor.DefaultValue = string.Empty;
+      	tagDescriptor.Comments = "Tag.";
+      	tagDescriptor.StringSize = 0;
+      	tagDescriptor.IsRequired = true;
+      	tagDescriptor.IsPrimaryKey = true;
+      	linkTablePropertyDescriptors.Add(tagDescriptor);
+      	classDescriptor.Properties = linkTablePropertyDescriptors;
       	List<LookupPropertyDescriptor> lookupPropertyDescriptors = new List<LookupPropertyDescriptor>();
-      	List<LookupPropertyDescriptor> descriptorList3 = lookupPropertyDescriptors;
-      	LookupPropertyDescriptor descriptor3 = new LookupPropertyDescriptor();
-      	descriptor3.ID = 0;
-      	descriptor3.Name = "ID";
-      	descriptor3.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Lookup__ID");
-      	descriptor3.Comments = null;
-      	descriptorList3.Add(descriptor3);
-      	descriptor.LookupProperties = lookupPropertyDescriptors;
+      	LookupPropertyDescriptor idLookupDescriptor = new LookupPropertyDescriptor();
+      	idLookupDescriptor.ID = 0;
+      	idLookupDescriptor.Name = "ID";
+      	idLookupDescriptor.Caption = ResourceHelper.GetString(typeof(TempIDList).Assembly, "Ultima.Metadata.Classes.Resources", "TempIDList_Lookup__ID");
+      	idLookupDescriptor.Comments = null;
+      	lookupPropertyDescriptors.Add(idLookupDescriptor);
+      	classDescriptor.LookupProperties = lookupPropertyDescriptors;
         return classDescriptor;
       }
       // Any ID other than 323 returns null, which lets the caller try other exported locators.

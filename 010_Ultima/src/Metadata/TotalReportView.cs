@@ -321,26 +321,26 @@ namespace Ultima.Metadata
                 // and the CompareExchange, the loop retries against the newer list. Combining with
                 // a null list yields just the new handler.
                 PropertyChangedEventHandler handler = this.changedDelegate;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler snapshot;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.changedDelegate, combined, newHandler);
-                } while (handler != newHandler);
+                    snapshot = handler;
+                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange(ref this.changedDelegate, combined, snapshot);
+                } while (handler != snapshot);
             }
             remove
             {
                 // Removing a handler that is not subscribed leaves the list unchanged, so the
                 // exchange succeeds and the loop ends.
                 PropertyChangedEventHandler handler = this.changedDelegate;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler snapshot;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Remove(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.changedDelegate, combined, newHandler);
-                } while (handler != newHandler);
+                    snapshot = handler;
+                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange(ref this.changedDelegate, combined, snapshot);
+                } while (handler != snapshot);
             }
         }
 
@@ -355,24 +355,24 @@ namespace Ultima.Metadata
             add
             {
                 PropertyChangingEventHandler handler = this.changingDelegate;
-                PropertyChangingEventHandler newHandler;
+                PropertyChangingEventHandler snapshot;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangingEventHandler combined = (PropertyChangingEventHandler)Delegate.Combine(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.changingDelegate, combined, newHandler);
-                } while (handler != newHandler);
+                    snapshot = handler;
+                    PropertyChangingEventHandler combined = (PropertyChangingEventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange(ref this.changingDelegate, combined, snapshot);
+                } while (handler != snapshot);
             }
             remove
             {
                 PropertyChangingEventHandler handler = this.changingDelegate;
-                PropertyChangingEventHandler newHandler;
+                PropertyChangingEventHandler snapshot;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangingEventHandler combined = (PropertyChangingEventHandler)Delegate.Remove(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.changingDelegate, combined, newHandler);
-                } while (handler != newHandler);
+                    snapshot = handler;
+                    PropertyChangingEventHandler combined = (PropertyChangingEventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange(ref this.changingDelegate, combined, snapshot);
+                } while (handler != snapshot);
             }
         }
 

@@ -243,7 +243,7 @@ namespace Ultima.Metadata
 		/// This starts at 2 rather than zero. The descriptors give this default only as text, so
 		/// changing the number here does not change them.
 		/// </summary>
-		private EditableValue<long> languageIDValue = new EditableValue<long>(2);
+		private EditableValue<long> languageIDValue = new EditableValue<long>(Language.Constants.Russian);
 		/// <summary>Language identity.</summary>
 		[LocalizedDisplayName(typeof(User), "Ultima.Metadata.Classes.Resources", "User_LanguageID")]
 		[Column(Name = "LANG_ID", CanBeNull = false)]

@@ -57,7 +57,7 @@ namespace Ultima.Metadata
         private EditableValue<long> groupIDValue = new EditableValue<long>(-1);
         private EditableValue<byte[]> iconValue = default;
         private EditableValue<byte[]> largeIconValue = default;
-        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(1);
+        private EditableValue<long> parameterModeIDValue = new EditableValue<long>(ParameterMode.Constants.None);
         private EditableValue<string> parameterFormValue = default;
         private EditableValue<string> devCommentsValue = default;
         #endregion

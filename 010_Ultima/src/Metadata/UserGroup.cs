@@ -573,33 +573,33 @@ namespace Ultima.Metadata
                 // A new descriptor is built on every get, so callers never share or alter one
                 // instance. GetDescriptorByID builds the same content for id 197, and both copies
                 // must be kept identical.
-                var pc194 = new DictionaryDescriptor();
-                pc194.ID = 197L;
-                pc194.Name = "UserGroup";
-                pc194.Caption = Ultima.Localization.ResourceHelper.GetString(typeof(Ultima.Metadata.UserGroup).Assembly, "Ultima.Metadata.Classes.Resources", "UserGroup");
-                pc194.Type = typeof(Ultima.Metadata.UserGroup);
-                pc194.ImplementedInterfaces = new List<String> { "IDictionaryRecord" };
-                pc194.TableName = "KERNEL.USER_GROUPS";
-                pc194.MapObjectName = "KERNEL.USER_GROUPS";
-                pc194.SequenceName = "KERNEL.USER_GROUPS_SEQ";
-                pc194.Comments = "User groups.";
-                pc194.Guid = new Guid("7db0dd84-ca15-efbb-ecb3-7c79122a197c");
-                pc194.DisplayFormat = "{Name}";
-                pc194.IsCached = false;
-                pc194.IsSmall = true;
-                pc194.IsKernel = true;
-                pc194.TransparentTranslation = false;
-                pc194.NotificationEnabled = false;
-                pc194.DefaultSearchProperty = "Name";
+                var descriptor = new DictionaryDescriptor();
+                descriptor.ID = 197L;
+                descriptor.Name = "UserGroup";
+                descriptor.Caption = Ultima.Localization.ResourceHelper.GetString(typeof(Ultima.Metadata.UserGroup).Assembly, "Ultima.Metadata.Classes.Resources", "UserGroup");
+                descriptor.Type = typeof(Ultima.Metadata.UserGroup);
+                descriptor.ImplementedInterfaces = new List<String> { "IDictionaryRecord" };
+                descriptor.TableName = "KERNEL.USER_GROUPS";
+                descriptor.MapObjectName = "KERNEL.USER_GROUPS";
+                descriptor.SequenceName = "KERNEL.USER_GROUPS_SEQ";
+                descriptor.Comments = "User groups.";
+                descriptor.Guid = new Guid("7db0dd84-ca15-efbb-ecb3-7c79122a197c");
+                descriptor.DisplayFormat = "{Name}";
+                descriptor.IsCached = false;
+                descriptor.IsSmall = true;
+                descriptor.IsKernel = true;
+                descriptor.TransparentTranslation = false;
+                descriptor.NotificationEnabled = false;
+                descriptor.DefaultSearchProperty = "Name";
                 // ParentID is the self-referencing key that makes the groups a tree. A null
                 // ParentID marks a group with no parent.
-                pc194.ParentProperty = "ParentID";
-                pc194.FilterProperties = new List<String> { "ID", "Name", "ParentID" };
-                pc194.IconName = null;
-                pc194.LargeIconName = null;
-                pc194.Icon = null;
-                pc194.LargeIcon = null;
-                pc194.Properties = new List<DictionaryPropertyDescriptor>
+                descriptor.ParentProperty = "ParentID";
+                descriptor.FilterProperties = new List<String> { "ID", "Name", "ParentID" };
+                descriptor.IconName = null;
+                descriptor.LargeIconName = null;
+                descriptor.Icon = null;
+                descriptor.LargeIcon = null;
+                descriptor.Properties = new List<DictionaryPropertyDescriptor>
                 {
                     new DictionaryPropertyDescriptor
                     {
@@ -643,7 +643,7 @@ namespace Ultima.Metadata
                         IsTranslatable = false,
                     },
                 };
-                pc194.References = new List<DictionaryReferenceDescriptor>
+                descriptor.References = new List<DictionaryReferenceDescriptor>
                 {
                     new DictionaryReferenceDescriptor
                     {
@@ -656,7 +656,7 @@ namespace Ultima.Metadata
                         GetClassDescriptor = () => StaticClassDescriptor,
                     },
                 };
-                pc194.LookupProperties = new List<LookupPropertyDescriptor>
+                descriptor.LookupProperties = new List<LookupPropertyDescriptor>
                 {
                     new LookupPropertyDescriptor
                     {
@@ -673,7 +673,7 @@ namespace Ultima.Metadata
                         Comments = null,
                     },
                 };
-                return pc194;
+                return descriptor;
             }
         }
 
@@ -689,31 +689,31 @@ namespace Ultima.Metadata
             {
                 case 197L:
                 {
-                    var pc194 = new DictionaryDescriptor();
-                    pc194.ID = 197L;
-                    pc194.Name = "UserGroup";
-                    pc194.Caption = Ultima.Localization.ResourceHelper.GetString(typeof(Ultima.Metadata.UserGroup).Assembly, "Ultima.Metadata.Classes.Resources", "UserGroup");
-                    pc194.Type = typeof(Ultima.Metadata.UserGroup);
-                    pc194.ImplementedInterfaces = new List<String> { "IDictionaryRecord" };
-                    pc194.TableName = "KERNEL.USER_GROUPS";
-                    pc194.MapObjectName = "KERNEL.USER_GROUPS";
-                    pc194.SequenceName = "KERNEL.USER_GROUPS_SEQ";
-                    pc194.Comments = "User groups.";
-                    pc194.Guid = new Guid("7db0dd84-ca15-efbb-ecb3-7c79122a197c");
-                    pc194.DisplayFormat = "{Name}";
-                    pc194.IsCached = false;
-                    pc194.IsSmall = true;
-                    pc194.IsKernel = true;
-                    pc194.TransparentTranslation = false;
-                    pc194.NotificationEnabled = false;
-                    pc194.DefaultSearchProperty = "Name";
-                    pc194.ParentProperty = "ParentID";
-                    pc194.FilterProperties = new List<String> { "ID", "Name", "ParentID" };
-                    pc194.IconName = null;
-                    pc194.LargeIconName = null;
-                    pc194.Icon = null;
-                    pc194.LargeIcon = null;
-                    pc194.Properties = new List<DictionaryPropertyDescriptor>
+                    var descriptor = new DictionaryDescriptor();
+                    descriptor.ID = 197L;
+                    descriptor.Name = "UserGroup";
+                    descriptor.Caption = Ultima.Localization.ResourceHelper.GetString(typeof(Ultima.Metadata.UserGroup).Assembly, "Ultima.Metadata.Classes.Resources", "UserGroup");
+                    descriptor.Type = typeof(Ultima.Metadata.UserGroup);
+                    descriptor.ImplementedInterfaces = new List<String> { "IDictionaryRecord" };
+                    descriptor.TableName = "KERNEL.USER_GROUPS";
+                    descriptor.MapObjectName = "KERNEL.USER_GROUPS";
+                    descriptor.SequenceName = "KERNEL.USER_GROUPS_SEQ";
+                    descriptor.Comments = "User groups.";
+                    descriptor.Guid = new Guid("7db0dd84-ca15-efbb-ecb3-7c79122a197c");
+                    descriptor.DisplayFormat = "{Name}";
+                    descriptor.IsCached = false;
+                    descriptor.IsSmall = true;
+                    descriptor.IsKernel = true;
+                    descriptor.TransparentTranslation = false;
+                    descriptor.NotificationEnabled = false;
+                    descriptor.DefaultSearchProperty = "Name";
+                    descriptor.ParentProperty = "ParentID";
+                    descriptor.FilterProperties = new List<String> { "ID", "Name", "ParentID" };
+                    descriptor.IconName = null;
+                    descriptor.LargeIconName = null;
+                    descriptor.Icon = null;
+                    descriptor.LargeIcon = null;
+                    descriptor.Properties = new List<DictionaryPropertyDescriptor>
                     {
                         new DictionaryPropertyDescriptor
                         {
@@ -755,7 +755,7 @@ namespace Ultima.Metadata
                             IsTranslatable = false,
                         },
                     };
-                    pc194.References = new List<DictionaryReferenceDescriptor>
+                    descriptor.References = new List<DictionaryReferenceDescriptor>
                     {
                         new DictionaryReferenceDescriptor
                         {
@@ -768,7 +768,7 @@ namespace Ultima.Metadata
                             GetClassDescriptor = () => StaticClassDescriptor,
                         },
                     };
-                    pc194.LookupProperties = new List<LookupPropertyDescriptor>
+                    descriptor.LookupProperties = new List<LookupPropertyDescriptor>
                     {
                         new LookupPropertyDescriptor
                         {
@@ -785,7 +785,7 @@ namespace Ultima.Metadata
                             Comments = null,
                         },
                     };
-                    return pc194;
+                    return descriptor;
                 }
             }
             return null;

@@ -347,11 +347,11 @@ namespace Ultima.Reporting.SqlGenerating
                 stringBuilder.Append(this.FromExpression);
                 stringBuilder.AppendLine(string.IsNullOrWhiteSpace(this.FromAlias) ? string.Empty : " " + FromAlias);
 
-                string goinExpr = this.GetGoinExpressions();
+                string joinExpr = this.GetJoinExpressions();
 
-                if (!string.IsNullOrWhiteSpace(goinExpr))
+                if (!string.IsNullOrWhiteSpace(joinExpr))
                 {
-                    stringBuilder.AppendLine(goinExpr);
+                    stringBuilder.AppendLine(joinExpr);
                 }
 
                 
@@ -484,7 +484,7 @@ namespace Ultima.Reporting.SqlGenerating
         
 
 
-        private string GetGoinExpressions()
+        private string GetJoinExpressions()
         {
             if (!this.JoinExpressions.Any())
             {
