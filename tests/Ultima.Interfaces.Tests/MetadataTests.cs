@@ -149,6 +149,23 @@ namespace Ultima.Interfaces.Tests
         }
 
         [Fact]
+        public void PrintTaskBlobsReadBackWhatTheyStoreAndNoOtherType()
+        {
+            var task = new PrintTaskQueue
+            {
+                PrintFormData = new SlimTable(new object[] { new { ID = 7L, Name = "Invoice" } }),
+                PrintFormParameters = new Dictionary<string, object> { { "ID", 7L }, { "Date", new DateTime(2020, 1, 2) } },
+                PrintFormFullParameters = new Ultima.Printing.PrintFormParameters()
+            };
+            Assert.Equal("Invoice", task.PrintFormData.Single()["Name"]);
+            Assert.Equal(new DateTime(2020, 1, 2), task.PrintFormParameters["Date"]);
+            Assert.NotNull(task.PrintFormFullParameters);
+
+            task.PrintFormParameters = new Dictionary<string, object> { { "Version", new System.Version(1, 0) } };
+            Assert.Null(task.PrintFormParameters);
+        }
+
+        [Fact]
         public void FlagConstantIsTrueForNonzeroAndNullWithoutNumber()
         {
             var flag = new Constant { ConstantTypeID = (long)ConstantTypes.Flag, NumberValue = -3 };

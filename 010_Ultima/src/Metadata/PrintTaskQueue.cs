@@ -1888,7 +1888,7 @@ namespace Ultima.Metadata
                 try
                 {
                     using (var ms = new System.IO.MemoryStream(PrintFormDataBlob))
-                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms) as SlimTable;
+                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BlobBinder() }.Deserialize(ms) as SlimTable;
                 }
                 catch { }
                 return null;
@@ -1924,7 +1924,7 @@ namespace Ultima.Metadata
                 try
                 {
                     using (var ms = new System.IO.MemoryStream(PrintFormParametersBlob))
-                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms) as System.Collections.Generic.IDictionary<string, object>;
+                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BlobBinder() }.Deserialize(ms) as System.Collections.Generic.IDictionary<string, object>;
                 }
                 catch { }
                 return null;
@@ -1960,7 +1960,7 @@ namespace Ultima.Metadata
                 try
                 {
                     using (var ms = new System.IO.MemoryStream(PrintFormFullParametersBlob))
-                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms) as Ultima.Printing.PrintFormParameters;
+                        return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BlobBinder() }.Deserialize(ms) as Ultima.Printing.PrintFormParameters;
                 }
                 catch { }
                 return null;
@@ -1977,6 +1977,31 @@ namespace Ultima.Metadata
                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, value);
                     PrintFormFullParametersBlob = ms.ToArray();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Lets the BinaryFormatter of the three blobs above build only the types that their setters store,
+        /// so a blob that names any other type is unreadable and nothing of that type is built.
+        /// </summary>
+        private sealed class BlobBinder : SerializationBinder
+        {
+            private static readonly Type[] storedTypes =
+            {
+                typeof(SlimTable), typeof(Ultima.Printing.PrintFormParameters),
+                typeof(Dictionary<string, object>), typeof(KeyValuePair<string, object>), EqualityComparer<string>.Default.GetType()
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (var type in storedTypes)
+                {
+                    if (type.FullName == typeName && type.Assembly.FullName == assemblyName)
+                    {
+                        return type;
+                    }
+                }
+                throw new SerializationException("A print task blob may not hold " + typeName + ".");
             }
         }
 

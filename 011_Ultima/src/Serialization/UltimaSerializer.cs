@@ -259,6 +259,10 @@ namespace Ultima.Serialization
 
 		private static object ReadObject(BinaryReader reader, Type type, UltimaSerializationContext context)
 		{
+			if (!typeof(IUltimaSerializable).IsAssignableFrom(type))
+			{
+				throw new SerializationException("Type " + type.FullName + " cannot be deserialized.");
+			}
 			var value = (IUltimaSerializable)Activator.CreateInstance(type, true);
 			context.AddRead(value);
 			value.Deserialize(reader, context);
