@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -72,6 +73,9 @@ namespace Ultima.Tests
 			var job = Directory.GetFiles(folder).Single();
 			Assert.StartsWith("Counter printer-Invoice 7-", Path.GetFileName(job));
 			Assert.Equal(Encoding.UTF8.GetBytes("Total: 5 €\n"), File.ReadAllBytes(job));
+
+			// Without a spool folder no printer opens, and that is an error, not a job done.
+			Assert.Throws<Win32Exception>(() => TextPrintHelper.PrintText("Invoice 8", "Counter printer", Encoding.UTF8, "Total\n"));
 		}
 	}
 }

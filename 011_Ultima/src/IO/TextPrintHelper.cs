@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Text;
 using System.Runtime.InteropServices;
 
@@ -57,16 +58,16 @@ namespace Ultima.IO
             public int dmDisplayFrequency;
         }
 
-        [DllImportAttribute("winspool.drv", EntryPoint = "OpenPrinter")]
+        [DllImportAttribute("winspool.drv", EntryPoint = "OpenPrinter", SetLastError = true)]
         private static extern int OpenPrinter(string pPrinterName, ref IntPtr phPrinter, [MarshalAs(UnmanagedType.Struct)] ref PRINTER_DEFAULTS pDefault);
 
-        [DllImportAttribute("winspool.drv", EntryPoint = "StartDocPrinter")]
+        [DllImportAttribute("winspool.drv", EntryPoint = "StartDocPrinter", SetLastError = true)]
         private static extern int StartDocPrinter(IntPtr hPrinter, int Level, ref DOC_INFO_1 pDocInfo);
 
-        [DllImportAttribute("winspool.drv", EntryPoint = "EndDocPrinter")]
+        [DllImportAttribute("winspool.drv", EntryPoint = "EndDocPrinter", SetLastError = true)]
         private static extern int EndDocPrinter(IntPtr hPrinter);
 
-        [DllImportAttribute("winspool.drv", EntryPoint = "WritePrinter")]
+        [DllImportAttribute("winspool.drv", EntryPoint = "WritePrinter", SetLastError = true)]
         private static extern int WritePrinter(IntPtr hPrinter, IntPtr pBuf, int cbBuf, ref int pcWritten);
 
         [DllImportAttribute("winspool.drv", EntryPoint = "ClosePrinter")]
@@ -79,8 +80,6 @@ namespace Ultima.IO
 
         public static void PrintText(string docName, string printerName, Encoding encoding, string textToPrint)
         {
-            // The return codes of the spooler calls are stored but never checked, so an open or
-            // write failure gives no error here.
             int result, dwWritten = 0;
             IntPtr hPrinter = IntPtr.Zero;
             PRINTER_DEFAULTS printerDefaults = new PRINTER_DEFAULTS();
@@ -102,14 +101,21 @@ namespace Ultima.IO
 
                 // Open the printer.
                 result = OpenPrinter(printerName, ref hPrinter, ref printerDefaults);
+                if (result == 0)
+                    throw new Win32Exception(Marshal.GetLastWin32Error(), "Printer " + printerName + " cannot be opened.");
                 // Start a document.
                 result = StartDocPrinter(hPrinter, 1, ref documentInfo);
+                if (result == 0)
+                    throw new Win32Exception(Marshal.GetLastWin32Error(), "Document " + docName + " cannot be started on printer " + printerName + ".");
                 // Write your text.
                 result = WritePrinter(hPrinter, pTextData, textData.Length, ref dwWritten);
+                if (result == 0)
+                    throw new Win32Exception(Marshal.GetLastWin32Error(), "Document " + docName + " cannot be written to printer " + printerName + ".");
 
                 // EndDocPrinter is skipped if any earlier call throws; the printer handle is
                 // closed in the finally block.
-                EndDocPrinter(hPrinter);
+                if (EndDocPrinter(hPrinter) == 0)
+                    throw new Win32Exception(Marshal.GetLastWin32Error(), "Document " + docName + " cannot be ended on printer " + printerName + ".");
             }
             finally
             {
