@@ -97,9 +97,8 @@ namespace Xamarin.Components
             // of logging an error.
             var id = yamlData["id"].ToString();
             // A YAML number like 1.0 arrives as a double and would print as "1", so it is
-            // formatted with one decimal, e.g. "1.0". A value such as 1.25 would be rounded to
-            // "1.3".
-            var version = (yamlData["version"] is double ? Convert.ToDouble(yamlData["version"]).ToString("0.0") : yamlData["version"].ToString());
+            // formatted with at least one decimal, e.g. "1.0"; 1.25 stays "1.25".
+            var version = (yamlData["version"] is double ? Convert.ToDouble(yamlData["version"]).ToString("0.0##############", CultureInfo.InvariantCulture) : yamlData["version"].ToString());
             var isTrial = (bool)Utility.GetValueOrDefaultOrError<object> (yamlData, "trial", ()=>false);
             
             var trial = !isTrial ? String.Empty : "-trial";            

@@ -69,14 +69,14 @@ namespace XamarinComponents.Tests
 			// A build or a docs run would fail on these.
 			File.WriteAllText (Path.Combine (dir, "lib", "ios", "Awesome.xml"), "not docs");
 			File.WriteAllText (Path.Combine (component, "Broken.sln"), "not a solution");
-			File.WriteAllText (Path.Combine (component, "component.yaml"), string.Join ("\n", "id: hello", "version: 1.0",
+			File.WriteAllText (Path.Combine (component, "component.yaml"), string.Join ("\n", "id: hello", "version: 1.25",
 				"name: Hello", "publisher: P", "publisher-url: https://example.com", "summary: S", "no_build: true", "skip_docs: true",
 				"libraries: {ios: ../lib/ios/Awesome.dll}", "icons: [icon_128x128.png]",
 				"samples:", "- {name: Sample, path: ../samples/AwesomeSample/AwesomeSample.sln, nobuild: true}"));
 
 			Tool.Run ("package", "", component);
 
-			Assert.False (new ComponentPackage (Path.Combine (component, "hello-1.0.xam")).IncludesDocs);
+			Assert.False (new ComponentPackage (Path.Combine (component, "hello-1.25.xam")).IncludesDocs);
 		}
 	}
 }
